@@ -203,7 +203,7 @@ namespace TelreTia
 
                 #region - Validate database - 
 
-                AppLibrary.DatabaseStructureFile = new FileInfo(Assembly.GetExecutingAssembly().Location).DirectoryName + "\\DBStructure.xsd";
+                AppLibrary.DatabaseStructureFile = Path.Combine(new FileInfo(Assembly.GetExecutingAssembly().Location).DirectoryName, "DBStructure.xsd");
                 if (!File.Exists(AppLibrary.DatabaseStructureFile)) AppLibrary.DatabaseStructureFile = null;
 
                 if (TelreTia.Properties.Settings.Default.UseWS)
