@@ -76,6 +76,21 @@ namespace TelreTia.Tests
             return builder.ConnectionString;
         }
 
+        /// <summary>
+        /// Creates a new database from DBStructure.xsd with its initial rows and makes it the program's database.
+        /// </summary>
+        public string UseNewDatabase()
+        {
+            string connectionString = ConnectionString();
+            if (!new TelreTia.Common.DDL.DatabaseManager().Validate(new System.Configuration.ConnectionStringSettings("default", connectionString)))
+                throw new InvalidOperationException("The test database was not created.");
+            TelreTia.Common.BusinessObjects.DBAccess.ConnectionString = connectionString;
+            TelreTia.Common.BusinessObjects.DBAccess.UseCachedObjects = false;
+            TelreTia.Common.BusinessObjects.DBAccess.UseCachedAppSettings = false;
+            TelreTia.Common.BusinessObjects.DBAccess.ClearCaches();
+            return connectionString;
+        }
+
         public void Dispose()
         {
             try
