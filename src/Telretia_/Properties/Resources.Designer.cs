@@ -3004,6 +3004,18 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string LicenseExpired {
+            get {
+                return ResourceManager.GetString("LicenseExpired", resourceCulture);
+            }
+        }
+        
+        internal static string LicenseNotRegistered {
+            get {
+                return ResourceManager.GetString("LicenseNotRegistered", resourceCulture);
+            }
+        }
+        
         internal static string LicenseOnHold1 {
             get {
                 return ResourceManager.GetString("LicenseOnHold1", resourceCulture);
@@ -3013,6 +3025,18 @@ namespace TelreTia.Properties {
         internal static string LicenseOnHold2 {
             get {
                 return ResourceManager.GetString("LicenseOnHold2", resourceCulture);
+            }
+        }
+        
+        internal static string LicenseRefused {
+            get {
+                return ResourceManager.GetString("LicenseRefused", resourceCulture);
+            }
+        }
+        
+        internal static string LicenseServerNotReached {
+            get {
+                return ResourceManager.GetString("LicenseServerNotReached", resourceCulture);
             }
         }
         
