@@ -59,33 +59,34 @@ namespace TelreTia.Common.BusinessObjects
 
         /// <summary>
         /// The application setting of this name for the most specific scope that has one (user, machine, department,
-        /// company, application). When the requested scope has no row of its own, the result is new (IsNew) and holds
-        /// the value of the wider scope, or the default.
+        /// company, application; a department's rows include its company's). When the requested scope has no row of
+        /// its own, the result is new (IsNew) and holds the value of the wider scope, or the default.
         /// </summary>
         public static AppSetting GetAppSetting(string name, object defaultValue, Company company = null, Department department = null, User user = null, string machineName = null)
         {
             int companyID = company == null ? 0 : company.ID;
             int departmentID = department == null ? 0 : department.ID;
             int userID = user == null ? 0 : user.ID;
-            int wanted = (userID != 0 ? 16 : 0) + (!string.IsNullOrEmpty(machineName) ? 8 : 0) + (departmentID != 0 ? 4 : 0) + (companyID != 0 ? 2 : 0);
+            int inheritedCompanyID = companyID != 0 || department == null ? companyID : department.Company.ID;
 
             DataRow best = null;
             int bestScore = -1;
+            bool exact = false;
             foreach (DataRow row in AppSettingRows(name))
             {
-                int score = Scope(row["UserID"], userID, 16) + Scope(row["DepartmentID"], departmentID, 4) + Scope(row["CompanyID"], companyID, 2);
                 string machine = row["MachineID"] == DBNull.Value ? string.Empty : Convert.ToString(row["MachineID"]);
-                if (machine.Length > 0)
-                    score += string.Equals(machine, machineName, StringComparison.OrdinalIgnoreCase) ? 8 : -1000;
-                if (score > bestScore)
-                {
-                    best = row;
-                    bestScore = score;
-                }
+                int score = Scope(row["UserID"], userID, 16) + Scope(row["DepartmentID"], departmentID, 4) + Scope(row["CompanyID"], inheritedCompanyID, 2)
+                    + (machine.Length == 0 ? 0 : string.Equals(machine, machineName, StringComparison.OrdinalIgnoreCase) ? 8 : -1000);
+                if (score <= bestScore)
+                    continue;
+                best = row;
+                bestScore = score;
+                exact = IDOf(row["UserID"]) == userID && IDOf(row["DepartmentID"]) == departmentID && IDOf(row["CompanyID"]) == companyID
+                    && string.Equals(machine, machineName ?? string.Empty, StringComparison.OrdinalIgnoreCase);
             }
 
             AppSetting setting = new AppSetting();
-            if (best != null && bestScore == wanted)
+            if (best != null && exact)
             {
                 setting.Load(best);
                 return setting;
@@ -205,10 +206,15 @@ namespace TelreTia.Common.BusinessObjects
         /// </summary>
         private static int Scope(object rowValue, int wanted, int weight)
         {
-            int value = rowValue == DBNull.Value || rowValue == null ? 0 : Convert.ToInt32(rowValue);
+            int value = IDOf(rowValue);
             if (value == 0)
                 return 0;
             return value == wanted ? weight : -1000;
+        }
+
+        private static int IDOf(object value)
+        {
+            return value == DBNull.Value || value == null ? 0 : Convert.ToInt32(value);
         }
 
         #endregion
