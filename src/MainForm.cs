@@ -7,9 +7,7 @@ using System.Diagnostics;
 using System.Threading;
 using System.Resources;
 using System.Reflection;
-using Util;
 
-using TelreTia.Common.BusinessObjects.Generic;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;

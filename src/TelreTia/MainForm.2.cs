@@ -19,7 +19,6 @@ using TelreTia.Common.RemoteOrders;
 using TelreTia.Common.Payments;
 using TelreTia.Common.iW8Sync;
 using TelreTia.Common.ImportExport;
-using TelreTia.Reports;
 
 namespace TelreTia
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.UIControls;
 using TelreTia.Properties;
-using TelreTia.ReportWizard.Common;
 using TelreTia.Common.Cryptography;
 using System.Diagnostics;
 using TelreTia.Common.DDL;
@@ -23,7 +22,6 @@ using System.Drawing.Printing;
 using TelreTia.Common.Payments;
 using System.Web;
 using System.Configuration;
-using IWshRuntimeLibrary;
 
 namespace TelreTia
 {

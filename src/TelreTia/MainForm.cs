@@ -13,7 +13,6 @@ using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;
 using TelreTia.Common.iW8Sync;
 using TelreTia.Common.RemoteOrders;
-using IWshRuntimeLibrary;
 using TelreTia.Common;
 using TelreTia.Common.Payments;
 

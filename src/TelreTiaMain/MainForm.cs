@@ -10,17 +10,11 @@ namespace TelreTia
         #region - Delegates -
 
         private delegate void PrintOrderCallback(Order order, bool sendEmail);
-        private delegate void DoRemoteOrderDoneCallback(string message);
-        private delegate void DoWeighingCompletedCallback(string message);
         private delegate void MessageClearCallback();
         private delegate void ChangeMessageColorCallback();
 
-        private delegate void SetHazardousWasteEnabledStatusCallback(bool licenseHazardousWasteEnabled);
-        private delegate void SetOnHoldStatusCallback(bool licenseOnHold);
 
-        private delegate void RefreshUICallback(int orderID);
 
-        internal delegate void ShowCameraControllerCallback(string[] cameraInfo);
 
         #endregion
     }

@@ -92,7 +92,12 @@ namespace TelreTia.Common.UIControls
         /// </summary>
         public void Show(DockManager dockManager)
         {
-            Show(dockManager, VisibleState != DockState.Unknown && VisibleState != DockState.Hidden ? VisibleState : ShowHint);
+            if (VisibleState != DockState.Unknown && VisibleState != DockState.Hidden)
+                Show(dockManager, VisibleState);
+            else if (VisibleState == DockState.Hidden && DockManager == dockManager)
+                Show(dockManager, dockManager.LastState(this));
+            else
+                Show(dockManager, AllowedState(ShowHint));
         }
 
         /// <summary>
@@ -101,6 +106,24 @@ namespace TelreTia.Common.UIControls
         public void Show(DockManager dockManager, DockState dockState)
         {
             dockManager.ShowContent(this, dockState);
+        }
+
+        #endregion
+
+        #region - Private methods -
+
+        /// <summary>A state the content may take: the one asked for when allowed, else the first allowed edge or floating.</summary>
+        private DockState AllowedState(DockState state)
+        {
+            ContentStates[] flags = { ContentStates.Show, ContentStates.DockBottom, ContentStates.DockRight, ContentStates.DockLeft, ContentStates.DockTop, ContentStates.Float };
+            DockState[] states = { DockState.Document, DockState.DockBottom, DockState.DockRight, DockState.DockLeft, DockState.DockTop, DockState.Float };
+            int wanted = System.Array.IndexOf(states, state);
+            if (wanted >= 0 && (AllowedStates & flags[wanted]) != 0)
+                return state;
+            for (int i = 0; i < states.Length; i++)
+                if ((AllowedStates & flags[i]) != 0)
+                    return states[i];
+            return state;
         }
 
         #endregion

@@ -377,8 +377,8 @@ namespace TelreTia
             }
             else EDLibrary.DefaultDepartment = null;
 
-            int currentCompanyID = EDLibrary.DefaultDepartment != null ? EDLibrary.DefaultDepartment.Company.ID : Settings.Default.CurrentCompanyID;
-            int currentDepartmentID = EDLibrary.DefaultDepartment != null ? EDLibrary.DefaultDepartment.ID: Settings.Default.CurrentDepartmentID;
+            int currentCompanyID = EDLibrary.DefaultDepartment != null ? EDLibrary.DefaultDepartment.Company.ID : Properties.Settings.Default.CurrentCompanyID;
+            int currentDepartmentID = EDLibrary.DefaultDepartment != null ? EDLibrary.DefaultDepartment.ID: Properties.Settings.Default.CurrentDepartmentID;
 
 
             #region ------------ At first load ----------------------
@@ -427,19 +427,19 @@ namespace TelreTia
 
         public static void SaveSettings()
         {
-            Settings.Default.CurrentCompanyID = CurrentCompany.ID;
-            Settings.Default.CurrentDepartmentID = CurrentDepartment.ID;
-            Settings.Default.Size = EDLibrary.MainDockManager.FindForm().Width + "," + EDLibrary.MainDockManager.FindForm().Height;
-            Settings.Default.Save();
+            Properties.Settings.Default.CurrentCompanyID = CurrentCompany.ID;
+            Properties.Settings.Default.CurrentDepartmentID = CurrentDepartment.ID;
+            Properties.Settings.Default.Size = EDLibrary.MainDockManager.FindForm().Width + "," + EDLibrary.MainDockManager.FindForm().Height;
+            Properties.Settings.Default.Save();
         }
 
         public void SaveConnectionString(string connstr)
         {
-            Settings.Default.WSConnection = "default";
-            Settings.Default.DBConnection = "default:" + new TelreTia.Common.Cryptography.Encryptor().Encrypt(connstr);
-            Settings.Default.UseWS = false;
-            Settings.Default.Size = "1024,768";
-            Settings.Default.Save();
+            Properties.Settings.Default.WSConnection = "default";
+            Properties.Settings.Default.DBConnection = "default:" + new TelreTia.Common.Cryptography.Encryptor().Encrypt(connstr);
+            Properties.Settings.Default.UseWS = false;
+            Properties.Settings.Default.Size = "1024,768";
+            Properties.Settings.Default.Save();
         }
 
         #endregion

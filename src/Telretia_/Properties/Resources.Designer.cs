@@ -2082,6 +2082,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string Client {
+            get {
+                return ResourceManager.GetString("Client", resourceCulture);
+            }
+        }
+        
         internal static string CloseAll {
             get {
                 return ResourceManager.GetString("CloseAll", resourceCulture);
@@ -2223,6 +2229,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string CurrentPassword {
+            get {
+                return ResourceManager.GetString("CurrentPassword", resourceCulture);
+            }
+        }
+        
         internal static string CurrentUser {
             get {
                 return ResourceManager.GetString("CurrentUser", resourceCulture);
@@ -2247,6 +2259,12 @@ namespace TelreTia.Properties {
             get {
                 object obj = ResourceManager.GetObject("Data1", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string CustomFields {
+            get {
+                return ResourceManager.GetString("CustomFields", resourceCulture);
             }
         }
         
@@ -2291,6 +2309,12 @@ namespace TelreTia.Properties {
             get {
                 object obj = ResourceManager.GetObject("Declaration", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string Date {
+            get {
+                return ResourceManager.GetString("Date", resourceCulture);
             }
         }
         
@@ -2836,6 +2860,12 @@ namespace TelreTia.Properties {
         internal static string File {
             get {
                 return ResourceManager.GetString("File", resourceCulture);
+            }
+        }
+        
+        internal static string Find {
+            get {
+                return ResourceManager.GetString("Find", resourceCulture);
             }
         }
         
@@ -3686,9 +3716,27 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string Net {
+            get {
+                return ResourceManager.GetString("Net", resourceCulture);
+            }
+        }
+        
+        internal static string NewPassword {
+            get {
+                return ResourceManager.GetString("NewPassword", resourceCulture);
+            }
+        }
+        
         internal static string NotReady {
             get {
                 return ResourceManager.GetString("NotReady", resourceCulture);
+            }
+        }
+        
+        internal static string Number {
+            get {
+                return ResourceManager.GetString("Number", resourceCulture);
             }
         }
         
@@ -3967,6 +4015,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string RefNo {
+            get {
+                return ResourceManager.GetString("RefNo", resourceCulture);
+            }
+        }
+        
         internal static string RegisterLicense {
             get {
                 return ResourceManager.GetString("RegisterLicense", resourceCulture);
@@ -3976,6 +4030,12 @@ namespace TelreTia.Properties {
         internal static string RenewLicense {
             get {
                 return ResourceManager.GetString("RenewLicense", resourceCulture);
+            }
+        }
+        
+        internal static string Replication {
+            get {
+                return ResourceManager.GetString("Replication", resourceCulture);
             }
         }
         
@@ -4093,6 +4153,12 @@ namespace TelreTia.Properties {
         internal static string SqlQueryAnalyzer {
             get {
                 return ResourceManager.GetString("SqlQueryAnalyzer", resourceCulture);
+            }
+        }
+        
+        internal static string SqlServerConnection {
+            get {
+                return ResourceManager.GetString("SqlServerConnection", resourceCulture);
             }
         }
         
@@ -4376,6 +4442,12 @@ namespace TelreTia.Properties {
         internal static string WebService {
             get {
                 return ResourceManager.GetString("WebService", resourceCulture);
+            }
+        }
+        
+        internal static string WebServiceConnection {
+            get {
+                return ResourceManager.GetString("WebServiceConnection", resourceCulture);
             }
         }
         

@@ -1,0 +1,17 @@
+using TelreTia.Common.BusinessObjects;
+
+namespace TelreTia.Common.RemoteOrders
+{
+    /// <summary>
+    /// The exchange with Axapta in / Axapta out, version 2.
+    /// </summary>
+    public class RemoteOrderAxaptaInAxaptaOutV2 : RemoteOrderBase
+    {
+        /// <summary>
+        /// The exchange of a department; processInput says whether incoming orders are read.
+        /// </summary>
+        public RemoteOrderAxaptaInAxaptaOutV2(Department d, bool processInput) : base(d, processInput)
+        {
+        }
+    }
+}

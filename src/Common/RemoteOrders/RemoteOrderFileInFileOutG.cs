@@ -1,0 +1,17 @@
+using TelreTia.Common.BusinessObjects;
+
+namespace TelreTia.Common.RemoteOrders
+{
+    /// <summary>
+    /// The exchange with file in / file out (generic).
+    /// </summary>
+    public class RemoteOrderFileInFileOutG : RemoteOrderBase
+    {
+        /// <summary>
+        /// The exchange of a department; processInput says whether incoming orders are read.
+        /// </summary>
+        public RemoteOrderFileInFileOutG(Department d, bool processInput) : base(d, processInput)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using TelreTia.Common.BusinessObjects;
+
+namespace TelreTia.Common.RemoteOrders
+{
+    /// <summary>
+    /// The exchange with PKL web service.
+    /// </summary>
+    public class RemoteOrderPKLWS : RemoteOrderBase
+    {
+        /// <summary>
+        /// The exchange of a department; processInput says whether incoming orders are read.
+        /// </summary>
+        public RemoteOrderPKLWS(Department d, bool processInput) : base(d, processInput)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using TelreTia.Common.BusinessObjects;
+
+namespace TelreTia.Common.RemoteOrders
+{
+    /// <summary>
+    /// The exchange with Visma Business.
+    /// </summary>
+    public class RemoteOrderVismaBusiness : RemoteOrderBase
+    {
+        /// <summary>
+        /// The exchange of a department; processInput says whether incoming orders are read.
+        /// </summary>
+        public RemoteOrderVismaBusiness(Department d, bool processInput) : base(d, processInput)
+        {
+        }
+    }
+}
