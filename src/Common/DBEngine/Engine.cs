@@ -110,6 +110,16 @@ namespace TelreTia.Common.DBEngine
         internal static DataSet GetDataSet(string sql)
         {
             DataSet result = new DataSet();
+            if (!string.IsNullOrEmpty(m_EngineInformation.WebServiceAddress))
+            {
+                using (TelreTia.Connectivity.DataAccess service = new TelreTia.Connectivity.DataAccess())
+                {
+                    service.Url = m_EngineInformation.WebServiceAddress.TrimEnd('/') + "/DataAccess.asmx";
+                    result.ReadXml(new System.IO.StringReader(service.ExecuteSQL(m_EngineInformation.ConnectionName, sql)), XmlReadMode.ReadSchema);
+                }
+                return result;
+            }
+
             using (SqlConnection connection = new SqlConnection(DBAccess.ConnectionString))
             using (SqlCommand command = new SqlCommand(sql, connection))
             {
