@@ -23,6 +23,8 @@ namespace TelreTia.Common.AppManagement
         private TcpClient m_Client;
         private NetworkStream m_Stream;
         private volatile bool m_Stopped;
+        private Thread m_Thread;
+        private SocketMessageEventHandler m_DataReceived;
 
         #endregion
 
@@ -39,7 +41,7 @@ namespace TelreTia.Common.AppManagement
         #region - Constructors -
 
         /// <summary>
-        /// A connection to a Device Manager at "host:port"; it connects in the background.
+        /// A connection to a Device Manager at "host:port"; it connects in the background once a handler listens.
         /// </summary>
         public SocketClient(string address)
         {
@@ -47,16 +49,33 @@ namespace TelreTia.Common.AppManagement
             string[] parts = address.Split(':');
             m_Host = parts[0].Trim();
             m_Port = Convert.ToInt32(parts[1].Trim());
-            Thread thread = new Thread(Run) { IsBackground = true, Name = "Device Manager " + address };
-            thread.Start();
         }
 
         #endregion
 
         #region - Events -
 
-        /// <summary>Raised (on a background thread) for each message received.</summary>
-        public event SocketMessageEventHandler DataReceived;
+        /// <summary>Raised (on a background thread) for each message received; the first handler starts the connection.</summary>
+        public event SocketMessageEventHandler DataReceived
+        {
+            add
+            {
+                lock (m_Lock)
+                {
+                    m_DataReceived += value;
+                    if (m_Thread == null && !m_Stopped)
+                    {
+                        m_Thread = new Thread(Run) { IsBackground = true, Name = "Device Manager " + Address };
+                        m_Thread.Start();
+                    }
+                }
+            }
+            remove
+            {
+                lock (m_Lock)
+                    m_DataReceived -= value;
+            }
+        }
 
         #endregion
 
@@ -178,7 +197,7 @@ namespace TelreTia.Common.AppManagement
 
         private void Raise(string message)
         {
-            SocketMessageEventHandler handler = DataReceived;
+            SocketMessageEventHandler handler = m_DataReceived;
             if (handler == null)
                 return;
             SocketMessageEventArgs e = new SocketMessageEventArgs(message);

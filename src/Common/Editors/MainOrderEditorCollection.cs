@@ -72,6 +72,12 @@ namespace TelreTia.Common.Editors
             throw new NotImplementedException();
         }
 
+        /// <summary>Opens an editor for an order (0: a new order).</summary>
+        internal void OpenOrder(int id)
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>Saves every order open.</summary>
         public void SaveAll()
         {

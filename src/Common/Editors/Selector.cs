@@ -80,10 +80,19 @@ namespace TelreTia.Common.Editors
             return definition == null ? editor : definition.Permission;
         }
 
-        /// <summary>Opens the row of a list in its editor (0: a new row).</summary>
+        /// <summary>Opens the row of a list in its editor (0: a new row); the list is read again after a save.</summary>
         internal static void OpenObject(SelectorControl list, int id)
         {
-            throw new NotImplementedException();
+            if (list.TableName == "Orders")
+            {
+                EDLibrary.EditedOrdersCollections.OpenOrder(id);
+                return;
+            }
+            using (ObjectEditor editor = new ObjectEditor(list.TableName, id, list.ParentObject, list.FindForm().Text))
+            {
+                if (editor.ShowDialog(list.FindForm()) == DialogResult.OK)
+                    list.RefreshFindObjects();
+            }
         }
 
         #endregion

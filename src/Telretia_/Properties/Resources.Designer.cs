@@ -57,6 +57,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string Address {
+            get {
+                return ResourceManager.GetString("Address", resourceCulture);
+            }
+        }
+        
         internal static string AdminMenu {
             get {
                 return ResourceManager.GetString("AdminMenu", resourceCulture);
@@ -2014,6 +2020,18 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string AutoAddBySchedule {
+            get {
+                return ResourceManager.GetString("AutoAddBySchedule", resourceCulture);
+            }
+        }
+        
+        internal static string BaseFactor {
+            get {
+                return ResourceManager.GetString("BaseFactor", resourceCulture);
+            }
+        }
+        
         internal static string Batcher {
             get {
                 return ResourceManager.GetString("Batcher", resourceCulture);
@@ -2079,6 +2097,12 @@ namespace TelreTia.Properties {
         internal static string CheckForUpdates {
             get {
                 return ResourceManager.GetString("CheckForUpdates", resourceCulture);
+            }
+        }
+        
+        internal static string City {
+            get {
+                return ResourceManager.GetString("City", resourceCulture);
             }
         }
         
@@ -2226,6 +2250,24 @@ namespace TelreTia.Properties {
             get {
                 object obj = ResourceManager.GetObject("cubes_blue", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string Controller {
+            get {
+                return ResourceManager.GetString("Controller", resourceCulture);
+            }
+        }
+        
+        internal static string Country {
+            get {
+                return ResourceManager.GetString("Country", resourceCulture);
+            }
+        }
+        
+        internal static string CreditLimit {
+            get {
+                return ResourceManager.GetString("CreditLimit", resourceCulture);
             }
         }
         
@@ -2775,6 +2817,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string Distance {
+            get {
+                return ResourceManager.GetString("Distance", resourceCulture);
+            }
+        }
+        
         internal static string DoesNotExist {
             get {
                 return ResourceManager.GetString("DoesNotExist", resourceCulture);
@@ -2826,6 +2874,24 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string Editor {
+            get {
+                return ResourceManager.GetString("Editor", resourceCulture);
+            }
+        }
+        
+        internal static string Email {
+            get {
+                return ResourceManager.GetString("Email", resourceCulture);
+            }
+        }
+        
+        internal static string Enabled {
+            get {
+                return ResourceManager.GetString("Enabled", resourceCulture);
+            }
+        }
+        
         internal static string EWLCodes {
             get {
                 return ResourceManager.GetString("EWLCodes", resourceCulture);
@@ -2854,6 +2920,12 @@ namespace TelreTia.Properties {
         internal static string ExternalOrders {
             get {
                 return ResourceManager.GetString("ExternalOrders", resourceCulture);
+            }
+        }
+        
+        internal static string FieldRequired {
+            get {
+                return ResourceManager.GetString("FieldRequired", resourceCulture);
             }
         }
         
@@ -2964,9 +3036,21 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string FullName {
+            get {
+                return ResourceManager.GetString("FullName", resourceCulture);
+            }
+        }
+        
         internal static string GenerateDatabaseIfNotExist {
             get {
                 return ResourceManager.GetString("GenerateDatabaseIfNotExist", resourceCulture);
+            }
+        }
+        
+        internal static string HazardousWaste {
+            get {
+                return ResourceManager.GetString("HazardousWaste", resourceCulture);
             }
         }
         
@@ -3795,6 +3879,18 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string PartnerGroupID {
+            get {
+                return ResourceManager.GetString("PartnerGroupID", resourceCulture);
+            }
+        }
+        
+        internal static string PartnerID {
+            get {
+                return ResourceManager.GetString("PartnerID", resourceCulture);
+            }
+        }
+        
         internal static string Password {
             get {
                 return ResourceManager.GetString("Password", resourceCulture);
@@ -3824,6 +3920,18 @@ namespace TelreTia.Properties {
             get {
                 object obj = ResourceManager.GetObject("Pencil", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string Permission {
+            get {
+                return ResourceManager.GetString("Permission", resourceCulture);
+            }
+        }
+        
+        internal static string Phone {
+            get {
+                return ResourceManager.GetString("Phone", resourceCulture);
             }
         }
         
@@ -3863,9 +3971,21 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string PostRegionID {
+            get {
+                return ResourceManager.GetString("PostRegionID", resourceCulture);
+            }
+        }
+        
         internal static string Preview {
             get {
                 return ResourceManager.GetString("Preview", resourceCulture);
+            }
+        }
+        
+        internal static string Price {
+            get {
+                return ResourceManager.GetString("Price", resourceCulture);
             }
         }
         
@@ -3934,9 +4054,45 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string PrintTicket {
+            get {
+                return ResourceManager.GetString("PrintTicket", resourceCulture);
+            }
+        }
+        
+        internal static string ProductGroupID {
+            get {
+                return ResourceManager.GetString("ProductGroupID", resourceCulture);
+            }
+        }
+        
+        internal static string ProductID {
+            get {
+                return ResourceManager.GetString("ProductID", resourceCulture);
+            }
+        }
+        
+        internal static string ProductName {
+            get {
+                return ResourceManager.GetString("ProductName", resourceCulture);
+            }
+        }
+        
         internal static string Products {
             get {
                 return ResourceManager.GetString("Products", resourceCulture);
+            }
+        }
+        
+        internal static string ProductTypeID {
+            get {
+                return ResourceManager.GetString("ProductTypeID", resourceCulture);
+            }
+        }
+        
+        internal static string ProfileID {
+            get {
+                return ResourceManager.GetString("ProfileID", resourceCulture);
             }
         }
         
@@ -3960,6 +4116,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string ProjectTypeID {
+            get {
+                return ResourceManager.GetString("ProjectTypeID", resourceCulture);
+            }
+        }
+        
         internal static string ProjectTypes2 {
             get {
                 return ResourceManager.GetString("ProjectTypes2", resourceCulture);
@@ -3970,6 +4132,12 @@ namespace TelreTia.Properties {
             get {
                 object obj = ResourceManager.GetObject("Public_weighing", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string Quantity {
+            get {
+                return ResourceManager.GetString("Quantity", resourceCulture);
             }
         }
         
@@ -4024,6 +4192,12 @@ namespace TelreTia.Properties {
         internal static string RegisterLicense {
             get {
                 return ResourceManager.GetString("RegisterLicense", resourceCulture);
+            }
+        }
+        
+        internal static string RegNo {
+            get {
+                return ResourceManager.GetString("RegNo", resourceCulture);
             }
         }
         
@@ -4199,6 +4373,18 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string TableName {
+            get {
+                return ResourceManager.GetString("TableName", resourceCulture);
+            }
+        }
+        
+        internal static string Tara {
+            get {
+                return ResourceManager.GetString("Tara", resourceCulture);
+            }
+        }
+        
         internal static string Total {
             get {
                 return ResourceManager.GetString("Total", resourceCulture);
@@ -4229,6 +4415,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string TransportZoneID {
+            get {
+                return ResourceManager.GetString("TransportZoneID", resourceCulture);
+            }
+        }
+        
         internal static string TreatementCodes {
             get {
                 return ResourceManager.GetString("TreatementCodes", resourceCulture);
@@ -4251,6 +4443,12 @@ namespace TelreTia.Properties {
         internal static string Unfinish {
             get {
                 return ResourceManager.GetString("Unfinish", resourceCulture);
+            }
+        }
+        
+        internal static string UnitID {
+            get {
+                return ResourceManager.GetString("UnitID", resourceCulture);
             }
         }
         
@@ -4362,9 +4560,39 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string ValidFrom {
+            get {
+                return ResourceManager.GetString("ValidFrom", resourceCulture);
+            }
+        }
+        
+        internal static string ValidTo {
+            get {
+                return ResourceManager.GetString("ValidTo", resourceCulture);
+            }
+        }
+        
         internal static string Value {
             get {
                 return ResourceManager.GetString("Value", resourceCulture);
+            }
+        }
+        
+        internal static string VATNo {
+            get {
+                return ResourceManager.GetString("VATNo", resourceCulture);
+            }
+        }
+        
+        internal static string VehicleGroupID {
+            get {
+                return ResourceManager.GetString("VehicleGroupID", resourceCulture);
+            }
+        }
+        
+        internal static string VehicleID {
+            get {
+                return ResourceManager.GetString("VehicleID", resourceCulture);
             }
         }
         
@@ -4383,6 +4611,12 @@ namespace TelreTia.Properties {
         internal static string VehicleType {
             get {
                 return ResourceManager.GetString("VehicleType", resourceCulture);
+            }
+        }
+        
+        internal static string VehicleTypeID {
+            get {
+                return ResourceManager.GetString("VehicleTypeID", resourceCulture);
             }
         }
         
