@@ -60,6 +60,24 @@ namespace TelreTia.Tests
                 yield return form;
         }
 
+        [System.Runtime.InteropServices.DllImport("libX11")]
+        private static extern IntPtr XOpenDisplay(IntPtr name);
+
+        [System.Runtime.InteropServices.DllImport("libX11")]
+        private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+
+        [System.Runtime.InteropServices.DllImport("libX11")]
+        private static extern int XCloseDisplay(IntPtr display);
+
+        /// <summary>Gives a window the X input focus, as a window manager would when the user clicks it.</summary>
+        public static void Focus(Form form)
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
+            XCloseDisplay(display);
+            Application.DoEvents();
+        }
+
         public void Dispose()
         {
             m_Timer.Stop();

@@ -201,19 +201,19 @@ namespace TelreTia.Common.BusinessObjects
             get
             {
                 if (Status == OrderStatuses.Closed || Status == OrderStatuses.Cancelled)
-                    return "The order is already finished.";
+                    return Properties.Resources.OrderIsFinished;
                 if (BOLibrary.VehicleRequired && VehicleRegNo.Trim().Length == 0)
-                    return "The vehicle is missing.";
+                    return Properties.Resources.VehicleMissing;
                 if (BOLibrary.CustomerRequired && Client.IsNew)
-                    return "The client is missing.";
+                    return Properties.Resources.ClientMissing;
                 if (Lines.Count == 0)
-                    return "The order has no product line.";
+                    return Properties.Resources.NoProductLine;
                 foreach (OrderLine line in Lines)
                 {
                     if (BOLibrary.ProductRequired && line.Product.IsNew)
-                        return "A line has no product.";
+                        return Properties.Resources.ProductMissing;
                     if (!line.IsWeighed)
-                        return "A line lacks a weight.";
+                        return Properties.Resources.WeightMissing;
                 }
                 return null;
             }
@@ -330,7 +330,7 @@ namespace TelreTia.Common.BusinessObjects
         internal void UnClose()
         {
             if (!IsValidToUnClose)
-                throw new InvalidOperationException("The order cannot be opened again.");
+                throw new InvalidOperationException(Properties.Resources.OrderCannotBeOpened);
             this["Status"] = OrderStatuses.Weighted;
             base.Write();
         }

@@ -387,9 +387,13 @@ namespace TelreTia.Common.Editors
             Mailer.Send(support, subject + " - " + Environment.MachineName, Convert.ToString(exception));
         }
 
-        /// <summary>Reads the weighing layouts of the user.</summary>
+        /// <summary>The weighing layout of the user (a layout image name of the Resources).</summary>
+        internal static string OrdersLayout { get; set; }
+
+        /// <summary>Reads the weighing layout the user chose (setting OrdersLayout) for new order editors.</summary>
         public static void LoadOrdersLayouts()
         {
+            OrdersLayout = DBAccess.GetAppSetting("OrdersLayout", "General___Vehicle___Customer___Notes___Multiple_weighings", null, null, CurrentUser).Value;
         }
 
         /// <summary>Schedules the client reports.</summary>

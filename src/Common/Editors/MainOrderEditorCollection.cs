@@ -1,28 +1,34 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
+
+using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.UIControls;
 
 namespace TelreTia.Common.Editors
 {
     /// <summary>
-    /// The order editors open in the main window and the one that is active.
+    /// The order editors open in the main window (documents of the dock manager); the active one is the
+    /// dock manager's active document.
     /// </summary>
     public class MainOrderEditorCollection
     {
         #region - Private members -
 
         private readonly List<MainOrderEditor> m_Editors = new List<MainOrderEditor>();
+        private DockManager m_DockManager;
 
         #endregion
 
         #region - Events -
 
-        /// <summary>Raised when an editor opens or closes.</summary>
+        /// <summary>Raised (sender: the collection) when an editor opens or closes.</summary>
         public event EventHandler OrdersCountChanged;
 
-        /// <summary>Raised with the order when another editor becomes the active one or its order changes.</summary>
+        /// <summary>Raised (sender: the order) when another editor becomes the active one or its order changes.</summary>
         public event EventHandler ActiveOrderChanged;
 
-        /// <summary>Raised with the order when an order is finished.</summary>
+        /// <summary>Raised (sender: the order) when an order is finished.</summary>
         public event EventHandler ActiveOrderFinished;
 
         /// <summary>Raised to show a message in the status bar.</summary>
@@ -44,10 +50,17 @@ namespace TelreTia.Common.Editors
             get { return m_Editors[index]; }
         }
 
-        /// <summary>The active editor, or null.</summary>
+        /// <summary>The editor that is the active document, or null.</summary>
         public MainOrderEditor GetActiveOrderEditor
         {
-            get { return null; }
+            get
+            {
+                IDockContent active = m_DockManager == null ? null : m_DockManager.ActiveDocument;
+                foreach (MainOrderEditor editor in m_Editors)
+                    if (editor.ContentEditor == active)
+                        return editor;
+                return null;
+            }
         }
 
         /// <summary>True when an editor holds unsaved changes.</summary>
@@ -66,29 +79,126 @@ namespace TelreTia.Common.Editors
 
         #region - Public methods -
 
-        /// <summary>Opens an editor for a new order of the current department.</summary>
+        /// <summary>Opens an editor for a new order of the current department (or brings an untouched one to the front).</summary>
         public void AddNewOrder()
         {
-            throw new NotImplementedException();
+            foreach (MainOrderEditor editor in m_Editors)
+            {
+                if (editor.EditedOrder.IsNew && !editor.EditedOrder.IsDirty)
+                {
+                    editor.ContentEditor.Show(m_DockManager);
+                    return;
+                }
+            }
+            Open(new Order());
         }
 
-        /// <summary>Opens an editor for an order (0: a new order).</summary>
-        internal void OpenOrder(int id)
-        {
-            throw new NotImplementedException();
-        }
-
-        /// <summary>Saves every order open.</summary>
+        /// <summary>Saves every order with changes.</summary>
         public void SaveAll()
         {
-            throw new NotImplementedException();
+            foreach (MainOrderEditor editor in new List<MainOrderEditor>(m_Editors))
+                if (editor.EditedOrder.IsDirty)
+                    editor.EditorControl.SaveObject();
         }
 
-        /// <summary>Closes every editor.</summary>
+        /// <summary>Closes every editor, asking first whether to save the orders with changes.</summary>
         public void CloseAll()
         {
+            if (HasDirtyObjects && MessageBox.Show(TelreTia.Properties.Resources.DoYouWantToSaveChanges, "TelreTia", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                SaveAll();
             foreach (MainOrderEditor editor in new List<MainOrderEditor>(m_Editors))
+            {
+                ((OrderEditorForm)editor.ContentEditor).AskToSave = false;
                 editor.ContentEditor.Close();
+            }
+        }
+
+        #endregion
+
+        #region - Internal methods -
+
+        /// <summary>Opens an editor for a saved order, or brings its open editor to the front.</summary>
+        internal void OpenOrder(int id)
+        {
+            foreach (MainOrderEditor editor in m_Editors)
+            {
+                if (editor.EditedOrder.ID == id)
+                {
+                    editor.ContentEditor.Show(m_DockManager);
+                    return;
+                }
+            }
+            Order order = new Order();
+            order.Read(id);
+            Open(order);
+        }
+
+        #endregion
+
+        #region - Private methods -
+
+        private void Open(Order order)
+        {
+            if (m_DockManager != EDLibrary.MainDockManager)
+            {
+                m_DockManager = EDLibrary.MainDockManager;
+                m_DockManager.ActiveDocumentChanged += delegate
+                {
+                    MainOrderEditor active = GetActiveOrderEditor;
+                    if (active != null)
+                        OnActiveOrderChanged(active.EditedOrder);
+                };
+            }
+
+            OrderEditorControlEx control = new OrderEditorControlEx(order);
+            MainOrderEditor editor = new MainOrderEditor { EditorControl = control, ContentEditor = new OrderEditorForm(control) };
+            control.Changed += delegate
+            {
+                RefreshOrderLists();
+                OnActiveOrderChanged(order);
+            };
+            control.Finished += delegate
+            {
+                RefreshOrderLists();
+                if (ActiveOrderFinished != null)
+                    ActiveOrderFinished(order, EventArgs.Empty);
+            };
+            control.Message += delegate (object sender, MessageEventArgs e)
+            {
+                if (ShowMessage != null)
+                    ShowMessage(this, e);
+            };
+            editor.ContentEditor.FormClosed += delegate
+            {
+                m_Editors.Remove(editor);
+                OnOrdersCountChanged();
+            };
+            m_Editors.Add(editor);
+            editor.ContentEditor.Show(m_DockManager, DockState.Document);
+            OnOrdersCountChanged();
+            OnActiveOrderChanged(order);
+            control.SetFocus();
+        }
+
+        private void OnOrdersCountChanged()
+        {
+            if (OrdersCountChanged != null)
+                OrdersCountChanged(this, EventArgs.Empty);
+        }
+
+        private void OnActiveOrderChanged(Order order)
+        {
+            if (ActiveOrderChanged != null)
+                ActiveOrderChanged(order, EventArgs.Empty);
+        }
+
+        /// <summary>Reads the weighings lists again.</summary>
+        private void RefreshOrderLists()
+        {
+            foreach (IDockContent content in m_DockManager.Contents)
+                foreach (Control control in ((Content)content).Controls)
+                    if (control is SelectorControl && ((SelectorControl)control).ObjectType == Editors.Orders)
+                        ((SelectorControl)control).RefreshFindObjects();
         }
 
         #endregion

@@ -653,7 +653,7 @@ namespace TelreTia
             // Media Path
             setting = DBAccess.GetAppSetting("MediaPath", string.Empty, null, BOLibrary.CurrentDepartment);
             if (string.IsNullOrEmpty(setting.Value))
-                setting = DBAccess.GetAppSetting(((ManagerLibrary.ComputerNameInRealEnvironment) + " MediaPath"), (System.Windows.Forms.Application.StartupPath + "\\Media"), null, null);
+                setting = DBAccess.GetAppSetting(((ManagerLibrary.ComputerNameInRealEnvironment) + " MediaPath"), Path.Combine(System.Windows.Forms.Application.StartupPath, "Media"), null, null);
             if (setting.IsNew)
             {
                 setting.IsDirty = true;

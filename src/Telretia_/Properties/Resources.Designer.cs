@@ -2112,6 +2112,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string ClientMissing {
+            get {
+                return ResourceManager.GetString("ClientMissing", resourceCulture);
+            }
+        }
+        
         internal static string CloseAll {
             get {
                 return ResourceManager.GetString("CloseAll", resourceCulture);
@@ -3036,6 +3042,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string FirstWeight {
+            get {
+                return ResourceManager.GetString("FirstWeight", resourceCulture);
+            }
+        }
+        
         internal static string FullName {
             get {
                 return ResourceManager.GetString("FullName", resourceCulture);
@@ -3045,6 +3057,12 @@ namespace TelreTia.Properties {
         internal static string GenerateDatabaseIfNotExist {
             get {
                 return ResourceManager.GetString("GenerateDatabaseIfNotExist", resourceCulture);
+            }
+        }
+        
+        internal static string Haulier {
+            get {
+                return ResourceManager.GetString("Haulier", resourceCulture);
             }
         }
         
@@ -3812,6 +3830,30 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string NoProductLine {
+            get {
+                return ResourceManager.GetString("NoProductLine", resourceCulture);
+            }
+        }
+        
+        internal static string NoStableScale {
+            get {
+                return ResourceManager.GetString("NoStableScale", resourceCulture);
+            }
+        }
+        
+        internal static string Notes {
+            get {
+                return ResourceManager.GetString("Notes", resourceCulture);
+            }
+        }
+        
+        internal static string Notes2 {
+            get {
+                return ResourceManager.GetString("Notes2", resourceCulture);
+            }
+        }
+        
         internal static string NotReady {
             get {
                 return ResourceManager.GetString("NotReady", resourceCulture);
@@ -3846,6 +3888,18 @@ namespace TelreTia.Properties {
         internal static string OrderAlreadyExported {
             get {
                 return ResourceManager.GetString("OrderAlreadyExported", resourceCulture);
+            }
+        }
+        
+        internal static string OrderCannotBeOpened {
+            get {
+                return ResourceManager.GetString("OrderCannotBeOpened", resourceCulture);
+            }
+        }
+        
+        internal static string OrderIsFinished {
+            get {
+                return ResourceManager.GetString("OrderIsFinished", resourceCulture);
             }
         }
         
@@ -4072,6 +4126,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string ProductMissing {
+            get {
+                return ResourceManager.GetString("ProductMissing", resourceCulture);
+            }
+        }
+        
         internal static string ProductName {
             get {
                 return ResourceManager.GetString("ProductName", resourceCulture);
@@ -4093,6 +4153,12 @@ namespace TelreTia.Properties {
         internal static string ProfileID {
             get {
                 return ResourceManager.GetString("ProfileID", resourceCulture);
+            }
+        }
+        
+        internal static string Project {
+            get {
+                return ResourceManager.GetString("Project", resourceCulture);
             }
         }
         
@@ -4288,6 +4354,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string SecondWeight {
+            get {
+                return ResourceManager.GetString("SecondWeight", resourceCulture);
+            }
+        }
+        
         internal static string SecurityDetails {
             get {
                 return ResourceManager.GetString("SecurityDetails", resourceCulture);
@@ -4364,6 +4436,12 @@ namespace TelreTia.Properties {
             get {
                 object obj = ResourceManager.GetObject("syncdata", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static string Supplier {
+            get {
+                return ResourceManager.GetString("Supplier", resourceCulture);
             }
         }
         
@@ -4596,6 +4674,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string VehicleMissing {
+            get {
+                return ResourceManager.GetString("VehicleMissing", resourceCulture);
+            }
+        }
+        
         internal static string VehicleNo {
             get {
                 return ResourceManager.GetString("VehicleNo", resourceCulture);
@@ -4691,6 +4775,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string Weigh {
+            get {
+                return ResourceManager.GetString("Weigh", resourceCulture);
+            }
+        }
+        
         internal static string WeighingLayoutMenu {
             get {
                 return ResourceManager.GetString("WeighingLayoutMenu", resourceCulture);
@@ -4700,6 +4790,12 @@ namespace TelreTia.Properties {
         internal static string WeighingNotExported {
             get {
                 return ResourceManager.GetString("WeighingNotExported", resourceCulture);
+            }
+        }
+        
+        internal static string WeightMissing {
+            get {
+                return ResourceManager.GetString("WeightMissing", resourceCulture);
             }
         }
         
