@@ -1,12 +1,13 @@
 #!/usr/bin/env bash
 # Starts the TelreTia Weighing System with the stand-ins it needs: the SQL Server stand-in (127.0.0.1:1433,
 # data in run/data, login sa / TelreTia1), the Device Manager stand-in (127.0.0.1:8020, weights typed into
-# run/devicemanager.in) and the licence server stand-in (127.0.0.1:8060), each unless it already runs;
+# run/devicemanager.in), the licence server stand-in (127.0.0.1:8060), the mail server stand-in (127.0.0.1:2525,
+# messages in run/mail) and the SMS gateway stand-in (127.0.0.1:2775, messages in run/sms), each unless it already runs;
 # then the program, on an Xvfb display when none is set.
 set -e
 cd "$(dirname "$0")"
 dotnet build src/TelreTia.csproj -nologo -v q >/dev/null
-for project in stubs/SqlServer stubs/DeviceManager stubs/LicenseServer; do dotnet build "$project" -nologo -v q >/dev/null; done
+for project in stubs/SqlServer stubs/DeviceManager stubs/LicenseServer stubs/MailServer stubs/SmsGateway; do dotnet build "$project" -nologo -v q >/dev/null; done
 mkdir -p run
 
 listening() { (exec 3<>"/dev/tcp/127.0.0.1/$1") 2>/dev/null; }
@@ -20,6 +21,12 @@ if ! listening 8020; then
 fi
 if ! listening 8060; then
     nohup dotnet stubs/LicenseServer/bin/Debug/net10.0/LicenseServerStandIn.dll 8060 > run/licenseserver.log 2>&1 &
+fi
+if ! listening 2525; then
+    nohup dotnet stubs/MailServer/bin/Debug/net10.0/MailServerStandIn.dll 2525 run/mail > run/mailserver.log 2>&1 &
+fi
+if ! listening 2775; then
+    nohup dotnet stubs/SmsGateway/bin/Debug/net10.0/SmsGatewayStandIn.dll 2775 run/sms > run/smsgateway.log 2>&1 &
 fi
 sleep 2
 

@@ -77,7 +77,8 @@ namespace TelreTia.Tests
         }
 
         /// <summary>
-        /// Creates a new database from DBStructure.xsd with its initial rows and makes it the program's database.
+        /// Creates a new database from DBStructure.xsd with its initial rows and makes it the program's database (also
+        /// in its settings, as the connection editor saves it).
         /// </summary>
         public string UseNewDatabase()
         {
@@ -85,6 +86,8 @@ namespace TelreTia.Tests
             if (!new TelreTia.Common.DDL.DatabaseManager().Validate(new System.Configuration.ConnectionStringSettings("default", connectionString)))
                 throw new InvalidOperationException("The test database was not created.");
             TelreTia.Common.BusinessObjects.DBAccess.ConnectionString = connectionString;
+            TelreTia.Properties.Settings.Default.UseWS = false;
+            TelreTia.Properties.Settings.Default.DBConnection = "default:" + new TelreTia.Common.Cryptography.Encryptor().Encrypt(connectionString);
             TelreTia.Common.BusinessObjects.DBAccess.UseCachedObjects = false;
             TelreTia.Common.BusinessObjects.DBAccess.UseCachedAppSettings = false;
             TelreTia.Common.BusinessObjects.DBAccess.ClearCaches();

@@ -17,15 +17,25 @@ namespace TelreTia.Common.BusinessObjects
         private static readonly Dictionary<string, HashSet<string>> m_Columns = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
         private static bool m_UseCachedAppSettings;
         private static DataTable m_AppSettings;
+        private static string m_ConnectionString;
 
         #endregion
 
         #region - Public properties -
 
         /// <summary>
-        /// Connection string of the SQL Server database.
+        /// Connection string of the SQL Server database; the cached rows and settings are forgotten when it changes.
         /// </summary>
-        public static string ConnectionString { get; set; }
+        public static string ConnectionString
+        {
+            get { return m_ConnectionString; }
+            set
+            {
+                if (value != m_ConnectionString)
+                    ClearCaches();
+                m_ConnectionString = value;
+            }
+        }
 
         /// <summary>
         /// Address of the web services when the data goes through them.
@@ -167,6 +177,7 @@ namespace TelreTia.Common.BusinessObjects
             lock (m_Columns)
                 m_Columns.Clear();
             m_AppSettings = null;
+            PersistentObject.ClearCaches();
         }
 
         /// <summary>

@@ -116,6 +116,14 @@ namespace TelreTia.Common.BusinessObjects
         }
 
         /// <summary>
+        /// Forgets the cached copies of all rows.
+        /// </summary>
+        internal static void ClearCaches()
+        {
+            m_Cache.Clear();
+        }
+
+        /// <summary>
         /// Forgets the cached copy of the row.
         /// </summary>
         public void ClearCache()

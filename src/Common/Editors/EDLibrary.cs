@@ -19,6 +19,8 @@ namespace TelreTia.Common.Editors
     {
         #region - State and settings -
 
+        private static System.Windows.Forms.Form m_InfoPopup;
+
         /// <summary>The program running.</summary>
         public static TelreTiaApplications CurrentApplication { get; set; }
 
@@ -396,39 +398,57 @@ namespace TelreTia.Common.Editors
             OrdersLayout = DBAccess.GetAppSetting("OrdersLayout", "General___Vehicle___Customer___Notes___Multiple_weighings", null, null, CurrentUser).Value;
         }
 
-        /// <summary>Schedules the client reports.</summary>
+        /// <summary>Starts sending the client reports that were scheduled.</summary>
         public static void SetupAutoRunReport()
         {
+            ScheduledMail.Start();
         }
 
-        /// <summary>Schedules the report of a client.</summary>
+        /// <summary>Schedules a report of a client's finished weighings of the day for the client's contacts.</summary>
         public static void SetupAutoRunReport(Partner client)
         {
-            throw new NotImplementedException();
+            ScheduledMail.AddClientReport(client);
         }
 
-        /// <summary>Schedules the e-mail of an order's ticket.</summary>
+        /// <summary>Schedules the e-mail of an order's ticket (sent by the mail schedule).</summary>
         public static void SetupSendEmailScheduled(Order order)
         {
-            throw new NotImplementedException();
+            ScheduledMail.AddReceipt(order);
         }
 
-        /// <summary>Mails an order's ticket.</summary>
+        /// <summary>
+        /// Mails the ticket of an order (a text template) as an attachment to an address, or to the client and its
+        /// contacts when none is given.
+        /// </summary>
         public static void SendEmailsWithAttchamentFile(Order order, AppSetting templateFile, string emailAddress)
         {
-            throw new NotImplementedException();
+            string text = new OrderPrint(order).PrintPreviewOrder(templateFile.Value, null);
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Ticket " + order.DepRunningNo + ".txt");
+            File.WriteAllText(file, text);
+            MailTicket(order, emailAddress, text, file);
         }
 
-        /// <summary>Sends an order's receipt by SMS.</summary>
+        /// <summary>
+        /// Sends the receipt of an order by SMS (template: setting SMSTemplate) to a phone number, or to the client's.
+        /// </summary>
         public static void SendSMS(Order order, string phoneNumber)
         {
-            throw new NotImplementedException();
+            string phone = string.IsNullOrEmpty(phoneNumber) ? order.Client.Phone : phoneNumber;
+            if (string.IsNullOrEmpty(phone))
+                return;
+            string text = DBAccess.GetAppSetting("SMSTemplate", "{CompanyName} {OrderNo} {Vehicle} {Product} {Net} {Unit}", null, order.Department).Value;
+            foreach (System.Collections.Generic.KeyValuePair<string, object> field in OrderPrint.Fields(order))
+                text = text.Replace("{" + field.Key + "}", Convert.ToString(field.Value));
+            SmsModem.Send(DBAccess.GetAppSetting("SMSModemPort", string.Empty, null, order.Department).Value,
+                DBAccess.GetAppSetting("SMSModemPIN", string.Empty, null, order.Department).Value, phone, text);
         }
 
-        /// <summary>Saves an order's receipt as PDF.</summary>
+        /// <summary>Saves the receipt of an order as PDF (template: PDFTicketsTemplate) into the PDFTicketsPath folder.</summary>
         public static void SavePDFReceipt(Order order)
         {
-            throw new NotImplementedException();
+            Directory.CreateDirectory(BOLibrary.PDFTicketsPath);
+            OrderTicketViewer.Render(order, BOLibrary.PDFTicketsTemplate).ExportDocument(Stimulsoft.Report.StiExportFormat.Pdf,
+                Path.Combine(BOLibrary.PDFTicketsPath, order.DepRunningNo + ".pdf"));
         }
 
         /// <summary>Sends the cash transaction of a paid order to the cash register.</summary>
@@ -439,10 +459,38 @@ namespace TelreTia.Common.Editors
             throw new NotImplementedException();
         }
 
-        /// <summary>Shows an information popup (null closes it).</summary>
+        /// <summary>Shows an information popup over the main window (null closes it).</summary>
         public static void DisplayInfoPopup(string message)
         {
-            throw new NotImplementedException();
+            if (m_InfoPopup != null && !m_InfoPopup.IsDisposed)
+                m_InfoPopup.Close();
+            m_InfoPopup = null;
+            if (message == null)
+                return;
+            m_InfoPopup = new System.Windows.Forms.Form { Text = "TelreTia", Width = 360, Height = 120, TopMost = true, ShowInTaskbar = false, FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow };
+            m_InfoPopup.Controls.Add(new System.Windows.Forms.Label { Text = message, Dock = System.Windows.Forms.DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter });
+            m_InfoPopup.Show(MainDockManager == null ? null : MainDockManager.FindForm());
+        }
+
+        /// <summary>
+        /// Mails a ticket to an address, or to the client and its contacts when none is given; nothing is sent
+        /// without an address.
+        /// </summary>
+        internal static void MailTicket(Order order, string emailAddress, string body, params string[] attachments)
+        {
+            System.Collections.Generic.List<string> recipients = new System.Collections.Generic.List<string>();
+            if (!string.IsNullOrEmpty(emailAddress))
+                recipients.Add(emailAddress);
+            else
+            {
+                if (!string.IsNullOrEmpty(order.Client.Email))
+                    recipients.Add(order.Client.Email);
+                foreach (string contact in order.Client.Contacts)
+                    if (!recipients.Contains(contact))
+                        recipients.Add(contact);
+            }
+            if (recipients.Count > 0)
+                Mailer.Send(string.Join(";", recipients.ToArray()), TelreTia.Properties.Resources.Recipt + " " + order.DepRunningNo + " " + order.VehicleRegNo, body, attachments);
         }
 
         /// <summary>Updates the updater program from the updates address.</summary>

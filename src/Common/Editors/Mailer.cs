@@ -42,7 +42,16 @@ namespace TelreTia.Common.Editors
                 if (user.Length > 0)
                     client.Credentials = new NetworkCredential(user, DBAccess.GetAppSetting("ExchangePassword", string.Empty, null, department).Value);
                 client.EnableSsl = Convert.ToBoolean(DBAccess.GetAppSetting("UseSSL", false, null, department).Value);
-                client.Send(message);
+                try
+                {
+                    client.Send(message);
+                }
+                finally
+                {
+                    // Mono's MailMessage does not close the files of its attachments.
+                    foreach (Attachment attachment in message.Attachments)
+                        attachment.Dispose();
+                }
             }
         }
     }
