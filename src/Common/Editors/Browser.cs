@@ -1,21 +1,33 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 
-using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.UIControls;
 
 namespace TelreTia.Common.Editors
 {
     /// <summary>
-    /// Shows the help of the program.
+    /// Shows a help topic of the program: the file Help\&lt;topic&gt;.rtf shipped beside it (Help.rtf, the contents,
+    /// when no topic is given).
     /// </summary>
     public class Browser : Content
     {
-        /// <summary>A help window with an icon, a title and a topic.</summary>
+        private RichTextBox rtbHelp = new RichTextBox { Dock = DockStyle.Fill, ReadOnly = true, Name = "rtbHelp" };
+
+        /// <summary>A help window with an icon, a title (a Resources name) and a topic.</summary>
         public Browser(Icon icon, string a, string b)
         {
-            throw new NotImplementedException();
+            Controls.Add(rtbHelp);
+            Icon = icon;
+            Name = "Browser";
+            Text = TabText = TelreTia.Properties.Resources.ResourceManager.GetString(a) ?? a;
+            ClientSize = new Size(600, 450);
+            string file = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help"), (string.IsNullOrEmpty(b) ? "Help" : b) + ".rtf");
+            if (File.Exists(file))
+                rtbHelp.LoadFile(file, RichTextBoxStreamType.RichText);
+            else
+                rtbHelp.Text = file;
         }
     }
 }

@@ -1,21 +1,24 @@
-using System;
-using System.Drawing;
-using System.Windows.Forms;
-
-using TelreTia.Common.BusinessObjects;
-using TelreTia.Common.UIControls;
-
 namespace TelreTia.Common.Editors
 {
     /// <summary>
-    /// Shows the changes the business objects recorded.
+    /// Shows the changes the business objects recorded (BOLibrary.TraceChanges), newest first, limited to those whose
+    /// description holds the filter.
     /// </summary>
-    public class ChangesLogViewer : Content
+    public class ChangesLogViewer : EventLogViewer
     {
         /// <summary>The changes log.</summary>
         public ChangesLogViewer()
         {
-            throw new NotImplementedException();
+            HideOnClose = false;
+            Name = "ChangesLogViewer";
+            Text = TabText = TelreTia.Properties.Resources.ChangesLog;
+        }
+
+        /// <summary>The changes, newest first.</summary>
+        internal override string Query(string where)
+        {
+            return "SELECT TOP " + MaximumRows + " ID, ChangeDate AS Date, TableName AS Module, RecordID, Description, UserName, MachineName AS Computer, N'' AS ExtraInfo FROM Changes WHERE "
+                + where + " ORDER BY ID DESC";
         }
     }
 }

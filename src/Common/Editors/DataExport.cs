@@ -1,21 +1,48 @@
 using System;
-using System.Drawing;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Text;
 using System.Windows.Forms;
 
 using TelreTia.Common.BusinessObjects;
-using TelreTia.Common.UIControls;
+using TelreTia.Common.DBEngine;
 
 namespace TelreTia.Common.Editors
 {
     /// <summary>
-    /// Exports the weighings of a period.
+    /// Exports the weighings of a period, as the department's export query (setting ExportSQL) gives them, to a file
+    /// of lines of values separated by ';' under a line of column names.
     /// </summary>
-    public class DataExport : Form
+    public class DataExport : PeriodForm
     {
+        private TextBox txtFile = new TextBox { Width = 250, Name = "txtFile" };
+
         /// <summary>The data export.</summary>
         public DataExport()
+            : base(TelreTia.Properties.Resources.ExportWeighings, true, false)
         {
-            throw new NotImplementedException();
+            txtFile.Text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Weighings.csv");
+            AddField(TelreTia.Properties.Resources.File, txtFile);
+        }
+
+        /// <summary>Writes the period's weighings to the file.</summary>
+        protected override string Run()
+        {
+            string sql = DBAccess.GetAppSetting("ExportSQL", "SELECT * FROM Orders WHERE RecordDeleted = 0", null, BOLibrary.CurrentDepartment).Value;
+            DataTable rows = Engine.GetDataTable("SELECT * FROM (" + sql + ") o WHERE o.OrderDate >= " + DBAccess.Quote(From) + " AND o.OrderDate < " + DBAccess.Quote(To));
+            StringBuilder text = new StringBuilder();
+            foreach (DataColumn column in rows.Columns)
+                text.Append(column.Ordinal == 0 ? string.Empty : ";").Append(column.ColumnName);
+            text.AppendLine();
+            foreach (DataRow row in rows.Rows)
+            {
+                for (int i = 0; i < rows.Columns.Count; i++)
+                    text.Append(i == 0 ? string.Empty : ";").Append(row[i] is IFormattable ? ((IFormattable)row[i]).ToString(null, CultureInfo.InvariantCulture) : Convert.ToString(row[i]));
+                text.AppendLine();
+            }
+            File.WriteAllText(txtFile.Text, text.ToString());
+            return TelreTia.Properties.Resources.Records + ": " + rows.Rows.Count + " - " + txtFile.Text;
         }
     }
 }

@@ -493,10 +493,24 @@ namespace TelreTia.Common.Editors
                 Mailer.Send(string.Join(";", recipients.ToArray()), TelreTia.Properties.Resources.Recipt + " " + order.DepRunningNo + " " + order.VehicleRegNo, body, attachments);
         }
 
-        /// <summary>Updates the updater program from the updates address.</summary>
+        /// <summary>
+        /// Updates the updater program beside the program (TelreTia.Common.Updater.exe) with the one at the updates
+        /// address; when the address cannot be reached the present updater stays, and reports that itself.
+        /// </summary>
         public static void UpdateUpdater(string url)
         {
-            throw new NotImplementedException();
+            string updater = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TelreTia.Common.Updater.exe");
+            try
+            {
+                using (System.Net.WebClient client = new System.Net.WebClient())
+                    client.DownloadFile(url.TrimEnd('/') + "/TelreTia.Common.Updater.exe", updater + ".new");
+            }
+            catch (System.Net.WebException)
+            {
+                return;
+            }
+            File.Copy(updater + ".new", updater, true);
+            File.Delete(updater + ".new");
         }
 
         #endregion

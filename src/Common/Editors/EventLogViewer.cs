@@ -16,7 +16,7 @@ namespace TelreTia.Common.Editors
     {
         #region - Private members -
 
-        private const int MaximumRows = 1000;
+        internal const int MaximumRows = 1000;
         private DataGridView grdEvents;
         private Panel pnlTop;
         private TextBox txtFilter;
@@ -65,9 +65,14 @@ namespace TelreTia.Common.Editors
             string where = "RecordDeleted = 0";
             if (!string.IsNullOrEmpty(Filter))
                 where += " AND Description LIKE " + DBAccess.Quote("%" + Filter + "%");
-            DataTable events = Engine.GetDataTable("SELECT TOP " + MaximumRows + " ID, EventDate AS Date, EventType AS Status, Module, Description, UserName, MachineName AS Computer, ExtraInfo FROM Events WHERE "
-                + where + " ORDER BY ID DESC");
-            grdEvents.DataSource = events;
+            grdEvents.DataSource = Engine.GetDataTable(Query(where));
+        }
+
+        /// <summary>The query of the rows shown, newest first, for the criteria.</summary>
+        internal virtual string Query(string where)
+        {
+            return "SELECT TOP " + MaximumRows + " ID, EventDate AS Date, EventType AS Status, Module, Description, UserName, MachineName AS Computer, ExtraInfo FROM Events WHERE "
+                + where + " ORDER BY ID DESC";
         }
 
         #endregion

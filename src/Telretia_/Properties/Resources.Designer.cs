@@ -2076,9 +2076,21 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string CashRegister {
+            get {
+                return ResourceManager.GetString("CashRegister", resourceCulture);
+            }
+        }
+        
         internal static string ChangePassword {
             get {
                 return ResourceManager.GetString("ChangePassword", resourceCulture);
+            }
+        }
+        
+        internal static string ChangesLog {
+            get {
+                return ResourceManager.GetString("ChangesLog", resourceCulture);
             }
         }
         
@@ -2904,6 +2916,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string Execute {
+            get {
+                return ResourceManager.GetString("Execute", resourceCulture);
+            }
+        }
+        
         internal static string Exit {
             get {
                 return ResourceManager.GetString("Exit", resourceCulture);
@@ -3048,6 +3066,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string From {
+            get {
+                return ResourceManager.GetString("From", resourceCulture);
+            }
+        }
+        
         internal static string FullName {
             get {
                 return ResourceManager.GetString("FullName", resourceCulture);
@@ -3103,6 +3127,12 @@ namespace TelreTia.Properties {
             get {
                 object obj = ResourceManager.GetObject("ICOWebReports", resourceCulture);
                 return ((System.Drawing.Icon)(obj));
+            }
+        }
+        
+        internal static string Import {
+            get {
+                return ResourceManager.GetString("Import", resourceCulture);
             }
         }
         
@@ -4463,6 +4493,12 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string To {
+            get {
+                return ResourceManager.GetString("To", resourceCulture);
+            }
+        }
+        
         internal static string Total {
             get {
                 return ResourceManager.GetString("Total", resourceCulture);
@@ -4484,6 +4520,12 @@ namespace TelreTia.Properties {
         internal static string Trains {
             get {
                 return ResourceManager.GetString("Trains", resourceCulture);
+            }
+        }
+        
+        internal static string TransportFix {
+            get {
+                return ResourceManager.GetString("TransportFix", resourceCulture);
             }
         }
         
