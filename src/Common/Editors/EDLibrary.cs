@@ -4,6 +4,7 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 
+using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.RemoteOrders;
@@ -451,12 +452,25 @@ namespace TelreTia.Common.Editors
                 Path.Combine(BOLibrary.PDFTicketsPath, order.DepRunningNo + ".pdf"));
         }
 
-        /// <summary>Sends the cash transaction of a paid order to the cash register.</summary>
+        /// <summary>
+        /// Sends the cash transaction of a paid order to the cash register of this machine (once): its amount, its
+        /// receipt not printed yet.
+        /// </summary>
         public static void SendNewCashTransaction(Order order)
         {
             if (!BOLibrary.UseCashRegister || order == null || !order.Payment)
                 return;
-            throw new NotImplementedException();
+            CashRegisterTransaction transaction = order.CashRegisterTransaction(ManagerLibrary.ComputerNameInRealEnvironment);
+            if (!transaction.IsNew)
+                return;
+            decimal amount = 0;
+            foreach (OrderLine line in order.Lines)
+                amount += line.GetDecimal("Amount");
+            transaction["OrderID"] = order.ID;
+            transaction["MachineID"] = ManagerLibrary.ComputerNameInRealEnvironment ?? string.Empty;
+            transaction["Amount"] = amount;
+            transaction["ReceiptPrinted"] = false;
+            transaction.Write();
         }
 
         /// <summary>Shows an information popup over the main window (null closes it).</summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.DBEngine;
 using TelreTia.Common.UIControls;
 
 namespace TelreTia.Common.Editors
@@ -116,6 +117,25 @@ namespace TelreTia.Common.Editors
         #endregion
 
         #region - Internal methods -
+
+        /// <summary>
+        /// Opens an editor for a new weighing of an external order: its vehicle, and its client and product when the
+        /// company knows their names.
+        /// </summary>
+        internal void OpenExternalOrder(int id)
+        {
+            ExternalOrder external = new ExternalOrder();
+            external.Read(id);
+            Order order = new Order();
+            string company = " WHERE RecordDeleted = 0 AND CompanyID = " + order.GetInt("CompanyID") + " AND Name = ";
+            order["ExternalOrderID"] = id;
+            order.VehicleRegNo = Convert.ToString(external["VehicleRegNo"]);
+            order["ClientID"] = Engine.ExecuteScalar("SELECT MIN(ID) FROM Partners" + company + DBAccess.Quote(Convert.ToString(external["ClientName"])));
+            OrderLine line = new OrderLine();
+            line["ProductID"] = Engine.ExecuteScalar("SELECT MIN(ID) FROM Products" + company + DBAccess.Quote(Convert.ToString(external["ProductName"])));
+            order.Lines.Add(line);
+            Open(order);
+        }
 
         /// <summary>Opens an editor for a saved order, or brings its open editor to the front.</summary>
         internal void OpenOrder(int id)

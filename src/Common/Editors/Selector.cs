@@ -88,6 +88,11 @@ namespace TelreTia.Common.Editors
                 EDLibrary.EditedOrdersCollections.OpenOrder(id);
                 return;
             }
+            if (list.TableName == "ExternalOrders")
+            {
+                EDLibrary.EditedOrdersCollections.OpenExternalOrder(id);
+                return;
+            }
             using (ObjectEditor editor = new ObjectEditor(list.TableName, id, list.ParentObject, list.FindForm().Text))
             {
                 if (editor.ShowDialog(list.FindForm()) == DialogResult.OK)

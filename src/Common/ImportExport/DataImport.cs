@@ -38,11 +38,20 @@ namespace TelreTia.Common.ImportExport
             btnRun.Text = TelreTia.Properties.Resources.Import;
         }
 
-        /// <summary>Adds the rows of the file to the chosen table; columns the table does not have are left out.</summary>
+        /// <summary>Adds the rows of the file to the chosen table of the current company.</summary>
         protected override string Run()
         {
-            string table = Tables[cboTable.SelectedIndex];
-            string[] lines = File.ReadAllLines(txtFile.Text, Encoding.UTF8);
+            return TelreTia.Properties.Resources.RecordsAffected + ": "
+                + ImportFile(Tables[cboTable.SelectedIndex], txtFile.Text, "CompanyID", BOLibrary.CurrentCompany.ID.ToString());
+        }
+
+        /// <summary>
+        /// Adds the rows of a file (a line of column names, then a line for each row) to a table with the given fixed
+        /// columns and values; columns the table does not have are left out. Returns the number of rows added.
+        /// </summary>
+        internal static int ImportFile(string table, string file, string fixedColumns, string fixedValues)
+        {
+            string[] lines = File.ReadAllLines(file, Encoding.UTF8);
             char separator = lines[0].Contains(";") ? ';' : lines[0].Contains("\t") ? '\t' : ',';
             string[] names = lines[0].Split(separator);
             HashSet<string> columns = DBAccess.ColumnsOf(table);
@@ -52,12 +61,12 @@ namespace TelreTia.Common.ImportExport
                 if (lines[i].Trim().Length == 0)
                     continue;
                 string[] values = lines[i].Split(separator);
-                StringBuilder into = new StringBuilder("CompanyID, RecordDeleted");
-                StringBuilder data = new StringBuilder(BOLibrary.CurrentCompany.ID + ", 0");
+                StringBuilder into = new StringBuilder(fixedColumns + ", RecordDeleted");
+                StringBuilder data = new StringBuilder(fixedValues + ", 0");
                 for (int j = 0; j < names.Length && j < values.Length; j++)
                 {
                     string name = names[j].Trim();
-                    if (!columns.Contains(name) || name == "ID" || name == "CompanyID" || name == "RecordDeleted")
+                    if (!columns.Contains(name) || name == "ID" || name == "RecordDeleted" || (", " + fixedColumns + ",").Contains(", " + name + ","))
                         continue;
                     into.Append(", ").Append(name);
                     data.Append(", ").Append(values[j].Trim().Length == 0 ? "NULL" : DBAccess.Quote(values[j].Trim()));
@@ -65,7 +74,7 @@ namespace TelreTia.Common.ImportExport
                 Engine.ExecuteNonQuery("INSERT INTO " + table + " (" + into + ") VALUES (" + data + ")");
                 count++;
             }
-            return TelreTia.Properties.Resources.RecordsAffected + ": " + count;
+            return count;
         }
     }
 }

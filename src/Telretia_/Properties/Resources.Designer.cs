@@ -2190,6 +2190,18 @@ namespace TelreTia.Properties {
             }
         }
         
+        internal static string CompanySettings_iW8Address_Description {
+            get {
+                return ResourceManager.GetString("CompanySettings_iW8Address_Description", resourceCulture);
+            }
+        }
+        
+        internal static string CompanySettings_iW8Address_Name {
+            get {
+                return ResourceManager.GetString("CompanySettings_iW8Address_Name", resourceCulture);
+            }
+        }
+        
         internal static string CompanySettings_MediaPath_Description {
             get {
                 return ResourceManager.GetString("CompanySettings_MediaPath_Description", resourceCulture);
