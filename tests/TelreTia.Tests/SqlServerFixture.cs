@@ -90,7 +90,6 @@ namespace TelreTia.Tests
             TelreTia.Properties.Settings.Default.DBConnection = "default:" + new TelreTia.Common.Cryptography.Encryptor().Encrypt(connectionString);
             TelreTia.Common.BusinessObjects.DBAccess.UseCachedObjects = false;
             TelreTia.Common.BusinessObjects.DBAccess.UseCachedAppSettings = false;
-            TelreTia.Common.BusinessObjects.DBAccess.ClearCaches();
             return connectionString;
         }
 

@@ -437,9 +437,7 @@ namespace TelreTia.Common.Editors
             string phone = string.IsNullOrEmpty(phoneNumber) ? order.Client.Phone : phoneNumber;
             if (string.IsNullOrEmpty(phone))
                 return;
-            string text = DBAccess.GetAppSetting("SMSTemplate", "{CompanyName} {OrderNo} {Vehicle} {Product} {Net} {Unit}", null, order.Department).Value;
-            foreach (System.Collections.Generic.KeyValuePair<string, object> field in OrderPrint.Fields(order))
-                text = text.Replace("{" + field.Key + "}", Convert.ToString(field.Value));
+            string text = OrderPrint.Fill(DBAccess.GetAppSetting("SMSTemplate", "{CompanyName} {OrderNo} {Vehicle} {Product} {Net} {Unit}", null, order.Department).Value, order);
             SmsModem.Send(DBAccess.GetAppSetting("SMSModemPort", string.Empty, null, order.Department).Value,
                 DBAccess.GetAppSetting("SMSModemPIN", string.Empty, null, order.Department).Value, phone, text);
         }

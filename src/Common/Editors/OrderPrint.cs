@@ -34,8 +34,14 @@ namespace TelreTia.Common.Editors
             string path = TemplatePath(templateFile);
             if (path == null)
                 throw new InvalidOperationException(TelreTia.Properties.Resources.PleaseCheckReceiptSettings);
-            StringBuilder text = new StringBuilder(File.ReadAllText(path));
-            foreach (KeyValuePair<string, object> field in Fields(m_Order))
+            return Fill(File.ReadAllText(path), m_Order);
+        }
+
+        /// <summary>A template whose {Field} placeholders take the order's values.</summary>
+        internal static string Fill(string template, Order order)
+        {
+            StringBuilder text = new StringBuilder(template);
+            foreach (KeyValuePair<string, object> field in Fields(order))
                 text.Replace("{" + field.Key + "}", Convert.ToString(field.Value, CultureInfo.CurrentCulture));
             return text.ToString();
         }

@@ -93,7 +93,7 @@ namespace TelreTia.Common.RemoteOrders
             {
                 foreach (string file in Directory.GetFiles(Folder("ExportPathEx")))
                 {
-                    string table = Array.Find(PrimaryData, name => Path.GetFileName(file).StartsWith(name, StringComparison.OrdinalIgnoreCase));
+                    string table = PrimaryDataTable(file);
                     if (table != null)
                         Take(file, delegate { DataImport.ImportFile(table, file, "CompanyID", Department.Company.ID.ToString()); });
                 }
@@ -126,7 +126,7 @@ namespace TelreTia.Common.RemoteOrders
             {
                 int count = 0;
                 foreach (string file in Directory.GetFiles(Folder("ExportPathEx")))
-                    if (Array.Find(PrimaryData, name => Path.GetFileName(file).StartsWith(name, StringComparison.OrdinalIgnoreCase)) == null)
+                    if (PrimaryDataTable(file) == null)
                         Take(file, delegate
                         {
                             count += DataImport.ImportFile("ExternalOrders", file, "CompanyID, DepartmentID, Processed, SourceFile",
@@ -162,6 +162,12 @@ namespace TelreTia.Common.RemoteOrders
             if (!Directory.Exists(folder))
                 throw new DirectoryNotFoundException(setting + ": \"" + folder + "\"");
             return folder;
+        }
+
+        /// <summary>The table of a primary data file (named after it), or null for an order file.</summary>
+        private static string PrimaryDataTable(string file)
+        {
+            return Array.Find(PrimaryData, name => Path.GetFileName(file).StartsWith(name, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>Reads a file and moves it into the Processed folder beside it.</summary>
