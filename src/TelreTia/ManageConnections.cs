@@ -64,6 +64,12 @@ namespace TelreTia
             }
         }
 
+        /// <summary>True when the data is reached through the web service; else the connection is the SQL server one of the settings.</summary>
+        private bool WebServiceMode
+        {
+            get { return TelreTia.Properties.Settings.Default.UseWS && !string.IsNullOrEmpty(m_WebServiceURL); }
+        }
+
         #endregion
 
         #region - Private methods -
@@ -71,6 +77,13 @@ namespace TelreTia
         private void LoadConnections()
         {
             lvwConnections.Items.Clear();
+            if (!WebServiceMode)
+            {
+                string[] dbConnection = TelreTia.Properties.Settings.Default.DBConnection.Split(new[] { ':' }, 2);
+                if (dbConnection.Length == 2)
+                    lvwConnections.Items.Add(new ListViewItem(dbConnection[0]) { Selected = true, Tag = new ConnectionStringSettings(dbConnection[0], new Encryptor().Decrypt(dbConnection[1]), "System.Data.SqlClient") });
+                return;
+            }
             try
             {
                 using (TelreTia.Connectivity.Connectivity connectivity = new TelreTia.Connectivity.Connectivity())
@@ -94,7 +107,7 @@ namespace TelreTia
         {
             using (ConnectionStringEditor editor = new ConnectionStringEditor(settings))
             {
-                editor._mc = this;
+                if (WebServiceMode) editor._mc = this;
                 if (editor.ShowDialog(this) == DialogResult.OK)
                     LoadConnections();
             }
@@ -124,8 +137,9 @@ namespace TelreTia
         {
             if (lvwConnections.SelectedItems.Count == 0)
                 return;
-            TelreTia.Connectivity.SerializableConnectionString connection = (TelreTia.Connectivity.SerializableConnectionString)lvwConnections.SelectedItems[0].Tag;
-            Edit(new ConnectionStringSettings(connection.Name, new Encryptor().Decrypt(connection.ConnectionString), connection.ProviderName));
+            TelreTia.Connectivity.SerializableConnectionString connection = lvwConnections.SelectedItems[0].Tag as TelreTia.Connectivity.SerializableConnectionString;
+            if (connection == null) Edit((ConnectionStringSettings)lvwConnections.SelectedItems[0].Tag);
+            else Edit(new ConnectionStringSettings(connection.Name, new Encryptor().Decrypt(connection.ConnectionString), connection.ProviderName));
         }
 
         private void btnOK_Click(object sender, EventArgs e)
@@ -135,10 +149,12 @@ namespace TelreTia
                 MessageBox.Show(this, TelreTia.Properties.Resources.msg_no_connection_available, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
-            TelreTia.Properties.Settings.Default.WSConnectivity = m_WebServiceURL;
-            TelreTia.Properties.Settings.Default.WSConnection = lvwConnections.SelectedItems[0].Text;
-            TelreTia.Properties.Settings.Default.UseWS = true;
-            TelreTia.Properties.Settings.Default.Save();
+            if (WebServiceMode)
+            {
+                TelreTia.Properties.Settings.Default.WSConnectivity = m_WebServiceURL;
+                TelreTia.Properties.Settings.Default.WSConnection = lvwConnections.SelectedItems[0].Text;
+                TelreTia.Properties.Settings.Default.Save();
+            }
             DialogResult = DialogResult.OK;
             Close();
         }

@@ -317,7 +317,7 @@ namespace TelreTia
                     }
 
                     Engine.EngineInformation.WebServiceAddress = connectivity.Url.ToLower().Replace("/connectivity.asmx", string.Empty);
-                    if (connectionStrings.Length > 0) Engine.EngineInformation.ConnectionName = connectionStrings[0].Name;
+                    Engine.EngineInformation.ConnectionName = string.IsNullOrEmpty(TelreTia.Properties.Settings.Default.WSConnection) && connectionStrings.Length > 0 ? connectionStrings[0].Name : TelreTia.Properties.Settings.Default.WSConnection;
 
                     #region - Validation and user check -
 

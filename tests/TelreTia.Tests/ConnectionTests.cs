@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Cryptography;
 using TelreTia.Common.DBEngine;
+using TelreTia.Common.Editors;
 using Xunit;
 
 namespace TelreTia.Tests
@@ -19,7 +20,6 @@ namespace TelreTia.Tests
         public ConnectionTests(SqlServerFixture server)
         {
             m_Server = server;
-            AppLibrary.DatabaseStructureFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBStructure.xsd");
         }
 
         private static object Call(Type type, object target, string method, params object[] arguments)
@@ -30,25 +30,67 @@ namespace TelreTia.Tests
             throw new MissingMethodException(type.Name, method);
         }
 
-        [Fact]
-        public void EditorCreatesTheDatabaseAndSavesAConnectionThatStartUpValidates()
+        /// <summary>Types a server, its login, a name and a database into the connection editor and clicks OK, once.</summary>
+        private Func<Form, bool> FillEditor(string name, string database)
         {
-            string connectionString = m_Server.ConnectionString("Editor" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            bool filled = false;
+            SqlConnectionStringBuilder server = new SqlConnectionStringBuilder(m_Server.ConnectionString());
+            return form =>
+            {
+                if (!(form is ConnectionStringEditor) || filled)
+                    return false;
+                filled = true;
+                StartupTests.Field<TextBox>(form, "txtServer").Text = server.DataSource;
+                StartupTests.Field<TextBox>(form, "txtUserID").Text = server.UserID;
+                StartupTests.Field<TextBox>(form, "txtPassword").Text = server.Password;
+                StartupTests.Field<TextBox>(form, "txtName").Text = name;
+                StartupTests.Field<ComboBox>(form, "cboDatabase").Text = database;
+                form.BeginInvoke((Action)(() => Call(typeof(ConnectionStringEditor), form, "btnOK_Click", null, EventArgs.Empty)));
+                return true;
+            };
+        }
+
+        [Fact]
+        public void FirstRunSetupCreatesTheDatabaseAndKeepsTheConnectionAcrossStarts()
+        {
+            string database = "Setup" + Guid.NewGuid().ToString("N").Substring(0, 8);
             TelreTia.Properties.Settings.Default.UseWS = false;
             TelreTia.Properties.Settings.Default.DBConnection = string.Empty;
-            using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
-            using (ConnectionStringEditor editor = new ConnectionStringEditor(new ConnectionStringSettings("Main", connectionString, "System.Data.SqlClient")))
+            TelreTia.Properties.Settings.Default.Save();
+            using (Dialogs dialogs = new Dialogs(DialogResult.Yes) { OtherDialogs = FillEditor("Main", database) })
+            using (EasySetup setup = new EasySetup())
             {
-                Call(typeof(ConnectionStringEditor), editor, "btnOK_Click", null, EventArgs.Empty);
-                Assert.Single(dialogs.Texts);
-                Assert.Contains(TelreTia.Properties.Resources.msg_ask_create_database, dialogs.All);
+                Call(typeof(EasySetup), setup, "btnOK_Click", null, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, setup.DialogResult);
+                Assert.DoesNotContain(TelreTia.Properties.Resources.msg_dbstructurefile_not_set, dialogs.All);
             }
-            string[] saved = TelreTia.Properties.Settings.Default.DBConnection.Split(new[] { ':' }, 2);
+            string[] saved = new TelreTia.Properties.Settings().DBConnection.Split(new[] { ':' }, 2);
             Assert.Equal("Main", saved[0]);
-            SqlConnectionStringBuilder stored = new SqlConnectionStringBuilder(new Encryptor().Decrypt(saved[1]));
-            Assert.Equal(new SqlConnectionStringBuilder(connectionString).InitialCatalog, stored.InitialCatalog);
+            Assert.Equal(database, new SqlConnectionStringBuilder(new Encryptor().Decrypt(saved[1])).InitialCatalog);
             Assert.True((bool)Call(typeof(Program), null, "ValidateDB", "Main"));
             Assert.Equal(3, Engine.GetCount("Units", null));
+        }
+
+        [Fact]
+        public void ManageConnectionsInSqlServerModeSavesTheEditedConnection()
+        {
+            m_Server.UseNewDatabase();
+            string database = "Moved" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (Dialogs dialogs = new Dialogs(DialogResult.Yes) { OtherDialogs = FillEditor("default", database) })
+            using (ManageConnections connections = new ManageConnections(string.Empty))
+            {
+                connections.Show();
+                Application.DoEvents();
+                ListView list = StartupTests.Field<ListView>(connections, "lvwConnections");
+                Assert.Equal("default", list.SelectedItems[0].Text);
+                Call(typeof(ManageConnections), connections, "btnModify_Click", null, EventArgs.Empty);
+                Call(typeof(ManageConnections), connections, "btnOK_Click", null, EventArgs.Empty);
+                Assert.Contains("ConnectionStringEditor", dialogs.All);
+                Assert.DoesNotContain(TelreTia.Properties.Resources.msg_webservice_url_invalid, dialogs.All);
+            }
+            Assert.False(TelreTia.Properties.Settings.Default.UseWS);
+            string[] saved = TelreTia.Properties.Settings.Default.DBConnection.Split(new[] { ':' }, 2);
+            Assert.Equal(database, new SqlConnectionStringBuilder(new Encryptor().Decrypt(saved[1])).InitialCatalog);
         }
 
         [Fact]
@@ -67,34 +109,46 @@ namespace TelreTia.Tests
         }
 
         [Fact]
-        public void WebServiceModeReadsTheDatabaseBehindTheConnection()
+        public void WebServiceLoginUsesTheConnectionAddedInManageConnections()
         {
-            string connectionString = m_Server.UseNewDatabase();
+            string database = "Ws" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (StandIn services = new StandIn("Connectivity", "ConnectivityStandIn", "\"" + Path.Combine(m_Server.DataFolder, "ws" + Guid.NewGuid().ToString("N")) + "\""))
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK))
             {
                 string url = "http://127.0.0.1:" + services.Port + "/Connectivity.asmx";
-                using (TelreTia.Connectivity.Connectivity connectivity = new TelreTia.Connectivity.Connectivity { Url = url })
+                TelreTia.Properties.Settings.Default.UseWS = true;
+                TelreTia.Properties.Settings.Default.WSConnectivity = url;
+                TelreTia.Properties.Settings.Default.WSConnection = string.Empty;
+                EDLibrary.MainDockManager = null;
+                EDLibrary.SplashScreen = new SplashScreen(TelreTiaApplications.TelreTia);
+                Func<Form, bool> fillEditor = FillEditor("Plant", database);
+                bool adding = false;
+                dialogs.OtherDialogs = form =>
                 {
-                    Assert.Empty(connectivity.GetConnectionStrings());
-                    connectivity.SetConnectionString("Plant", "System.Data.SqlClient", new Encryptor().Encrypt(connectionString));
-                    TelreTia.Connectivity.SerializableConnectionString[] connections = connectivity.GetConnectionStrings();
-                    Assert.Single(connections);
-                    Assert.Equal("Plant", connections[0].Name);
-                    Assert.Equal(connectionString, AppLibrary.ConvertToConnectionStringSettingsCollection(connections)["Plant"].ConnectionString);
-                }
-
-                DBAccess.ConnectionString = null;
-                Engine.EngineInformation.WebServiceAddress = url.Replace("/Connectivity.asmx", string.Empty);
-                Engine.EngineInformation.ConnectionName = "Plant";
+                    if (form is Login)
+                        form.DialogResult = DialogResult.Cancel;
+                    else if (!(form is ManageConnections))
+                        return fillEditor(form);
+                    else if (!adding)
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            Call(typeof(ManageConnections), form, "btnAdd_Click", null, EventArgs.Empty);
+                            Call(typeof(ManageConnections), form, "btnOK_Click", null, EventArgs.Empty);
+                        }));
+                    adding = true;
+                    return true;
+                };
                 try
                 {
+                    Assert.True((bool)Call(typeof(Program), null, "DoWSLogin"));
+                    Assert.StartsWith(TelreTia.Properties.Resources.msg_no_connection_available, dialogs.All);
+                    Assert.EndsWith("Login", dialogs.All);
+                    Assert.Equal("Plant", Engine.EngineInformation.ConnectionName);
+
                     GenericCollection departments = new GenericCollection("Departments");
                     departments.Criteria = "RecordDeleted = 0";
                     departments.ReadCollection();
-                    Assert.Equal(1, departments.Count);
                     Assert.Equal("Weighing", ((Department)departments[0]).Name);
-                    Assert.Equal(1, ((Department)departments[0]).Company.ID);
-
                     Activities activity = new Activities();
                     activity.RefNo = 5;
                     activity.Write();
@@ -104,7 +158,8 @@ namespace TelreTia.Tests
                 finally
                 {
                     Engine.EngineInformation.WebServiceAddress = null;
-                    DBAccess.ConnectionString = connectionString;
+                    TelreTia.Properties.Settings.Default.UseWS = false;
+                    DBAccess.ConnectionString = m_Server.ConnectionString(database);
                 }
                 Assert.Equal(1, Engine.GetCount("Activities", "RefNo = 5"));
             }

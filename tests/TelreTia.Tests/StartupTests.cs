@@ -68,7 +68,9 @@ namespace TelreTia.Tests
                 Assert.Contains(TelreTia.Properties.Resources.DoYouWantToCloseApplication, dialogs.All);
                 Assert.True(Engine.Exists("Events", "Description = 'Application stopped'"));
                 Assert.Contains("OrdersView", Convert.ToString(Engine.ExecuteScalar("SELECT UISettings FROM Users WHERE Name = 'admin'")));
-                Assert.Equal(AppLibrary.CurrentDepartment.ID, TelreTia.Properties.Settings.Default.CurrentDepartmentID);
+                TelreTia.Properties.Settings nextStart = new TelreTia.Properties.Settings();
+                Assert.Equal(AppLibrary.CurrentDepartment.ID, nextStart.CurrentDepartmentID);
+                Assert.Equal(main.Width + "," + main.Height, nextStart.Size);
             }
         }
 

@@ -37,7 +37,7 @@ namespace TelreTia
 
         public static DockManager MainDockManager;
 
-        internal static string DatabaseStructureFile;
+        internal static string DatabaseStructureFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DBStructure.xsd");
         internal static AppSetting TemplateFileName;
         internal static AppSetting PrinterName;
         internal static AppSetting TicketCopies;
