@@ -107,7 +107,7 @@ namespace SqlServerStandIn
             foreach (Column column in columns)
             {
                 m_Writer.Write(0u);
-                m_Writer.Write((ushort)0x0001);
+                m_Writer.Write((ushort)0x0009); // nullable, updatability unknown (as SQL Server sends for a plain SELECT)
                 switch (column.Kind)
                 {
                     case ColumnKind.Int: m_Writer.Write((byte)0x26); m_Writer.Write((byte)4); break;

@@ -41,6 +41,13 @@ namespace TelreTia.Tests
             list.RefreshFindObjects();
             Assert.Equal(new[] { "Berg Bygg" }, Names(list.Rows));
 
+            Engine.ExtecuteSQLReturnResult("INSERT INTO CreditLimits (CompanyID, PartnerID, CreditLimit, RecordDeleted) VALUES (1, 1, 5000, 0); "
+                + "INSERT INTO CreditLimits (CompanyID, PartnerID, CreditLimit, RecordDeleted) VALUES (1, 2, 7000, 0)");
+            SelectorControl creditLimits = new SelectorControl(Editors.CreditLimit, m_First, true) { FindText = "bygg" };
+            creditLimits.RefreshFindObjects();
+            Assert.Equal(7000m, Convert.ToDecimal(creditLimits.Rows.Rows[0]["CreditLimit"]));
+            Assert.Equal(1, creditLimits.Rows.Rows.Count);
+
             list.ParentObject = m_Second;
             list.FindText = string.Empty;
             list.RefreshFindObjects();
@@ -55,6 +62,8 @@ namespace TelreTia.Tests
         [Fact]
         public void EditorRefusesAnEmptyRequiredFieldAndStoresTheRow()
         {
+            BOLibrary.CurrentMU = new Unit();
+            BOLibrary.CurrentMU.Read(2);
             using (Dialogs dialogs = new Dialogs())
             using (ObjectEditor editor = new ObjectEditor("Vehicles", 0, m_First, "Vehicles"))
             {
@@ -62,49 +71,103 @@ namespace TelreTia.Tests
                 Assert.Contains(TelreTia.Properties.Resources.RegNo, dialogs.All);
 
                 editor.Field("RegNo").Text = "AB 12345";
-                editor.Field("Tara").Text = (12500.5m).ToString(System.Globalization.CultureInfo.CurrentCulture);
+                editor.Field("Tara").Text = (14.5m).ToString(System.Globalization.CultureInfo.CurrentCulture);
                 Assert.True(editor.SaveObject());
             }
             DataTable vehicles = Engine.GetDataTable("SELECT * FROM Vehicles WHERE RecordDeleted = 0");
             Assert.Equal(1, vehicles.Rows.Count);
             Assert.Equal("AB 12345", vehicles.Rows[0]["RegNo"]);
-            Assert.Equal(12500.5m, Convert.ToDecimal(vehicles.Rows[0]["Tara"]));
+            Assert.Equal(14500m, Convert.ToDecimal(vehicles.Rows[0]["Tara"]));
             Assert.Equal(1, Convert.ToInt32(vehicles.Rows[0]["CompanyID"]));
+            using (ObjectEditor editor = new ObjectEditor("Vehicles", Convert.ToInt32(vehicles.Rows[0]["ID"]), m_First, "Vehicles"))
+                Assert.Equal((14.5m).ToString(System.Globalization.CultureInfo.CurrentCulture), editor.Field("Tara").Text);
+        }
+
+        /// <summary>Opens a list as its menu item does, in a main window's dock manager.</summary>
+        private static SelectorControl OpenList(Editors editor)
+        {
+            if (AppLibrary.MainDockManager == null || AppLibrary.MainDockManager.IsDisposed)
+            {
+                Form host = new Form();
+                AppLibrary.MainDockManager = new DockManager();
+                host.Controls.Add(AppLibrary.MainDockManager);
+            }
+            int before = AppLibrary.MainDockManager.Contents.Count;
+            AppLibrary.ShowSelector(editor);
+            if (AppLibrary.MainDockManager.Contents.Count == before)
+                return null;
+            return (SelectorControl)((Content)AppLibrary.MainDockManager.Contents[before]).Controls[0];
+        }
+
+        /// <summary>Opens a row of a list (-1: Add) as the user does, fills its editor and clicks OK.</summary>
+        private static void EditRow(SelectorControl list, int row, Action<ObjectEditor> fill)
+        {
+            bool filled = false;
+            using (new Dialogs
+            {
+                OtherDialogs = form =>
+                {
+                    if (!(form is ObjectEditor) || filled)
+                        return false;
+                    filled = true;
+                    fill((ObjectEditor)form);
+                    form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+                    return true;
+                }
+            })
+            {
+                DataGridView grid = StartupTests.Field<DataGridView>(list, "grdObjects");
+                if (row >= 0)
+                    grid.CurrentCell = grid.Rows[row].Cells[1];
+                WeighingTests.Invoke(list, row < 0 ? "btnNew_Click" : "btnOpen_Click", null, EventArgs.Empty);
+            }
         }
 
         [Fact]
-        public void NewPasswordOfAUserIsTheOneLoginAccepts()
+        public void ListsWithoutACompanyOpenFromTheirMenuItems()
         {
-            using (ObjectEditor editor = new ObjectEditor("Users", 1, null, "Users"))
-            {
-                editor.Field("Password").Text = "s3cret";
-                Assert.True(editor.SaveObject());
-            }
+            AppLibrary.MainDockManager = null;
+            AppLibrary.CurrentCompany = m_First;
+            Assert.Equal(3, OpenList(Editors.UnitEditor).Rows.Rows.Count);
+            Assert.Equal(2, OpenList(Editors.CompanyEditor).Rows.Rows.Count);
+            Assert.Equal(new[] { "Administrators" }, Names(OpenList(Editors.ProfileEditor).Rows));
+            Assert.Empty(OpenList(Editors.ModuleEditor).Rows.Rows);
+            SelectorControl externalOrders = OpenList(Editors.ExternalOrderViewer);
+            Assert.Empty(externalOrders.Rows.Rows);
+            Assert.True(externalOrders.Visible);
+            Assert.False(StartupTests.Field<Button>(externalOrders, "btnNew").Visible);
+
+            SelectorControl users = OpenList(Editors.UserEditor);
+            EditRow(users, 0, editor => editor.Field("Password").Text = "s3cret");
             Login login = new Login("default");
             Assert.False(login.ValidateUser("admin", "admin"));
             Assert.True(login.ValidateUser("admin", "s3cret"));
+            AppLibrary.MainDockManager = null;
         }
 
         [Fact]
-        public void ProfileWithoutThePermissionCannotOpenTheList()
+        public void ReadOnlyProfileOpensItsListsWithoutSaving()
         {
-            Engine.ExtecuteSQLReturnResult("INSERT INTO Profiles (Name, RecordDeleted) VALUES (N'Operators', 0)");
-            using (ObjectEditor profile = new ObjectEditor("Profiles", 2, null, "Profiles"))
+            AppLibrary.MainDockManager = null;
+            AppLibrary.CurrentCompany = m_First;
+            SelectorControl profiles = OpenList(Editors.ProfileEditor);
+            EditRow(profiles, -1, profile =>
             {
-                DataGridView permissions = (DataGridView)profile.Controls.Find("grdPermissions", true)[0];
-                foreach (DataGridViewRow row in permissions.Rows)
+                profile.Field("Name").Text = "Operators";
+                foreach (DataGridViewRow row in ((DataGridView)profile.Controls.Find("grdPermissions", true)[0]).Rows)
                     if ((Editors)row.Tag == Editors.Vehicle)
                         row.Cells["Permission"].Value = Permissions.ReadOnly.ToString();
-                Assert.True(profile.SaveObject());
-            }
-            using (ObjectEditor user = new ObjectEditor("Users", 0, null, "Users"))
+            });
+            Assert.Equal(new[] { "Administrators", "Operators" }, Names(profiles.Rows));
+            EditRow(OpenList(Editors.UserEditor), -1, user =>
             {
                 user.Field("Name").Text = "operator";
                 user.Field("Password").Text = "op";
                 ((ComboBox)user.Field("ProfileID")).SelectedIndex = 2;
+                Assert.Equal("Operators", user.Field("ProfileID").Text);
                 ((CheckedListBox)user.Controls.Find("lstDepartments", true)[0]).SetItemChecked(0, true);
-                Assert.True(user.SaveObject());
-            }
+            });
+            Engine.ExtecuteSQLReturnResult("INSERT INTO Vehicles (CompanyID, RegNo, RecordDeleted) VALUES (1, N'AB 12345', 0)");
 
             Department department = new Department();
             department.Read(1);
@@ -113,20 +176,32 @@ namespace TelreTia.Tests
             EDLibrary.CurrentUser.Read(2);
             Assert.Equal(Permissions.ReadOnly, EDLibrary.GetPermission(Editors.TransportEditor));
             Assert.Equal(Permissions.Nothing, EDLibrary.GetPermission(Editors.ClientEditor));
+            Assert.Null(OpenList(Editors.ClientEditor));
 
-            using (Form host = new Form())
+            SelectorControl vehicles = OpenList(Editors.TransportEditor);
+            Assert.False(vehicles.CanChange);
+            EditRow(vehicles, 0, editor =>
             {
-                DockManager dockManager = new DockManager();
-                host.Controls.Add(dockManager);
-                AppLibrary.MainDockManager = dockManager;
-                AppLibrary.CurrentCompany = m_First;
-                AppLibrary.ShowSelector(Editors.ClientEditor);
-                Assert.Equal(0, dockManager.Contents.Count);
-                AppLibrary.ShowSelector(Editors.TransportEditor);
-                Assert.Equal(1, dockManager.Contents.Count);
-                AppLibrary.MainDockManager = null;
-            }
+                Assert.True(editor.ReadOnly);
+                editor.Field("RegNo").Text = "CHANGED";
+                editor.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Equal(0, Engine.GetCount("Vehicles", "RegNo = N'CHANGED'"));
+            AppLibrary.MainDockManager = null;
             EDLibrary.CurrentUser = null;
+        }
+
+        [Fact]
+        public void InventoryStoresACountedQuantity()
+        {
+            Engine.ExtecuteSQLReturnResult("INSERT INTO Storages (CompanyID, RefNo, Name, Quantity, RecordDeleted) VALUES (1, 1, N'Silo 1', 10, 0)");
+            using (InventoryDefinition inventory = new InventoryDefinition())
+            {
+                inventory.Show();
+                StartupTests.Field<DataGridView>(inventory, "grdStorages").Rows[0].Cells["Quantity"].Value = 125m;
+                WeighingTests.Invoke(inventory, "btnSave_Click", null, EventArgs.Empty);
+            }
+            Assert.Equal(125m, Convert.ToDecimal(Engine.ExecuteScalar("SELECT Quantity FROM Storages WHERE RefNo = 1")));
         }
 
         private static string[] Names(DataTable rows)

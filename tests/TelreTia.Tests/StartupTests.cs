@@ -63,6 +63,9 @@ namespace TelreTia.Tests
                 Assert.True(Field<ToolStripMenuItem>(main, "usersToolStripMenuItem").Enabled);
                 Assert.True(Engine.Exists("Events", "Description = 'Application started'"));
 
+                WeighingTests.Invoke(weighings, "btnNew_Click", null, EventArgs.Empty);
+                Assert.True(EDLibrary.EditedOrdersCollections.GetActiveOrderEditor.EditedOrder.IsNew);
+
                 main.Close();
                 Application.DoEvents();
                 Assert.Contains(TelreTia.Properties.Resources.DoYouWantToCloseApplication, dialogs.All);

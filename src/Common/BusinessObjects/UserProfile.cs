@@ -17,5 +17,11 @@ namespace TelreTia.Common.BusinessObjects
         {
             get { return GetString("Name"); }
         }
+
+        /// <summary>The name shown in lists.</summary>
+        public override string ToString()
+        {
+            return Name ?? string.Empty;
+        }
     }
 }

@@ -46,6 +46,7 @@ namespace TelreTia.Common.Editors
         internal void SaveQuantities()
         {
             grdStorages.EndEdit();
+            BindingContext[Storages].EndCurrentEdit();
             foreach (DataRow row in Storages.Rows)
                 if (row.RowState == DataRowState.Modified)
                     Engine.ExecuteNonQuery("UPDATE Storages SET Quantity = " + DBAccess.Quote(row["Quantity"] == DBNull.Value ? null : row["Quantity"]) + " WHERE ID = " + row["ID"]);

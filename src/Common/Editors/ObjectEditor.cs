@@ -66,6 +66,13 @@ namespace TelreTia.Common.Editors
             get { return m_Object; }
         }
 
+        /// <summary>When set, the row is shown but cannot be saved (a list the user may only read).</summary>
+        internal bool ReadOnly
+        {
+            get { return !btnOK.Enabled; }
+            set { btnOK.Enabled = !value; }
+        }
+
         /// <summary>The field of a column.</summary>
         internal Control Field(string column)
         {
@@ -91,6 +98,8 @@ namespace TelreTia.Common.Editors
             }
             foreach (KeyValuePair<string, Control> each in m_Fields)
                 m_Object[each.Key] = ValueOf(m_Schema.Columns[each.Key].DataType, each.Value);
+            if (m_Fields.ContainsKey("Tara") && m_Object["Tara"] != null)
+                m_Object["Tara"] = Convert.ToDecimal(m_Object["Tara"]) * WeightFactor;
             if (m_Object.IsNew && m_Schema.Columns.Contains("CompanyID") && m_Parent != null)
                 m_Object["CompanyID"] = m_Parent is Department ? ((Department)m_Parent).Company.ID : m_Parent.ID;
             m_Object.Write();
@@ -104,6 +113,12 @@ namespace TelreTia.Common.Editors
         #endregion
 
         #region - Private methods -
+
+        /// <summary>The grams in one weighing unit: weights are typed and shown in that unit and stored in grams.</summary>
+        private static decimal WeightFactor
+        {
+            get { return BOLibrary.CurrentMU == null ? 1 : BOLibrary.CurrentMU.BaseFactor; }
+        }
 
         private static string LabelOf(string column)
         {
@@ -136,6 +151,8 @@ namespace TelreTia.Common.Editors
                 field = new DateTimePicker { Value = value == null ? DateTime.Today : Convert.ToDateTime(value), Width = 220 };
             else
             {
+                if (column.ColumnName == "Tara" && value != null)
+                    value = (Convert.ToDecimal(value) / WeightFactor).ToString("G29", CultureInfo.CurrentCulture);
                 field = new TextBox { Width = 220, Text = Convert.ToString(value, CultureInfo.CurrentCulture) };
                 if (column.ColumnName == "Password")
                     ((TextBox)field).PasswordChar = '*';

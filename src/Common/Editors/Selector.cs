@@ -85,7 +85,10 @@ namespace TelreTia.Common.Editors
         {
             if (list.TableName == "Orders")
             {
-                EDLibrary.EditedOrdersCollections.OpenOrder(id);
+                if (id == 0)
+                    EDLibrary.EditedOrdersCollections.AddNewOrder();
+                else
+                    EDLibrary.EditedOrdersCollections.OpenOrder(id);
                 return;
             }
             if (list.TableName == "ExternalOrders")
@@ -95,6 +98,7 @@ namespace TelreTia.Common.Editors
             }
             using (ObjectEditor editor = new ObjectEditor(list.TableName, id, list.ParentObject, list.FindForm().Text))
             {
+                editor.ReadOnly = !list.CanChange;
                 if (editor.ShowDialog(list.FindForm()) == DialogResult.OK)
                     list.RefreshFindObjects();
             }

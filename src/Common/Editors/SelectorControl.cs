@@ -94,6 +94,9 @@ namespace TelreTia.Common.Editors
         /// <summary>When set, rows cannot be added or deleted from the list.</summary>
         internal bool ReadOnlyList { get; set; }
 
+        /// <summary>True when the user may add, change and delete the rows of the list.</summary>
+        internal bool CanChange { get; private set; }
+
         /// <summary>The text to find.</summary>
         internal string FindText
         {
@@ -111,7 +114,7 @@ namespace TelreTia.Common.Editors
         public void RefreshFindObjects()
         {
             List<string> criteria = new List<string> { "RecordDeleted = 0" };
-            if (m_ParentObject is Company && !m_ParentObject.IsNew)
+            if (m_ParentObject is Company && !m_ParentObject.IsNew && m_Definition.Parent == SelectorDefinition.ParentKinds.Company)
                 criteria.Add("CompanyID = " + m_ParentObject.ID);
             if (m_ParentObject is Department && !m_ParentObject.IsNew)
                 criteria.Add("DepartmentID = " + m_ParentObject.ID);
@@ -125,6 +128,8 @@ namespace TelreTia.Common.Editors
                 foreach (string column in DBAccess.ColumnsOf(m_Definition.Table))
                     if (Array.IndexOf(new[] { "Name", "RegNo", "RefNo", "DepRunningNo", "VehicleRegNo", "ClientName", "City", "Email", "FullName" }, column) >= 0)
                         any.Add(column + " LIKE " + DBAccess.Quote("%" + find + "%"));
+                    else if (column == "PartnerID")
+                        any.Add("PartnerID IN (SELECT ID FROM Partners WHERE Name LIKE " + DBAccess.Quote("%" + find + "%") + ")");
                 if (any.Count > 0)
                     criteria.Add("(" + string.Join(" OR ", any.ToArray()) + ")");
             }
@@ -149,7 +154,9 @@ namespace TelreTia.Common.Editors
         {
             Permissions permission = EDLibrary.GetPermission(m_ObjectType);
             bool canChange = permission == Permissions.Modify || permission == Permissions.FullControl;
-            btnNew.Enabled = btnDelete.Enabled = canChange && !ReadOnlyList && !(m_Definition.Table == "Orders" && EDLibrary.LicenseOnHold);
+            CanChange = canChange && !ReadOnlyList && !(m_Definition.Table == "Orders" && EDLibrary.LicenseOnHold);
+            btnNew.Enabled = btnDelete.Enabled = CanChange;
+            btnNew.Visible = m_Definition.Table != "ExternalOrders";
             btnOpen.Enabled = btnFind.Enabled = txtFind.Enabled = permission != Permissions.Nothing;
         }
 
