@@ -210,6 +210,8 @@ namespace TelreTia
                         else
                             PrintOrder(m_CurrentOrder, false);
                         break;
+                    case OrderStatuses.Active:
+                    case OrderStatuses.Last:
                     case OrderStatuses.Incomplete:
                     case OrderStatuses.WeightedFromTerminal:
                         if (EDLibrary.LabelPrinterActivated)
@@ -266,6 +268,8 @@ namespace TelreTia
                         PrintOrder(m_CurrentOrder, !isScheduled);
                     }
                     break;
+                case OrderStatuses.Active:
+                case OrderStatuses.Last:
                 case OrderStatuses.Incomplete:
                 case OrderStatuses.WeightedFromTerminal:
                     if (EDLibrary.LabelPrinterActivated)

@@ -375,6 +375,7 @@ namespace TelreTia
             AppSetting defaultPrinter = DBAccess.GetAppSetting("PrinterName", string.Empty, null, null, EDLibrary.CurrentUser);
             defaultPrinter.Value = tscSelectedPrinter.Text;
             defaultPrinter.Write();
+            AppLibrary.PrinterName = defaultPrinter;
             tsddSettings.HideDropDown();
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;
@@ -116,7 +117,7 @@ namespace TelreTia.Tests
                 terminal.Type("payment 74.50");
                 PaymentLibrary.CardPaymentDevice.COMPort = "127.0.0.1:" + terminal.Port;
                 PaymentLibrary.CardPaymentDevice.StartCommunication("SWS_R5");
-                PaymentLibrary.CardPaymentDevice.StopCommunication();
+                PaymentLibrary.Initialize(CardPaymentDevices.Baxi);
             }
             PaymentLibrary.CardPaymentDevice.StartCommunication("SWS_R5");
             DataTable events = Engine.GetDataTable("SELECT EventType, Description FROM Events ORDER BY ID");
@@ -126,13 +127,19 @@ namespace TelreTia.Tests
         }
 
         [Fact]
-        public void PaidWeighingIsSentToTheCashRegisterOnce()
+        public void WeighingMarkedPaidIsSentToTheCashRegisterOnceAtItsPrice()
         {
             Order order = ClosedOrder();
-            Engine.ExecuteNonQuery("UPDATE Orders SET Payment = 1 WHERE ID = " + order.ID + "; UPDATE OrderLines SET Amount = 240 WHERE OrderID = " + order.ID);
-            order = new Order();
-            order.Read(Convert.ToInt32(Engine.ExecuteScalar("SELECT MAX(ID) FROM Orders")));
+            Engine.ExecuteNonQuery("UPDATE Orders SET Status = 1 WHERE ID = " + order.ID + "; UPDATE Products SET Price = 12, UnitID = 3");
+            order.Read(order.ID);
             BOLibrary.UseCashRegister = true;
+            using (OrderEditorControlEx editor = new OrderEditorControlEx(order))
+            {
+                CheckBox paid = (CheckBox)editor.Controls.Find("chkPayment", true)[0];
+                paid.Checked = true;
+                Assert.True(editor.SaveObject());
+            }
+            order.Read(order.ID);
             EDLibrary.SendNewCashTransaction(order);
             EDLibrary.SendNewCashTransaction(order);
             BOLibrary.UseCashRegister = false;
@@ -141,6 +148,31 @@ namespace TelreTia.Tests
             Assert.Equal(1, transactions.Rows.Count);
             Assert.Equal(240m, Convert.ToDecimal(transactions.Rows[0]["Amount"]));
             Assert.True(order.CashRegisterTransaction(TelreTia.Common.AppManagement.ManagerLibrary.ComputerNameInRealEnvironment).CanPrintReceipt);
+        }
+
+        [Fact]
+        public void ExternalOrderWeighedAtTheDeskIsMarkedDone()
+        {
+            AppLibrary.CurrentDepartment = Department(ExportTypes.FileInFileOutGeneric);
+            Engine.ExecuteNonQuery("INSERT INTO ExternalOrders (DepartmentID, RefNo, ClientName, ProductName, VehicleRegNo, Processed, RecordDeleted) "
+                + "VALUES (1, N'PO-9', N'Acme Gravel', N'Sand', N'ERP-77', 0, 0)");
+            EDLibrary.CurrentUser = new User();
+            EDLibrary.CurrentUser.Read(1);
+            EDLibrary.SplashScreen = new SplashScreen(TelreTiaApplications.TelreTia);
+            using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
+            {
+                MainForm main = new MainForm();
+                main.Show();
+                EDLibrary.EditedOrdersCollections.OpenExternalOrder(Convert.ToInt32(Engine.ExecuteScalar("SELECT MAX(ID) FROM ExternalOrders")));
+                Order order = EDLibrary.EditedOrdersCollections.GetActiveOrderEditor.EditedOrder;
+                order.Lines[0]["FirstWeight"] = 31000000m;
+                order.Lines[0]["SecondWeight"] = 11000000m;
+                WeighingTests.Invoke(main, "tsbSaveOrder_Click", null, EventArgs.Empty);
+                Assert.Equal(OrderStatuses.Closed, order.Status);
+                main.Close();
+            }
+            Assert.Equal((int)ProcessStates.Done, Convert.ToInt32(Engine.ExecuteScalar("SELECT Processed FROM ExternalOrders WHERE RefNo = N'PO-9'")));
+            Assert.True(File.Exists(Path.Combine(m_Folder, "out", Convert.ToString(Engine.ExecuteScalar("SELECT MAX(DepRunningNo) FROM Orders")) + ".csv")));
         }
 
         [Fact]

@@ -105,6 +105,36 @@ namespace TelreTia.Tests
         }
 
         [Fact]
+        public void PrinterChosenInTheToolbarTakesTheNextTicket()
+        {
+            Engine.ExtecuteSQLReturnResult("INSERT INTO AppSettings (Name, Value, UserID, RecordDeleted) VALUES (N'PrinterName', N'PDF', 1, 0)");
+            using (new Dialogs())
+            {
+                MainForm main = Main(false);
+                ToolStripComboBox printers = StartupTests.Field<ToolStripComboBox>(main, "tscSelectedPrinter");
+                printers.Items.Add("Office");
+                printers.SelectedItem = "Office";
+            }
+            Assert.Equal("Office", AppLibrary.PrinterName.Value);
+        }
+
+        [Fact]
+        public void PrintOnAnOpenOrderPrintsItsLabelOnTheLabelPrinter()
+        {
+            Engine.ExtecuteSQLReturnResult("INSERT INTO Vehicles (CompanyID, RegNo, RecordDeleted) VALUES (1, N'AB-12-CD', 0); UPDATE Orders SET Status = 1, VehicleID = 1 WHERE ID = 1");
+            Setting("LabelPrintStatus", "1");
+            Setting("LabelTemplate", "Templates/Receipt.txt");
+            Setting("LabelPrinterName", "Label printer");
+            using (Dialogs dialogs = new Dialogs())
+            {
+                MainForm main = Main(false);
+                Assert.True(main.LabelPrinterActivated(m_Order));
+                WeighingTests.Invoke(main, "tsbPrintOrder_Click", null, EventArgs.Empty);
+                Assert.Equal(TelreTia.Properties.Resources.PleaseCheckPrinterSettings, dialogs.All);
+            }
+        }
+
+        [Fact]
         public void ReceiptIsMailedToTheClientOrToAnAddressAskedWithShiftAndABadAddressIsRefused()
         {
             using (StandIn mailServer = new StandIn("MailServer", "MailServerStandIn", "\"" + m_Folder + "\""))

@@ -130,6 +130,30 @@ namespace TelreTia.Tests
         }
 
         [Fact]
+        public void WeighingLayoutChosenShapesTheNextOrderEditor()
+        {
+            using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
+            {
+                MainForm main = new MainForm();
+                main.Show();
+                Application.DoEvents();
+                Invoke(main, "tsmOrderWindows_Click", null, EventArgs.Empty);
+                OrderEditorDockForm layouts = null;
+                foreach (TelreTia.Common.UIControls.IDockContent content in AppLibrary.MainDockManager.Contents)
+                    layouts = content as OrderEditorDockForm ?? layouts;
+                Assert.Equal(EDLibrary.OrdersLayout, layouts.SelectedLayout);
+                Find<ListBox>(layouts, "lstLayouts").SelectedItem = "General - Vehicle - Customer - Project - Supplier - Notes - Multiple weighings";
+                Invoke(layouts, "btnSave_Click", null, EventArgs.Empty);
+
+                Invoke(main, "tsbAddOrder_Click", null, EventArgs.Empty);
+                OrderEditorControlEx editor = EDLibrary.EditedOrdersCollections.GetActiveOrderEditor.EditorControl;
+                Assert.True(Find<ComboBox>(editor, "cboSupplier").Visible);
+                Assert.False(Find<ComboBox>(editor, "cboHaulier").Visible);
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void IncompleteOrderIsNotFinished()
         {
             using (Dialogs dialogs = new Dialogs(DialogResult.Yes))

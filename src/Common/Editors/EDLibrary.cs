@@ -451,8 +451,8 @@ namespace TelreTia.Common.Editors
         }
 
         /// <summary>
-        /// Sends the cash transaction of a paid order to the cash register of this machine (once): its amount, its
-        /// receipt not printed yet.
+        /// Sends the cash transaction of a paid order to the cash register of this machine (once): its amount, priced as
+        /// Recalculate prices does, its receipt not printed yet.
         /// </summary>
         public static void SendNewCashTransaction(Order order)
         {
@@ -461,12 +461,11 @@ namespace TelreTia.Common.Editors
             CashRegisterTransaction transaction = order.CashRegisterTransaction(ManagerLibrary.ComputerNameInRealEnvironment);
             if (!transaction.IsNew)
                 return;
-            decimal amount = 0;
-            foreach (OrderLine line in order.Lines)
-                amount += line.GetDecimal("Amount");
+            RecalcPricesEx.Recalculate("o.ID = " + order.ID);
+            object amount = Engine.ExecuteScalar("SELECT SUM(Amount) FROM OrderLines WHERE RecordDeleted = 0 AND OrderID = " + order.ID);
             transaction["OrderID"] = order.ID;
             transaction["MachineID"] = ManagerLibrary.ComputerNameInRealEnvironment ?? string.Empty;
-            transaction["Amount"] = amount;
+            transaction["Amount"] = amount == null || amount == DBNull.Value ? 0m : Convert.ToDecimal(amount);
             transaction["ReceiptPrinted"] = false;
             transaction.Write();
         }

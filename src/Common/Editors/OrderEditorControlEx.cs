@@ -35,6 +35,7 @@ namespace TelreTia.Common.Editors
         private TextBox txtNet;
         private TextBox txtNotes;
         private TextBox txtNotes2;
+        private CheckBox chkPayment;
         private Button btnWeigh;
 
         #endregion
@@ -199,6 +200,7 @@ namespace TelreTia.Common.Editors
                 Fill(cboProduct, "Products", company, m_Order.Lines[0].GetInt("ProductID"));
                 txtNotes.Text = m_Order.Notes;
                 txtNotes2.Text = m_Order.GetString("Notes2") ?? string.Empty;
+                chkPayment.Checked = m_Order.Payment;
                 ShowWeights();
                 bool open = m_Order.Status != OrderStatuses.Closed && m_Order.Status != OrderStatuses.Cancelled;
                 foreach (Control field in pnlFields.Controls)
@@ -210,6 +212,7 @@ namespace TelreTia.Common.Editors
                 ShowRow(cboHaulier, layout.Contains("Haulier"));
                 ShowRow(cboProject, layout.Contains("Project"));
                 ShowRow(txtNotes2, layout.Contains("Notes2"));
+                ShowRow(chkPayment, BOLibrary.UseCashRegister);
                 TelreTia.Common.UIControls.Content window = FindForm() as TelreTia.Common.UIControls.Content;
                 if (window != null)
                     window.Text = window.TabText = Caption;
@@ -299,6 +302,7 @@ namespace TelreTia.Common.Editors
             m_Order["ProjectID"] = IDOf(cboProject);
             m_Order.Notes = txtNotes.Text;
             m_Order["Notes2"] = txtNotes2.Text;
+            m_Order["Payment"] = chkPayment.Checked;
             m_Order.Lines[0]["ProductID"] = IDOf(cboProduct);
             m_Order.IsDirty = true;
             OnChanged();
@@ -356,6 +360,8 @@ namespace TelreTia.Common.Editors
             txtNet = new TextBox { ReadOnly = true, Name = "txtNet", TextAlign = HorizontalAlignment.Right, Font = new Font(Font, FontStyle.Bold) };
             txtNotes = new TextBox { Multiline = true, Height = 50, Name = "txtNotes" };
             txtNotes2 = new TextBox { Multiline = true, Height = 50, Name = "txtNotes2" };
+            chkPayment = new CheckBox { Name = "chkPayment" };
+            chkPayment.CheckedChanged += new EventHandler(Field_Changed);
             btnWeigh = new Button { Text = TelreTia.Properties.Resources.Weigh, Height = 30, Name = "btnWeigh" };
             btnWeigh.Click += new EventHandler(btnWeigh_Click);
 
@@ -371,6 +377,7 @@ namespace TelreTia.Common.Editors
             AddRow(TelreTia.Properties.Resources.Net, txtNet);
             AddRow(TelreTia.Properties.Resources.Notes, txtNotes);
             AddRow(TelreTia.Properties.Resources.Notes2, txtNotes2);
+            AddRow(TelreTia.Properties.Resources.Payment, chkPayment);
             AddRow(string.Empty, btnWeigh);
             AutoScroll = true;
             Controls.Add(pnlFields);

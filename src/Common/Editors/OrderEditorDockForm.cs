@@ -29,13 +29,13 @@ namespace TelreTia.Common.Editors
                 if (((string)entry.Key).StartsWith("General___"))
                     layouts.Add((string)entry.Key);
             layouts.Sort();
+            lstLayouts.Tag = layouts;
             foreach (string layout in layouts)
             {
                 lstLayouts.Items.Add(layout.Replace("___", " - ").Replace("_", " "));
                 if (layout == EDLibrary.OrdersLayout)
                     lstLayouts.SelectedIndex = lstLayouts.Items.Count - 1;
             }
-            lstLayouts.Tag = layouts;
         }
 
         /// <summary>The layout selected (its Resources image name).</summary>

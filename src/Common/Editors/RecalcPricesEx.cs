@@ -21,12 +21,18 @@ namespace TelreTia.Common.Editors
         /// <summary>Recalculates the prices of the period's weighings.</summary>
         protected override string Run()
         {
+            return TelreTia.Properties.Resources.RecordsAffected + ": " + Recalculate(PeriodCriteria);
+        }
+
+        /// <summary>Prices the lines of the weighings that match the criteria (orders as o); the number of lines.</summary>
+        internal static int Recalculate(string criteria)
+        {
             DataTable prices = Engine.GetDataTable("SELECT PartnerID, ProductID, Price, ValidFrom, ValidTo FROM PriceLists WHERE RecordDeleted = 0 AND CompanyID = "
                 + BOLibrary.CurrentCompany.ID + " ORDER BY PartnerID DESC");
-            DataTable lines = Lines(PeriodCriteria);
+            DataTable lines = Lines(criteria);
             foreach (DataRow line in lines.Rows)
                 SetPrice(line, PriceOf(line, prices));
-            return TelreTia.Properties.Resources.RecordsAffected + ": " + lines.Rows.Count;
+            return lines.Rows.Count;
         }
 
         /// <summary>The lines of the weighings that match the criteria (orders as o), with their product's price and unit.</summary>

@@ -150,7 +150,13 @@ namespace TelreTia
             {
                 if (BOLibrary.CurrentDepartment.ExportType != ExportTypes.Export)
                 {
-                    if (!EDLibrary.CurrentRemoteOrder.EndWeighing(sender as Order) && BOLibrary.CurrentDepartment.ExportType == ExportTypes.Import)
+                    bool exported = EDLibrary.CurrentRemoteOrder.EndWeighing(sender as Order);
+                    if (!(sender as Order).ExternalOrder.IsNew)
+                    {
+                        (sender as Order).ExternalOrder.Processed = exported ? ProcessStates.Done : ProcessStates.Failed;
+                        (sender as Order).ExternalOrder.Write();
+                    }
+                    if (!exported && BOLibrary.CurrentDepartment.ExportType == ExportTypes.Import)
                         MessageBox.Show(TelreTia.Properties.Resources.WeighingNotExported, "TelreTia", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                     RefreshOrderList(0);
