@@ -419,7 +419,7 @@ namespace TelreTia
 
         private void supportToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start("http://www.vendor.example/Support/TeamViewerQS_no.exe");
+            System.Diagnostics.Process.Start("IExplore.exe", "http://www.vendor.example/Support/TeamViewerQS_no.exe");
         }
 
         private void eWLCodesToolStripMenuItem_Click(object sender, EventArgs e)

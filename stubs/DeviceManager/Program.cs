@@ -9,6 +9,7 @@
 //   add <name> [unit] [batcher]  add a scale (or a batcher)
 //   complete <orderID> [noreceipt]   a terminal finished the weighing of an order (WeighingComplete)
 //   batch <orderID>              a batcher finished the batch of an order (BatchComplete)
+//   storage <batcher> <storageID>    the batcher delivers from a storage
 //   camera on|off                the camera is connected or not
 //   list                         show the scales
 using System.Globalization;
@@ -126,6 +127,11 @@ namespace DeviceManagerStandIn
                     return;
                 case "batch":
                     Broadcast("BatchComplete|" + words[1] + "|" + EOF);
+                    return;
+                case "storage":
+                    Scale batcher = Find(words[1]) ?? throw new InvalidOperationException("no batcher " + words[1]);
+                    batcher.StorageID = int.Parse(words[2]);
+                    Broadcast(batcher.StatusLine());
                     return;
                 case "camera":
                     m_Camera = words.Length > 1 && words[1] == "on";

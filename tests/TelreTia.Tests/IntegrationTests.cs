@@ -83,6 +83,22 @@ namespace TelreTia.Tests
         }
 
         [Fact]
+        public void PrimaryDataFileAddsNewPartnersAndUpdatesKnownOnes()
+        {
+            AppLibrary.CurrentDepartment = Department(ExportTypes.FileInFileOutGeneric);
+            Assert.True(EDLibrary.CurrentRemoteOrder.ProcessPrimaryData);
+            File.WriteAllText(Path.Combine(m_Folder, "in", "Partners1.csv"), "RefNo;Name;City\n101;Nordic Stone;Oslo\n102;Berg Bygg;Bergen\n");
+            EDLibrary.CurrentRemoteOrder.StartProcessPrimaryData();
+            File.WriteAllText(Path.Combine(m_Folder, "in", "Partners2.csv"), "RefNo;Name;City\n101;Nordic Stone;Trondheim\n");
+            EDLibrary.CurrentRemoteOrder.StartProcessPrimaryData();
+
+            DataTable partners = Engine.GetDataTable("SELECT RefNo, City FROM Partners WHERE RefNo IS NOT NULL ORDER BY RefNo");
+            Assert.Equal(2, partners.Rows.Count);
+            Assert.Equal("Trondheim", partners.Rows[0]["City"]);
+            Assert.Equal("Bergen", partners.Rows[1]["City"]);
+        }
+
+        [Fact]
         public void FinishedWeighingIsWrittenOutAndThenLockedAndAMissingFolderIsLogged()
         {
             RemoteOrderBase exchange = new RemoteOrderFileInFileOutG(Department(ExportTypes.FileInFileOutGeneric), false);

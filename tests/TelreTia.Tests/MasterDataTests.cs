@@ -192,6 +192,20 @@ namespace TelreTia.Tests
         }
 
         [Fact]
+        public void EwlCodesListTheShippedCodesAndFindByText()
+        {
+            BOLibrary.WasteCodesList = null;
+            using (EWLCodes codes = new EWLCodes())
+            {
+                Assert.True(codes.Codes.Count > 10);
+                codes.Find("asbestos");
+                Assert.Equal(1, codes.Codes.Count);
+                Assert.Equal("17 06 05*", codes.Codes[0]["Code"]);
+                Assert.Equal("true", codes.Codes[0]["Hazardous"]);
+            }
+        }
+
+        [Fact]
         public void InventoryStoresACountedQuantity()
         {
             Engine.ExtecuteSQLReturnResult("INSERT INTO Storages (CompanyID, RefNo, Name, Quantity, RecordDeleted) VALUES (1, 1, N'Silo 1', 10, 0)");

@@ -73,6 +73,34 @@ namespace TelreTia.Tests
         }
 
         [Fact]
+        public void WindowShowsEverySettingOfEachGroup()
+        {
+            User admin = new User();
+            admin.Read(1);
+            EDLibrary.CurrentUser = admin;
+            AppLibrary.CurrentDepartment = (Department)GenericCollection.Create("Departments");
+            AppLibrary.CurrentDepartment.Read(1);
+            using (TelreTia.Settings window = new TelreTia.Settings())
+            {
+                window.Show();
+                System.Windows.Forms.TabControl tabs = StartupTests.Field<System.Windows.Forms.TabControl>(window, "tbMain");
+                System.Windows.Forms.PropertyGrid grid = StartupTests.Field<System.Windows.Forms.PropertyGrid>(window, "pg");
+                for (int tab = 0; tab < tabs.TabCount; tab++)
+                {
+                    tabs.SelectedIndex = tab;
+                    System.Windows.Forms.GridItem root = grid.SelectedGridItem;
+                    while (root.Parent != null)
+                        root = root.Parent;
+                    int shown = 0;
+                    foreach (System.Windows.Forms.GridItem category in root.GridItems)
+                        shown += category.GridItems.Count;
+                    Assert.Equal(TypeDescriptor.GetProperties(grid.SelectedObject).Count, shown);
+                }
+            }
+            EDLibrary.CurrentUser = null;
+        }
+
+        [Fact]
         public void CultureFollowsTheUserLanguage()
         {
             CultureInfo before = Thread.CurrentThread.CurrentUICulture;

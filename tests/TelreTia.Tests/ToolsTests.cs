@@ -91,6 +91,62 @@ namespace TelreTia.Tests
             }
         }
 
+        /// <summary>The browsers running on an address (command lines read from /proc), ended after they are found.</summary>
+        private static int EndBrowsersOn(string address)
+        {
+            int found = 0;
+            foreach (string process in Directory.GetDirectories("/proc"))
+            {
+                string commandLine;
+                try
+                {
+                    commandLine = File.ReadAllText(Path.Combine(process, "cmdline")).Replace('\0', ' ');
+                }
+                catch (Exception)
+                {
+                    continue;
+                }
+                if (commandLine.Contains("IExplore.exe") && commandLine.Contains(address))
+                {
+                    found++;
+                    System.Diagnostics.Process.GetProcessById(int.Parse(Path.GetFileName(process))).Kill();
+                }
+            }
+            return found;
+        }
+
+        [Fact]
+        public void WebReportsOpenTheCompanysAddressForTheUserAndSupportTheVendorsPage()
+        {
+            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            string address = "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port + "/reports/";
+            probe.Stop();
+            Engine.ExecuteNonQuery("INSERT INTO AppSettings (Name, Value, CompanyID, RecordDeleted) VALUES (N'ReportsURL', N'" + address + "', 1, 0)");
+            using (System.Net.HttpListener server = new System.Net.HttpListener())
+            using (Dialogs dialogs = new Dialogs(DialogResult.Yes))
+            {
+                server.Prefixes.Add(address);
+                server.Start();
+                IAsyncResult request = server.BeginGetContext(null, null);
+                MainForm main = new MainForm();
+                main.Show();
+                WeighingTests.Invoke(main, "tsbReports_Click", StartupTests.Field<ToolStripMenuItem>(main, "tsbWebReports"), EventArgs.Empty);
+                Assert.True(request.AsyncWaitHandle.WaitOne(30000), "the browser did not ask for the page");
+                System.Net.HttpListenerContext context = server.EndGetContext(request);
+                Assert.Equal("admin", context.Request.QueryString["user"]);
+                context.Response.Close();
+                int browsers = 0;
+                WeighingTests.Until(() => (browsers += EndBrowsersOn(address)) > 0);
+
+                WeighingTests.Invoke(main, "supportToolStripMenuItem_Click", null, EventArgs.Empty);
+                WeighingTests.Until(() => (browsers += EndBrowsersOn("http://www.vendor.example/Support/")) > 1);
+                Assert.Equal(2, browsers);
+                Assert.Equal(string.Empty, dialogs.All);
+                main.Close();
+            }
+        }
+
         [Fact]
         public void SqlQueryAnalyzerShowsRowsRecordsAffectedAndTheServersError()
         {

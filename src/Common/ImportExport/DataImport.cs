@@ -47,7 +47,8 @@ namespace TelreTia.Common.ImportExport
 
         /// <summary>
         /// Adds the rows of a file (a line of column names, then a line for each row) to a table with the given fixed
-        /// columns and values; columns the table does not have are left out. Returns the number of rows added.
+        /// columns and values; columns the table does not have are left out. A client, vehicle or product whose key
+        /// (RefNo, RegNo for vehicles) the company already has updates that row. Returns the number of rows read.
         /// </summary>
         internal static int ImportFile(string table, string file, string fixedColumns, string fixedValues)
         {
@@ -63,15 +64,27 @@ namespace TelreTia.Common.ImportExport
                 string[] values = lines[i].Split(separator);
                 StringBuilder into = new StringBuilder(fixedColumns + ", RecordDeleted");
                 StringBuilder data = new StringBuilder(fixedValues + ", 0");
+                StringBuilder update = new StringBuilder("RecordDeleted = 0");
+                string key = table == "Vehicles" ? "RegNo" : "RefNo";
+                string keyValue = null;
                 for (int j = 0; j < names.Length && j < values.Length; j++)
                 {
                     string name = names[j].Trim();
                     if (!columns.Contains(name) || name == "ID" || name == "RecordDeleted" || (", " + fixedColumns + ",").Contains(", " + name + ","))
                         continue;
+                    string value = values[j].Trim().Length == 0 ? "NULL" : DBAccess.Quote(values[j].Trim());
                     into.Append(", ").Append(name);
-                    data.Append(", ").Append(values[j].Trim().Length == 0 ? "NULL" : DBAccess.Quote(values[j].Trim()));
+                    data.Append(", ").Append(value);
+                    update.Append(", ").Append(name).Append(" = ").Append(value);
+                    if (name == key && values[j].Trim().Length > 0)
+                        keyValue = value;
                 }
-                Engine.ExecuteNonQuery("INSERT INTO " + table + " (" + into + ") VALUES (" + data + ")");
+                object existing = Array.IndexOf(Tables, table) < 0 || keyValue == null ? null : Engine.ExecuteScalar("SELECT MIN(ID) FROM " + table
+                    + " WHERE RecordDeleted = 0 AND " + fixedColumns + " = " + fixedValues + " AND " + key + " = " + keyValue);
+                if (existing == null || existing == DBNull.Value)
+                    Engine.ExecuteNonQuery("INSERT INTO " + table + " (" + into + ") VALUES (" + data + ")");
+                else
+                    Engine.ExecuteNonQuery("UPDATE " + table + " SET " + update + " WHERE ID = " + existing);
                 count++;
             }
             return count;

@@ -50,7 +50,11 @@ namespace TelreTia.Common.Settings
                 string description = rm.GetString(definition.DescriptionKey ?? prefix + definition.Property + "_Description", ci);
                 string category = rm.GetString(prefix + definition.Category + "_Category", ci)
                     ?? rm.GetString("ApplicationSettings_" + definition.Category + "_Category", ci) ?? definition.Category;
-                m_Properties.Add(new SettingPropertyDescriptor(definition, rm.GetString(key, ci), description ?? string.Empty, category));
+                string name = rm.GetString(key, ci);
+                // Mono's PropertyGrid leaves out a category that holds a property of its own name: a trailing space tells them apart.
+                if (name == category)
+                    name += " ";
+                m_Properties.Add(new SettingPropertyDescriptor(definition, name, description ?? string.Empty, category));
             }
         }
 
