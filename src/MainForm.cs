@@ -121,6 +121,7 @@ namespace TelreTia
 				cmbDepartment.Focus();
 			if (m_AddNewOrderOnDepartmentChange)
 				EDLibrary.EditedOrdersCollections.AddNewOrder();
+			m_AddNewOrderOnDepartmentChange = false;
             SetVisibleMenus();
 		}
 

@@ -159,8 +159,9 @@ namespace TelreTia
                 if (EDLibrary.SingleWeighingInterface)
                     EDLibrary.EditedOrdersCollections.AddNewOrder();
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -331,8 +332,9 @@ namespace TelreTia
                         SendEmails(m_CurrentOrder, mailTo);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -371,8 +373,7 @@ namespace TelreTia
                                 System.Diagnostics.ProcessStartInfo pi = new System.Diagnostics.ProcessStartInfo("IExplore.exe");
                                 pi.WindowStyle = System.Diagnostics.ProcessWindowStyle.Maximized;
 
-                                pi.Arguments = AppLibrary.ReportsURL + "?user=" + Uri.EscapeDataString(EDLibrary.CurrentUser.Name ?? string.Empty) +
-                                    "&password=" + Uri.EscapeDataString(EDLibrary.CurrentUser.Password ?? string.Empty);
+                                pi.Arguments = AppLibrary.ReportsURL + "?user=" + Uri.EscapeDataString(EDLibrary.CurrentUser.Name ?? string.Empty);
 
                                 p.StartInfo = pi;
                                 p.Start();

@@ -108,7 +108,7 @@ namespace TelreTia
                                 {
 								    //datafile
                                     EDLibrary.TelretiaFileSyncEnabled = iW8Files.CloudContainerExist();
-                                    if (!EDLibrary.TelretiaFileSyncEnabled) iW8Files.CreateCloudContainer();
+                                    if (!EDLibrary.TelretiaFileSyncEnabled) { iW8Files.CreateCloudContainer(); EDLibrary.TelretiaFileSyncEnabled = iW8Files.CloudContainerExist(); }
 								    if (EDLibrary.TelretiaFileSyncEnabled) this.tsbFileSync.Visible = true; else this.tsbFileSync.Visible = false;
 
                                     if (!Directory.Exists( BOLibrary.MediaPath + "\\iW8_images\\"))
@@ -366,8 +366,9 @@ namespace TelreTia
                         DBAccess.UseCachedObjects = true;
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ManagerLibrary.ShowException(ex, true, BOLibrary.CurrentDepartment, EDLibrary.CurrentUser.Name);
                 }
             }
         }
@@ -409,8 +410,9 @@ namespace TelreTia
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    ManagerLibrary.ShowException(ex, true, BOLibrary.CurrentDepartment, EDLibrary.CurrentUser.Name);
                 }
 
                 try

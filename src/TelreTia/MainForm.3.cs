@@ -29,7 +29,7 @@ namespace TelreTia
     {
         public void UpdateSecurity()
         {
-            sqlQueryAnalyserToolStripMenuItem.Enabled = adminToolStripMenuItem.Enabled = EDLibrary.CurrentUser.Name.ToLower().StartsWith("admin");
+            sqlQueryAnalyserToolStripMenuItem.Enabled = adminToolStripMenuItem.Enabled = EDLibrary.CurrentUser.Profile.Name == "Administrators";
             tsbOrders.Enabled = EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Order) != TelreTia.Common.BusinessObjects.Permissions.AccessDenied;
             companiesToolStripMenuItem.Enabled = EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Company) != TelreTia.Common.BusinessObjects.Permissions.AccessDenied;
             clientsToolStripMenuItem.Enabled = tsbShowClients.Enabled = EDLibrary.GetPermission(TelreTia.Common.Editors.Editors.Partner) != TelreTia.Common.BusinessObjects.Permissions.AccessDenied;

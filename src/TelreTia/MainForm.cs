@@ -282,16 +282,14 @@ namespace TelreTia
             {
             }
 
-            if (!m_LoadSuccesfully || !saveLayout)
-                return;
-            
             string fileName = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "TelreTiaUI.config");
 
             fileName = fileName.Replace(".config", DateTime.Now.ToString("HHmmss") + ".tmp.config");
 
             try
             {
-                dockManager.SaveAsXml(fileName);
+                if (m_LoadSuccesfully && saveLayout)
+                    dockManager.SaveAsXml(fileName);
             }
             catch
             {
@@ -299,7 +297,7 @@ namespace TelreTia
 
             try
             {
-                if (EDLibrary.CurrentUser != null)
+                if (EDLibrary.CurrentUser != null && File.Exists(fileName))
                 {
                     XmlDocument xmlDocument = new XmlDocument();
                     xmlDocument.PreserveWhitespace = true;
@@ -312,7 +310,7 @@ namespace TelreTia
                 }
                 ManagerLibrary.LogEventIntoDatabase(System.Diagnostics.EventLogEntryType.SuccessAudit,
                     AppDomain.CurrentDomain.FriendlyName, "Application stopped", string.Empty, BOLibrary.CurrentDepartment,
-                    null /*default order*/, EDLibrary.CurrentUser.Name);
+                    null /*default order*/, EDLibrary.CurrentUser == null ? string.Empty : EDLibrary.CurrentUser.Name);
 
                 if (PaymentLibrary.CardPaymentDevice != null)
                 {
@@ -323,7 +321,7 @@ namespace TelreTia
             }
             catch (Exception ex)
             {
-                ManagerLibrary.ShowException(ex, true, BOLibrary.CurrentDepartment, EDLibrary.CurrentUser.Name);
+                ManagerLibrary.ShowException(ex, true, BOLibrary.CurrentDepartment, EDLibrary.CurrentUser == null ? string.Empty : EDLibrary.CurrentUser.Name);
             }
 
             m_FormClosed = true;

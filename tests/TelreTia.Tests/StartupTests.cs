@@ -61,6 +61,7 @@ namespace TelreTia.Tests
                 Assert.Equal("Weighing", AppLibrary.CurrentDepartment.Name);
                 Assert.Contains("admin", Field<ToolStripLabel>(main, "tslCurrentUser").Text);
                 Assert.True(Field<ToolStripMenuItem>(main, "usersToolStripMenuItem").Enabled);
+                Assert.True(Field<ToolStripMenuItem>(main, "sqlQueryAnalyserToolStripMenuItem").Enabled);
                 Assert.True(Engine.Exists("Events", "Description = 'Application started'"));
 
                 WeighingTests.Invoke(weighings, "btnNew_Click", null, EventArgs.Empty);
@@ -75,6 +76,47 @@ namespace TelreTia.Tests
                 Assert.Equal(AppLibrary.CurrentDepartment.ID, nextStart.CurrentDepartmentID);
                 Assert.Equal(main.Width + "," + main.Height, nextStart.Size);
             }
+        }
+
+        [Fact]
+        public void ExitWithoutSavingTheLayoutStillStopsThePaymentTerminalAndIsLogged()
+        {
+            Engine.ExtecuteSQLReturnResult("INSERT INTO AppSettings (Name, Value, UserID, RecordDeleted) VALUES (N'SaveUI', N'0', 1, 0)");
+            EDLibrary.CurrentUser = new User();
+            EDLibrary.CurrentUser.Read(1);
+            EDLibrary.SplashScreen = new SplashScreen(TelreTiaApplications.TelreTia);
+            using (new Dialogs(DialogResult.Yes))
+            {
+                MainForm main = new MainForm();
+                main.Show();
+                TelreTia.Common.Payments.PaymentLibrary.Initialize(TelreTia.Common.Payments.CardPaymentDevices.Baxi);
+                main.Close();
+                Application.DoEvents();
+            }
+            Assert.Null(TelreTia.Common.Payments.PaymentLibrary.CardPaymentDevice);
+            Assert.True(Engine.Exists("Events", "Description = 'Application stopped'"));
+            Assert.Null(Engine.ExecuteScalar("SELECT UISettings FROM Users WHERE ID = 1"));
+        }
+
+        [Fact]
+        public void AdminToolsFollowTheProfileNotTheName()
+        {
+            Engine.ExtecuteSQLReturnResult("INSERT INTO Profiles (Name, RecordDeleted) VALUES (N'Operators', 0); "
+                + "INSERT INTO Users (Name, Password, ProfileID, RecordDeleted) VALUES (N'administrator2', N'op', 2, 0); "
+                + "INSERT INTO ProfilePermissions (ProfileID, UserID, DepartmentID, RecordDeleted) VALUES (2, 2, 1, 0)");
+            EDLibrary.CurrentUser = new User();
+            EDLibrary.CurrentUser.Read(2);
+            EDLibrary.SplashScreen = new SplashScreen(TelreTiaApplications.TelreTia);
+            using (new Dialogs(DialogResult.Yes))
+            {
+                MainForm main = new MainForm();
+                main.Show();
+                Assert.False(Field<ToolStripMenuItem>(main, "sqlQueryAnalyserToolStripMenuItem").Enabled);
+                Assert.False(Field<ToolStripMenuItem>(main, "adminToolStripMenuItem").Enabled);
+                main.Close();
+                Application.DoEvents();
+            }
+            EDLibrary.CurrentUser = null;
         }
 
         [Fact]

@@ -92,6 +92,26 @@ namespace TelreTia.Tests
         }
 
         [Fact]
+        public void ShiftPreviewOfSeveralCopiesNeitherPrintsNorMails()
+        {
+            using (StandIn mailServer = new StandIn("MailServer", "MailServerStandIn", "\"" + m_Folder + "\""))
+            using (new Dialogs())
+            {
+                Setting("ExchangeServer", "127.0.0.1:" + mailServer.Port);
+                Setting("TicketCopies", "2");
+                MainForm main = Main(true);
+                WeighingTests.Invoke(main, "tsbPrintOrderAndSendEmail_Click", null, EventArgs.Empty);
+
+                int viewers = 0;
+                foreach (TelreTia.Common.UIControls.IDockContent content in AppLibrary.MainDockManager.Contents)
+                    viewers += content is OrderReceiptViewer ? 1 : 0;
+                Assert.Equal(1, viewers);
+                Assert.Empty(Directory.GetFiles(m_Folder));
+                Assert.False((bool)typeof(MainForm).GetField("m_ShiftPressed", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(main));
+            }
+        }
+
+        [Fact]
         public void MissingTemplateOrPrinterGivesTheSettingsToCheck()
         {
             BOLibrary.CurrentMU = new Unit();

@@ -135,6 +135,7 @@ namespace TelreTia.Tests
                 Assert.True(request.AsyncWaitHandle.WaitOne(30000), "the browser did not ask for the page");
                 System.Net.HttpListenerContext context = server.EndGetContext(request);
                 Assert.Equal("admin", context.Request.QueryString["user"]);
+                Assert.Null(context.Request.QueryString["password"]);
                 context.Response.Close();
                 int browsers = 0;
                 WeighingTests.Until(() => (browsers += EndBrowsersOn(address)) > 0);

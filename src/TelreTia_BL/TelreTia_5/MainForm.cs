@@ -237,7 +237,7 @@ namespace TelreTia
                                 receiptViewer.Icon = TelreTia.Properties.Resources.note_view;
                                 receiptViewer.Text = receiptViewer.TabText = "[" + order.DepRunningNo + "] " + order.VehicleRegNo;
                                 receiptViewer.Show(EDLibrary.MainDockManager);
-                                m_ShiftPressed = false;
+                                break;
                             }
 						}
                     }
@@ -247,6 +247,7 @@ namespace TelreTia
 
                     if (b_SendEmail && !m_ShiftPressed)
                         EDLibrary.SendEmailsWithAttchamentFile(order, templateFile, string.Empty);
+                    m_ShiftPressed = false;
                 }
 				catch (Exception ex)
 				{
@@ -288,8 +289,9 @@ namespace TelreTia
                     EDLibrary.SendEmailsWithAttchamentFile(order, templateFile, emailAddress);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -431,8 +433,9 @@ namespace TelreTia
                     orderPrint.PrintOrder(templateFile.Value, printer.Value);
                 }
             }
-			catch(Exception)
+			catch(Exception ex)
 			{
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
         }
 

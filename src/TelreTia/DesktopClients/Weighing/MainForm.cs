@@ -192,8 +192,10 @@ namespace TelreTia
                 if (EDLibrary.SingleWeighingInterface)
                     EDLibrary.EditedOrdersCollections.AddNewOrder();
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 
             CheckProductDeliveryTrigger(sender as Order);
             CheckProductGroupDeliveryTrigger(sender as Order);
@@ -233,6 +235,7 @@ namespace TelreTia
         private void EditedOrdersCollections_ShowMessage(object sender, MessageEventArgs e)
         {
             m_MessageShowTimeTotal = e.DisplayMiliseconds;
+            m_MessageShowTimeElapsed = 0;
             m_MessageTimer.Interval = 500;
             m_MessageTimer.Start();
 
@@ -558,9 +561,9 @@ namespace TelreTia
         {
             try
             {
-                EDLibrary.UpdateUpdater("http://updates.example/Updates");
+                EDLibrary.UpdateUpdater("https://updates.example/Updates");
 
-                string myUpdatesURL = "http://updates.example/Updates/Desktop";
+                string myUpdatesURL = "https://updates.example/Updates/Desktop";
                 Process myProcess = Process.Start("TelreTia.Common.Updater.exe", "\"" + AppDomain.CurrentDomain.FriendlyName.Replace("vshost.", String.Empty) + "\" \"" + myUpdatesURL + "\" " + Process.GetCurrentProcess().Id + " " + Assembly.GetExecutingAssembly().GetName().Version + " false");
             }
             catch (System.Exception ex)
@@ -611,8 +614,10 @@ namespace TelreTia
                 frmMedia.MediaTicketTemplatePath = mySetting.Value;
                 frmMedia.Show(EDLibrary.MainDockManager);
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
         private void transportRoutesToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -631,8 +636,9 @@ namespace TelreTia
                 Process myTelreTiaReplication = Process.Start(AppDomain.CurrentDomain.BaseDirectory + "telretia.common.replication.exe", "all v");
                 myTelreTiaReplication.WaitForExit();
             }
-            catch 
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }
