@@ -63,7 +63,7 @@ namespace TelreTia
             this.txtServer.TextChanged -= new EventHandler(OnServerDetailsChanged);
             this.txtPassword.TextChanged -= new EventHandler(OnServerDetailsChanged);
             this.txtUserID.TextChanged -= new EventHandler(OnServerDetailsChanged);
-            this.chkIntegratedSecurity.CheckedChanged -= new EventHandler(OnServerDetailsChanged);
+            this.chkIntegratedSecurity.CheckedChanged -= new EventHandler(chkIntegratedSecurity_CheckedChanged);
             this.cboDatabase.TextChanged -= new EventHandler(OnDatabaseDetailsChanged);
         }
 
@@ -115,20 +115,21 @@ namespace TelreTia
 
         private void ObjectToControl()
         {
-            this.txtPassword.Text = this._csb.Password;
-            this.txtUserID.Text = this._csb.UserID;
-            this.txtServer.Text = this._csb.DataSource;
-            this.txtPassword.Enabled = this.txtUserID.Enabled = !(this.chkIntegratedSecurity.Checked = this._csb.IntegratedSecurity);
-            chkGenerateDB.Checked = String.IsNullOrEmpty(_csb.InitialCatalog);
+            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(this._csb.ConnectionString);
+            this.txtPassword.Text = csb.Password;
+            this.txtUserID.Text = csb.UserID;
+            this.txtServer.Text = csb.DataSource;
+            this.txtPassword.Enabled = this.txtUserID.Enabled = !(this.chkIntegratedSecurity.Checked = csb.IntegratedSecurity);
+            chkGenerateDB.Checked = String.IsNullOrEmpty(csb.InitialCatalog);
 
-            this.cboDatabase.Text = this._csb.InitialCatalog;
+            this.cboDatabase.Text = csb.InitialCatalog;
 
             this.txtName.Text = this._connectionStringSettings.Name;
         }
 
         private void ControlToObject()
         {
-            this._csb.Clear();
+            this._csb.ConnectionString = this._connectionStringSettings.ConnectionString;
 
             if (cboDatabase.SelectedIndex > -1) this._csb.InitialCatalog = this.cboDatabase.Text;
             this._csb.IntegratedSecurity = this.chkIntegratedSecurity.Checked;
@@ -186,7 +187,7 @@ namespace TelreTia
                 {
                     conn.ConnectionString =
                         String.IsNullOrEmpty(this.cboDatabase.Text) ? this._csb.ConnectionString :
-                        this._csb.ConnectionString.Replace(this.cboDatabase.Text, String.Empty);
+                        new SqlConnectionStringBuilder(this._csb.ConnectionString) { InitialCatalog = String.Empty }.ConnectionString;
 
                     DataTable dt = Common.DDL.DatabaseManager.GetDatabaseSchema(conn, TelreTia.Common.DDL.SQLServerSchemaCollection.Databases);
 

@@ -151,7 +151,7 @@ namespace TelreTia
 
                 try
                 {
-                    string updatesURLPath = "http://www.updates.example/Updates/Desktop";
+                    string updatesURLPath = "https://www.updates.example/Updates/Desktop";
                     Process p = Process.Start("TelreTia.Common.Updater.exe", "\"" + AppDomain.CurrentDomain.FriendlyName.Replace("vshost.", string.Empty) + "\" \"" + updatesURLPath + "\" " + Process.GetCurrentProcess().Id + " " + Assembly.GetExecutingAssembly().GetName().Version + " true");
                     p.WaitForExit();
                 }
@@ -306,7 +306,7 @@ namespace TelreTia
                         if (EDLibrary.SplashScreen == null | EDLibrary.SplashScreen.IsDisposed) EDLibrary.SplashScreen = new SplashScreen(EDLibrary.CurrentApplication);
                         EDLibrary.SplashScreen.ShowMessage("Database validation started...");
                         DateTime time = System.DateTime.Now;
-                        dataOK = ValidateDB();
+                        dataOK = dataOK && ValidateDB();
                         double seconds = System.DateTime.Now.Subtract(time).TotalSeconds;
                         if (seconds > 1)
                             EDLibrary.SplashScreen.ShowMessage("Database validation completed in " + seconds.ToString("###,##0.0") + " seconds");

@@ -50,6 +50,39 @@ namespace TelreTia.Tests
             };
         }
 
+        /// <summary>
+        /// Sets the program to log in over the web services of the stand-in (no connection there yet) and answers its
+        /// dialogs: Manage connections adds "Plant" and is then confirmed or cancelled; the login is cancelled.
+        /// </summary>
+        private void AnswerWebServiceLogin(Dialogs dialogs, StandIn services, string database, bool confirm)
+        {
+            TelreTia.Properties.Settings.Default.UseWS = true;
+            TelreTia.Properties.Settings.Default.WSConnectivity = "http://127.0.0.1:" + services.Port + "/Connectivity.asmx";
+            TelreTia.Properties.Settings.Default.WSConnection = string.Empty;
+            EDLibrary.MainDockManager = null;
+            EDLibrary.SplashScreen = new SplashScreen(TelreTiaApplications.TelreTia);
+            Func<Form, bool> fillEditor = FillEditor("Plant", database);
+            bool adding = false;
+            dialogs.OtherDialogs = form =>
+            {
+                if (form is Login)
+                    form.DialogResult = DialogResult.Cancel;
+                else if (!(form is ManageConnections))
+                    return fillEditor(form);
+                else if (!adding)
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        Call(typeof(ManageConnections), form, "btnAdd_Click", null, EventArgs.Empty);
+                        if (confirm)
+                            Call(typeof(ManageConnections), form, "btnOK_Click", null, EventArgs.Empty);
+                        else
+                            form.DialogResult = DialogResult.Cancel;
+                    }));
+                adding = true;
+                return true;
+            };
+        }
+
         [Fact]
         public void FirstRunSetupCreatesTheDatabaseAndKeepsTheConnectionAcrossStarts()
         {
@@ -109,35 +142,54 @@ namespace TelreTia.Tests
         }
 
         [Fact]
+        public void EditorResetsToTheStoredConnectionAndListsTheServersDatabases()
+        {
+            SqlConnectionStringBuilder stored = new SqlConnectionStringBuilder(m_Server.ConnectionString("Test"));
+            using (Dialogs dialogs = new Dialogs())
+            using (ConnectionStringEditor editor = new ConnectionStringEditor(new ConnectionStringSettings("Main", stored.ConnectionString, "System.Data.SqlClient")))
+            {
+                editor.Show();
+                StartupTests.Field<TextBox>(editor, "txtServer").Text = "otherhost";
+                StartupTests.Field<TextBox>(editor, "txtUserID").Text = "bob";
+                Call(typeof(ConnectionStringEditor), editor, "btnReset_Click", null, EventArgs.Empty);
+                Assert.Equal(stored.DataSource, StartupTests.Field<TextBox>(editor, "txtServer").Text);
+                Assert.Equal(stored.UserID, StartupTests.Field<TextBox>(editor, "txtUserID").Text);
+
+                Assert.True((bool)Call(typeof(ConnectionStringEditor), editor, "LoadCombo"));
+                Assert.NotEmpty(StartupTests.Field<ComboBox>(editor, "cboDatabase").Items);
+                Assert.Equal(string.Empty, dialogs.All);
+            }
+        }
+
+        [Fact]
+        public void WebServiceLoginStopsWhenManageConnectionsIsCancelled()
+        {
+            using (StandIn services = new StandIn("Connectivity", "ConnectivityStandIn", "\"" + Path.Combine(m_Server.DataFolder, "ws" + Guid.NewGuid().ToString("N")) + "\""))
+            using (Dialogs dialogs = new Dialogs(DialogResult.OK))
+            {
+                AnswerWebServiceLogin(dialogs, services, "Ws" + Guid.NewGuid().ToString("N").Substring(0, 8), false);
+                try
+                {
+                    Call(typeof(Program), null, "DoWSLogin");
+                }
+                finally
+                {
+                    Engine.EngineInformation.WebServiceAddress = null;
+                    TelreTia.Properties.Settings.Default.UseWS = false;
+                }
+                Assert.Contains("ManageConnections", dialogs.All);
+                Assert.DoesNotContain("Login", dialogs.All);
+            }
+        }
+
+        [Fact]
         public void WebServiceLoginUsesTheConnectionAddedInManageConnections()
         {
             string database = "Ws" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (StandIn services = new StandIn("Connectivity", "ConnectivityStandIn", "\"" + Path.Combine(m_Server.DataFolder, "ws" + Guid.NewGuid().ToString("N")) + "\""))
             using (Dialogs dialogs = new Dialogs(DialogResult.OK))
             {
-                string url = "http://127.0.0.1:" + services.Port + "/Connectivity.asmx";
-                TelreTia.Properties.Settings.Default.UseWS = true;
-                TelreTia.Properties.Settings.Default.WSConnectivity = url;
-                TelreTia.Properties.Settings.Default.WSConnection = string.Empty;
-                EDLibrary.MainDockManager = null;
-                EDLibrary.SplashScreen = new SplashScreen(TelreTiaApplications.TelreTia);
-                Func<Form, bool> fillEditor = FillEditor("Plant", database);
-                bool adding = false;
-                dialogs.OtherDialogs = form =>
-                {
-                    if (form is Login)
-                        form.DialogResult = DialogResult.Cancel;
-                    else if (!(form is ManageConnections))
-                        return fillEditor(form);
-                    else if (!adding)
-                        form.BeginInvoke((Action)(() =>
-                        {
-                            Call(typeof(ManageConnections), form, "btnAdd_Click", null, EventArgs.Empty);
-                            Call(typeof(ManageConnections), form, "btnOK_Click", null, EventArgs.Empty);
-                        }));
-                    adding = true;
-                    return true;
-                };
+                AnswerWebServiceLogin(dialogs, services, database, true);
                 try
                 {
                     Assert.True((bool)Call(typeof(Program), null, "DoWSLogin"));

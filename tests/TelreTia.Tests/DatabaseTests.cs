@@ -30,7 +30,7 @@ namespace TelreTia.Tests
             Assert.Equal(ActionType.None, action);
 
             DBAccess.ConnectionString = connectionString;
-            Assert.Equal(1, Engine.GetCount("Users", "Name = 'admin' AND Password = 'admin'"));
+            Assert.Equal(1, Engine.GetCount("Users", "Name = 'admin' AND NOT Password = 'admin'"));
             Assert.Equal(3, Engine.GetCount("Units", "RecordDeleted = 0"));
             Assert.True(Engine.Exists("Profiles", "Name = 'Administrators'"));
             Assert.True(Engine.GetCount("AppSettings", null) > 0);

@@ -142,6 +142,7 @@ namespace TelreTia.Tests
             Login login = new Login("default");
             Assert.False(login.ValidateUser("admin", "admin"));
             Assert.True(login.ValidateUser("admin", "s3cret"));
+            Assert.Equal(0, Engine.GetCount("Users", "Password = N's3cret'"));
             AppLibrary.MainDockManager = null;
         }
 

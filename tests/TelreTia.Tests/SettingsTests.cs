@@ -72,19 +72,26 @@ namespace TelreTia.Tests
             Assert.Equal("True", DBAccess.GetAppSetting("SearchPrjFirst", "False", null, BOLibrary.CurrentDepartment).Value);
         }
 
-        [Fact]
-        public void WindowShowsEverySettingOfEachGroup()
+        /// <summary>Makes admin the current user in the first department.</summary>
+        private static void AdminInTheFirstDepartment()
         {
             User admin = new User();
             admin.Read(1);
             EDLibrary.CurrentUser = admin;
             AppLibrary.CurrentDepartment = (Department)GenericCollection.Create("Departments");
             AppLibrary.CurrentDepartment.Read(1);
+        }
+
+        [Fact]
+        public void WindowShowsEverySettingOfEachGroup()
+        {
+            AdminInTheFirstDepartment();
             using (TelreTia.Settings window = new TelreTia.Settings())
             {
                 window.Show();
                 System.Windows.Forms.TabControl tabs = StartupTests.Field<System.Windows.Forms.TabControl>(window, "tbMain");
                 System.Windows.Forms.PropertyGrid grid = StartupTests.Field<System.Windows.Forms.PropertyGrid>(window, "pg");
+                Assert.Equal(5, tabs.TabCount);
                 for (int tab = 0; tab < tabs.TabCount; tab++)
                 {
                     tabs.SelectedIndex = tab;
@@ -97,6 +104,19 @@ namespace TelreTia.Tests
                     Assert.Equal(TypeDescriptor.GetProperties(grid.SelectedObject).Count, shown);
                 }
             }
+            EDLibrary.CurrentUser = null;
+        }
+
+        [Fact]
+        public void YesNoSettingNotStoredTakesItsDefault()
+        {
+            AdminInTheFirstDepartment();
+            AppLibrary.CurrentCompany = AppLibrary.CurrentDepartment.Company;
+            EDLibrary.MainDockManager = new TelreTia.Common.UIControls.DockManager();
+            EDLibrary.UseRemarksFromCards = false;
+            AppLibrary.SetApplicationSettings();
+            Assert.True(EDLibrary.UseRemarksFromCards);
+            EDLibrary.MainDockManager = null;
             EDLibrary.CurrentUser = null;
         }
 

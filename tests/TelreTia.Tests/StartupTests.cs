@@ -36,6 +36,11 @@ namespace TelreTia.Tests
             Assert.Equal(m_ConnectionString, DBAccess.ConnectionString);
             Assert.False(login.ValidateUser("admin", "wrong"));
             Assert.False(login.ValidateUser(string.Empty, string.Empty));
+            Engine.ExtecuteSQLReturnResult("INSERT INTO Users (Name, Password, ProfileID, RecordDeleted) VALUES (N'legacy', N'old', 1, 0)");
+            Assert.False(login.ValidateUser("legacy", "wrong"));
+            Assert.True(login.ValidateUser("legacy", "old"));
+            Assert.Equal(0, Engine.GetCount("Users", "Password = N'old'"));
+            Assert.True(login.ValidateUser("legacy", "old"));
             Assert.True(login.ValidateUser("admin", "admin"));
 
             EDLibrary.CurrentUser = new User();
@@ -99,7 +104,7 @@ namespace TelreTia.Tests
         }
 
         [Fact]
-        public void AdminToolsFollowTheProfileNotTheName()
+        public void AdminToolsAndSettingsGroupsFollowTheProfileNotTheName()
         {
             Engine.ExtecuteSQLReturnResult("INSERT INTO Profiles (Name, RecordDeleted) VALUES (N'Operators', 0); "
                 + "INSERT INTO Users (Name, Password, ProfileID, RecordDeleted) VALUES (N'administrator2', N'op', 2, 0); "
@@ -115,6 +120,13 @@ namespace TelreTia.Tests
                 Assert.False(Field<ToolStripMenuItem>(main, "adminToolStripMenuItem").Enabled);
                 main.Close();
                 Application.DoEvents();
+            }
+            AppLibrary.CurrentDepartment = (Department)GenericCollection.Create("Departments");
+            AppLibrary.CurrentDepartment.Read(1);
+            using (TelreTia.Settings window = new TelreTia.Settings())
+            {
+                window.Show();
+                Assert.Equal(1, Field<TabControl>(window, "tbMain").TabCount);
             }
             EDLibrary.CurrentUser = null;
         }

@@ -216,6 +216,7 @@ namespace TelreTia.Tests
             Login login = new Login("default");
             Assert.False(login.ValidateUser("admin", "admin"));
             Assert.True(login.ValidateUser("admin", "n3w"));
+            Assert.Equal(0, Engine.GetCount("Users", "Password = N'n3w'"));
         }
 
         [Fact]

@@ -6,13 +6,15 @@ using System.Text;
 namespace TelreTia.Common.Cryptography
 {
     /// <summary>
-    /// Encrypts the texts the program keeps in its settings (connection strings) with AES and the key of the program.
+    /// Encrypts the texts the program keeps in its settings (connection strings) with AES and the key of the program,
+    /// and hashes the passwords of the users.
     /// </summary>
     public class Encryptor
     {
         #region - Private members -
 
         private static readonly byte[] m_Key = Encoding.ASCII.GetBytes("TelreTia-Weighing-System-Key-256");
+        private const string PasswordHashPrefix = "PBKDF2:";
 
         #endregion
 
@@ -58,6 +60,50 @@ namespace TelreTia.Common.Cryptography
                     return Encoding.UTF8.GetString(plain);
                 }
             }
+        }
+
+        /// <summary>
+        /// A salted hash of a password (PBKDF2 with SHA-256), as the Users table keeps passwords.
+        /// </summary>
+        public string HashPassword(string password)
+        {
+            byte[] salt = new byte[16];
+            using (RandomNumberGenerator random = RandomNumberGenerator.Create())
+                random.GetBytes(salt);
+            return PasswordHashPrefix + Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(DerivePassword(password, salt));
+        }
+
+        /// <summary>
+        /// True when a password matches what the Users table keeps for it: a hash HashPassword made, or the
+        /// password itself in a row written before passwords were hashed.
+        /// </summary>
+        public bool VerifyPassword(string stored, string password)
+        {
+            if (!IsPasswordHash(stored))
+                return stored == password;
+            string[] parts = stored.Substring(PasswordHashPrefix.Length).Split(':');
+            byte[] expected = Convert.FromBase64String(parts[1]);
+            byte[] actual = DerivePassword(password ?? string.Empty, Convert.FromBase64String(parts[0]));
+            int difference = expected.Length ^ actual.Length;
+            for (int i = 0; i < expected.Length && i < actual.Length; i++)
+                difference |= expected[i] ^ actual[i];
+            return difference == 0;
+        }
+
+        /// <summary>True when the Users table keeps this password as a hash.</summary>
+        public bool IsPasswordHash(string stored)
+        {
+            return stored != null && stored.StartsWith(PasswordHashPrefix, StringComparison.Ordinal);
+        }
+
+        #endregion
+
+        #region - Private methods -
+
+        private static byte[] DerivePassword(string password, byte[] salt)
+        {
+            using (Rfc2898DeriveBytes derive = new Rfc2898DeriveBytes(password, salt, 10000, HashAlgorithmName.SHA256))
+                return derive.GetBytes(32);
         }
 
         #endregion

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
+using TelreTia.Common.Cryptography;
+
 namespace TelreTia.Common.Editors
 {
     /// <summary>
@@ -30,7 +32,7 @@ namespace TelreTia.Common.Editors
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            if (txtCurrent.Text != EDLibrary.CurrentUser.Password)
+            if (!new Encryptor().VerifyPassword(EDLibrary.CurrentUser.Password, txtCurrent.Text))
             {
                 MessageBox.Show(this, TelreTia.Properties.Resources.msg_user_credentials_invalid, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 txtCurrent.Focus();
@@ -42,7 +44,7 @@ namespace TelreTia.Common.Editors
                 txtNew.Focus();
                 return;
             }
-            EDLibrary.CurrentUser.Password = txtNew.Text;
+            EDLibrary.CurrentUser.Password = new Encryptor().HashPassword(txtNew.Text);
             EDLibrary.CurrentUser.Write();
             DialogResult = DialogResult.OK;
             Close();

@@ -59,19 +59,26 @@ namespace TelreTia.Common.Editors
         #region - Public methods -
 
         /// <summary>
-        /// True when a user of this name has this password; the user is then the dialog's User.
+        /// True when a user of this name has this password; the user is then the dialog's User. A password still kept
+        /// as it was typed is kept hashed from then on.
         /// </summary>
         public bool ValidateUser(string userName, string password)
         {
             if (string.IsNullOrEmpty(userName) || password == null)
                 return false;
+            Encryptor encryptor = new Encryptor();
             DataTable users = Engine.GetDataTable("SELECT * FROM Users WHERE Name = " + DBAccess.Quote(userName) + " AND RecordDeleted = 0");
             foreach (DataRow row in users.Rows)
             {
-                if (Convert.ToString(row["Password"]) == password)
+                if (encryptor.VerifyPassword(Convert.ToString(row["Password"]), password))
                 {
                     User user = new User();
                     user.Load(row);
+                    if (!encryptor.IsPasswordHash(user.Password))
+                    {
+                        user.Password = encryptor.HashPassword(password);
+                        user.Write();
+                    }
                     User = user;
                     return true;
                 }

@@ -96,8 +96,11 @@ namespace TelreTia.Common.Editors
                 field.Focus();
                 return false;
             }
+            object password = m_Fields.ContainsKey("Password") ? m_Object["Password"] : null;
             foreach (KeyValuePair<string, Control> each in m_Fields)
                 m_Object[each.Key] = ValueOf(m_Schema.Columns[each.Key].DataType, each.Value);
+            if (m_Fields.ContainsKey("Password") && !Equals(m_Object["Password"], password))
+                m_Object["Password"] = new TelreTia.Common.Cryptography.Encryptor().HashPassword(Convert.ToString(m_Object["Password"]));
             if (m_Fields.ContainsKey("Tara") && m_Object["Tara"] != null)
                 m_Object["Tara"] = Convert.ToDecimal(m_Object["Tara"]) * WeightFactor;
             if (m_Object.IsNew && m_Schema.Columns.Contains("CompanyID") && m_Parent != null)

@@ -418,7 +418,7 @@ namespace TelreTia
                 catch
                 {
                     GenericCollection gc = new GenericCollection("Departments");
-                    gc.Criteria = ("RecordDeleted = 0");
+                    gc.Criteria = "RecordDeleted = 0 AND CompanyID = " + CurrentCompany.ID;
                     gc.ReadCollection();
                     CurrentDepartment = (Department)gc[0];
                 }
@@ -750,7 +750,7 @@ namespace TelreTia
             EDLibrary.DeviceManagerUseCamera = Convert.ToBoolean(setting.Value);
 
             // Use remarks from cards
-            setting = DBAccess.GetAppSetting("UseRemarksFromCards", true, null, BOLibrary.CurrentDepartment);
+            setting = DBAccess.GetAppSetting("UseRemarksFromCards", 1, null, BOLibrary.CurrentDepartment);
             EDLibrary.UseRemarksFromCards = setting.Value == "1";
 
             // Send email settings

@@ -37,7 +37,7 @@ namespace TelreTia
         private void ShowProperties(SettingsGroups group)
         {
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-            if (gob != null) gob.PropertyChanged += new EventHandler(gob_PropertyChanged);
+            if (gob != null) gob.PropertyChanged -= new EventHandler(gob_PropertyChanged);
             try
             {
                 TelreTia.Common.BusinessObjects.DBAccess.UseCachedObjects = true;
@@ -209,7 +209,7 @@ namespace TelreTia
         public void UpdateSecurity()
         {
             btnReset.Enabled = btnSave.Enabled = EDLibrary.GetPermission(Common.Editors.Editors.EditParameters) == TelreTia.Common.BusinessObjects.Permissions.Allowed;
-            if (!Debugger.IsAttached && !EDLibrary.CurrentUser.Name.ToLower().Contains("admin"))
+            if (EDLibrary.CurrentUser.Profile.Name != "Administrators")
             {
                 tbMain.TabPages.Remove(tabApplication);
                 tbMain.TabPages.Remove(tabCompany);
