@@ -2,6 +2,8 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
@@ -107,6 +109,12 @@ namespace TelreTia.Tests
                 Assert.Equal("12.5", weight[0]);
                 Assert.Equal(status[1], weight[1]);
                 Assert.Equal("WeightAquired" + ManagerLibrary.EOF, weight[3]);
+
+                TcpClient connection = (TcpClient)typeof(SocketClient).GetField("m_Client", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(client);
+                connection.Client.Shutdown(SocketShutdown.Send);
+                client.Send("GetScales" + ManagerLibrary.EOF);
+                Assert.Equal(status[1] + "|Disconnected" + ManagerLibrary.EOF, messages.Take());
+                Assert.EndsWith("|Connected" + ManagerLibrary.EOF, messages.Take());
 
                 deviceManager.Dispose();
                 Assert.Equal(status[1] + "|Disconnected" + ManagerLibrary.EOF, messages.Take());

@@ -212,9 +212,13 @@ namespace TelreTia.Tests
                 int completed = 0;
                 sync.ProgressChanged += (total, done) => completed = done;
                 sync.Sync();
+                Engine.ExecuteNonQuery("UPDATE Partners SET Name = N'Acme; \"Gravel\"\nLtd' WHERE ID = 1");
                 Order second = ClosedOrder();
                 sync = new TelreTia.Common.iW8Sync.iW8Sync();
                 Assert.False(sync.ProvisioningNeeded());
+                sync.SetupSync();
+                sync.Sync();
+                sync = new TelreTia.Common.iW8Sync.iW8Sync();
                 sync.SetupSync();
                 sync.Sync();
 
@@ -226,9 +230,10 @@ namespace TelreTia.Tests
                 files.SyncFiles(first);
 
                 string[] weighings = File.ReadAllLines(Path.Combine(m_Folder, "cloud", "12", "3", "weighings.csv"));
-                Assert.Equal(3, weighings.Length);
+                Assert.Equal(4, weighings.Length);
                 Assert.StartsWith(first.ID + ";7;2026-03-02T10:15:00;ERP-77;Acme Gravel;20000000", weighings[1]);
-                Assert.StartsWith(second.ID + ";", weighings[2]);
+                Assert.Equal(second.ID + ";7;2026-03-02T10:15:00;ERP-77;\"Acme; \"\"Gravel\"\"", weighings[2]);
+                Assert.StartsWith("Ltd\";20000000", weighings[3]);
                 Assert.Equal(1, completed);
                 Assert.True(File.Exists(Path.Combine(m_Folder, "cloud", "12", "files", first.ID + "-Scale1.bmp")));
             }

@@ -31,8 +31,13 @@ namespace TelreTia.Tests
                 Assert.True(comparer.Compare(c, a) > 0);
                 Assert.True(comparer.Compare(b, a) > 0);
 
+                ListViewItem shortItem = Item(list, "Stable", "Scale D");
+                Assert.True(comparer.Compare(shortItem, a) < 0);
+                Assert.True(comparer.Compare(a, shortItem) > 0);
+
                 comparer.Column = 9;
-                Assert.Equal(-1, comparer.Compare(a, b));
+                Assert.Equal(0, comparer.Compare(a, b));
+                Assert.Equal(0, comparer.Compare(b, a));
             }
         }
     }

@@ -242,7 +242,7 @@ namespace TelreTia.Tests
         public void ExportWritesTheWeighingsOfThePeriod()
         {
             Weighing("2026-03-01 10:00:00", "IN-1", 1, 1, 1000);
-            Weighing("2026-03-31 23:00:00", "IN-2", 1, 1, 1000);
+            Weighing("2026-03-31 23:00:00", "IN;2", 1, 1, 1000);
             Weighing("2026-04-01 08:00:00", "OUT-1", 1, 1, 1000);
             string file = Path.GetTempFileName();
             DataExport export = new DataExport();
@@ -254,7 +254,8 @@ namespace TelreTia.Tests
             Assert.Equal(3, lines.Length);
             Assert.Contains("VehicleRegNo", lines[0].Split(';'));
             Assert.Contains("IN-1", lines[1].Split(';'));
-            Assert.Contains("IN-2", lines[2].Split(';'));
+            Assert.Contains("\"IN;2\"", lines[2]);
+            Assert.Equal(lines[0].Split(';').Length, lines[2].Replace("\"IN;2\"", "IN-2").Split(';').Length);
         }
 
         [Fact]

@@ -184,6 +184,7 @@ namespace TelreTia.Tests
             receive.Invoke(scales, new object[] { null, new SocketMessageEventArgs("Truck|" + guids[0] + "|Stable|12.5|tonn|PC1|" + guids[0] + "|" + ok) });
             receive.Invoke(scales, new object[] { null, new SocketMessageEventArgs("Small|" + guids[1] + "|Unstable|820|kg|PC1|" + guids[1] + "|" + ok) });
             receive.Invoke(scales, new object[] { null, new SocketMessageEventArgs("Silo|" + guids[2] + "|Paused|0;1500;0;2000;0;3;True|kg|PC1|" + guids[2] + "|" + ok) });
+            receive.Invoke(scales, new object[] { null, new SocketMessageEventArgs("Foreign|" + Guid.NewGuid().ToString("B") + "|Stable|999|kg|PC9|" + guids[0] + "|" + ok) });
 
             ScaleReader truck = (ScaleReader)readers[guids[0]];
             Assert.Equal(12500000m, truck.Weight);
@@ -198,6 +199,7 @@ namespace TelreTia.Tests
             Assert.Equal(3, silo.StorageID);
             Assert.True(silo.PLCStarted);
             Assert.Equal(6, silo.Stability);
+            Assert.Equal("Silo", silo.Name);
             Assert.Equal(3, readers.Count);
         }
     }

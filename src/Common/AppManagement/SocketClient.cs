@@ -110,7 +110,8 @@ namespace TelreTia.Common.AppManagement
                 }
                 catch (Exception)
                 {
-                    Drop();
+                    // the receive loop then ends, drops the connection and reports it
+                    m_Client.Close();
                 }
             }
         }

@@ -38,11 +38,22 @@ namespace TelreTia.Common.Editors
             foreach (DataRow row in rows.Rows)
             {
                 for (int i = 0; i < rows.Columns.Count; i++)
-                    text.Append(i == 0 ? string.Empty : ";").Append(row[i] is IFormattable ? ((IFormattable)row[i]).ToString(null, CultureInfo.InvariantCulture) : Convert.ToString(row[i]));
+                    text.Append(i == 0 ? string.Empty : ";").Append(row[i] is IFormattable ? ((IFormattable)row[i]).ToString(null, CultureInfo.InvariantCulture) : CsvValue(Convert.ToString(row[i])));
                 text.AppendLine();
             }
             File.WriteAllText(txtFile.Text, text.ToString());
             return TelreTia.Properties.Resources.Records + ": " + rows.Rows.Count + " - " + txtFile.Text;
+        }
+
+        /// <summary>
+        /// A text as a value of a line of values separated by ';': in double quotes (a quote in it doubled) when it
+        /// holds a ';', a quote or a line break, else as it is.
+        /// </summary>
+        internal static string CsvValue(string value)
+        {
+            if (string.IsNullOrEmpty(value) || value.IndexOfAny(new[] { ';', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }

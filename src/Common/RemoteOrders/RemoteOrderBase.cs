@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading;
 
 using TelreTia.Common.BusinessObjects;
+using TelreTia.Common.Editors;
 using TelreTia.Common.ImportExport;
 
 namespace TelreTia.Common.RemoteOrders
@@ -19,6 +20,7 @@ namespace TelreTia.Common.RemoteOrders
     {
         private static readonly string[] PrimaryData = { "Partners", "Vehicles", "Products" };
         private Timer m_Timer;
+        private readonly object m_Reading = new object();
 
         /// <summary>
         /// The exchange of a department; processInput says whether incoming orders are read.
@@ -65,9 +67,9 @@ namespace TelreTia.Common.RemoteOrders
                 decimal grams = unit == null ? 1 : unit.BaseFactor;
                 StringBuilder text = new StringBuilder("OrderNo;RefNo;Date;VehicleRegNo;ClientName;ProductName;FirstWeight;SecondWeight;Net;Unit\r\n");
                 foreach (OrderLine line in order.Lines)
-                    text.AppendLine(string.Join(";", new string[] { order.DepRunningNo, Convert.ToString(order.ExternalOrder["RefNo"]),
+                    text.AppendLine(string.Join(";", Array.ConvertAll(new string[] { order.DepRunningNo, Convert.ToString(order.ExternalOrder["RefNo"]),
                         order.OrderDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), order.VehicleRegNo, order.Client.ToString(),
-                        line.Product.ToString(), Weight(line.FirstWeight, grams), Weight(line.SecondWeight, grams), Weight(line.Net, grams), Convert.ToString(unit) }));
+                        line.Product.ToString(), Weight(line.FirstWeight, grams), Weight(line.SecondWeight, grams), Weight(line.Net, grams), Convert.ToString(unit) }, DataExport.CsvValue)));
                 File.WriteAllText(Path.Combine(Folder("ExportPath"), order.DepRunningNo + ".csv"), text.ToString());
                 order.Exported = true;
                 order.Write();
@@ -108,7 +110,20 @@ namespace TelreTia.Common.RemoteOrders
         public void ReadRemoteOrders()
         {
             if (ProcessInput && m_Timer == null)
-                m_Timer = new Timer(delegate { ReadOrders(); }, null, 0, 10000);
+                m_Timer = new Timer(delegate
+                {
+                    // a read still running when the next one is due goes on alone
+                    if (!Monitor.TryEnter(m_Reading))
+                        return;
+                    try
+                    {
+                        ReadOrders();
+                    }
+                    finally
+                    {
+                        Monitor.Exit(m_Reading);
+                    }
+                }, null, 0, 10000);
         }
 
         /// <summary>Stops the exchange.</summary>

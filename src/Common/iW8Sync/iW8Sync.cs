@@ -6,6 +6,7 @@ using System.Text;
 
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.DBEngine;
+using TelreTia.Common.Editors;
 
 namespace TelreTia.Common.iW8Sync
 {
@@ -54,8 +55,12 @@ namespace TelreTia.Common.iW8Sync
         public void SetupSync()
         {
             string[] lines = (Call("GET", Weighings, null) ?? string.Empty).Trim().Split('\n');
-            int last;
-            m_LastID = int.TryParse(lines[lines.Length - 1].Split(';')[0], out last) ? last : 0;
+            int last, start = 0, quotes = 0;
+            // the last weighing starts at the last line that no quoted value runs into
+            for (int i = 0; i < lines.Length - 1; i++)
+                if ((quotes += lines[i].Split('"').Length - 1) % 2 == 0)
+                    start = i + 1;
+            m_LastID = int.TryParse(lines[start].Split(';')[0], out last) ? last : 0;
         }
 
         /// <summary>Sends the finished weighings the cloud does not hold yet.</summary>
@@ -67,8 +72,8 @@ namespace TelreTia.Common.iW8Sync
             for (int i = 0; i < orders.Rows.Count; i++)
             {
                 DataRow order = orders.Rows[i];
-                Call("POST", Weighings, string.Join(";", order["ID"], order["DepRunningNo"], Convert.ToDateTime(order["OrderDate"]).ToString("s", CultureInfo.InvariantCulture),
-                    order["VehicleRegNo"], order["Name"], Convert.ToString(order["Net"], CultureInfo.InvariantCulture)) + "\n");
+                Call("POST", Weighings, string.Join(";", order["ID"], DataExport.CsvValue(Convert.ToString(order["DepRunningNo"])), Convert.ToDateTime(order["OrderDate"]).ToString("s", CultureInfo.InvariantCulture),
+                    DataExport.CsvValue(Convert.ToString(order["VehicleRegNo"])), DataExport.CsvValue(Convert.ToString(order["Name"])), Convert.ToString(order["Net"], CultureInfo.InvariantCulture)) + "\n");
                 m_LastID = Convert.ToInt32(order["ID"]);
                 if (ProgressChanged != null)
                     ProgressChanged(orders.Rows.Count, i + 1);

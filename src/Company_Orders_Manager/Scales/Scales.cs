@@ -285,10 +285,12 @@ namespace TelreTia
                             scaleReader.PCID = scaleInfo[5].Replace("\n", string.Empty);
                             m_ScalesReader.Add(scaleInfo[1], scaleReader);
                         }
+                        else
+                            return;
                     }
                     catch
                     {
-
+                        return;
                     }
                 }
                 else
@@ -493,7 +495,8 @@ namespace TelreTia
                                 item.Tag = scale;
                                 if (EDLibrary.LegalForTrade)
                                 {
-                                    item.Font = new Font(item.Font.FontFamily, 11, FontStyle.Bold);
+                                    if (!item.Font.Bold)
+                                        item.Font = new Font(item.Font.FontFamily, 11, FontStyle.Bold);
                                     lvwScales.Columns[1].Width = 150;
                                     lvwScales.Columns[2].Width = 100;
                                 }

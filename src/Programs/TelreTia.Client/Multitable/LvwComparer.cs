@@ -33,8 +33,8 @@ namespace TelreTia
         }
         public int Compare(object x, object y)
         {
-            int numSubItems = ((ListViewItem)x).SubItems.Count;
-            if (col >= numSubItems) return -1;
+            int numSubItems = Math.Min(((ListViewItem)x).SubItems.Count, ((ListViewItem)y).SubItems.Count);
+            if (Math.Max(col, col1) >= numSubItems) return ((ListViewItem)x).SubItems.Count.CompareTo(((ListViewItem)y).SubItems.Count);
             return (((ListViewItem)x).ListView.Sorting == SortOrder.Descending ? -1 : 1) * String.Compare(((ListViewItem)x).SubItems[col].Text + " " + ((ListViewItem)x).SubItems[col1].Text, ((ListViewItem)y).SubItems[col].Text + " " + ((ListViewItem)y).SubItems[col1].Text);
         }
 
