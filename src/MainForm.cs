@@ -1,392 +1,332 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Windows.Forms;
-using System.Diagnostics;
 using System.Threading;
-using System.Resources;
-using System.Reflection;
-
+using System.Timers;
+using System.Windows.Forms;
+using System.Xml;
+using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.DBEngine;
 using TelreTia.Common.Editors;
-using TelreTia.Common.AppManagement;
-using TelreTia.Common.Settings;
-using TelreTia.Common.Payments;
-using TelreTia.Common.ImportExport;
+using TelreTia.Common.iW8Sync;
 using TelreTia.Common.RemoteOrders;
+using TelreTia.Common;
+using TelreTia.Common.Payments;
 
 namespace TelreTia
 {
-	public partial class MainForm : System.Windows.Forms.Form, IUICustomize
-	{
-		#region Methods
+    /// <summary>
+    /// UI
+    /// </summary>
+    public partial class MainForm : Form, IUICustomize
+    {
 
-		#region Private Methods
+        #region Private Members
+        
+        private Settings m_SettingsForm;
+        private Scales m_ScalesForm = new Scales();
+        private EventLogViewer m_LogViewer = new EventLogViewer();
+        private bool m_LoadSuccesfully = false;
+        private bool m_CompanyIsChanged = false;
+        private bool m_NoPrint = false;
+        private bool m_ShiftPressed = false;
+        private bool m_PrintOneCopy = false;
+        private Order m_CurrentOrder = null;
+        private Common.BusinessObjects.GenericCollection m_ColCompanies;
+        private Common.BusinessObjects.GenericCollection m_ColDepartments;
+        private System.Timers.Timer m_MessageTimer = null;
+        private System.Windows.Forms.Timer m_StartupTimer = new System.Windows.Forms.Timer();
+        private bool m_FormClosed = false;
+        private bool m_AddNewOrderOnDepartmentChange = false;
+        private iW8Sync iW8 = null;
+        private iW8FileSync iW8Files = null;
+        private System.Threading.Timer iW8Timer = null;
+        private Activities activity = new Activities();
+        private bool m_NeedRefresh = false;
+        private double m_MessageShowTimeElapsed = 0;
+        private double m_MessageShowTimeTotal = 0;
+        private IContainer components = null;
 
-		private void LoadCombos()
-		{
-			//next combos are for operational users if they have permissions on more departments.
-			LoadCompanies();
-			foreach (Company company in cmbCompany.Items)
-				if (company.ID == AppLibrary.CurrentCompany.ID)
-					cmbCompany.SelectedItem = company;
+        #endregion
 
-			if (cmbCompany.SelectedItem == null)
-			{
-				cmbCompany.SelectedIndex = 0;
-				AppLibrary.CurrentCompany = (Company)cmbCompany.SelectedItem;
-			}
+        #region Controls
 
-			LoadDepartments();
-			foreach (Department department in cmbDepartment.Items)
-				if (department.ID == AppLibrary.CurrentDepartment.ID)
-					cmbDepartment.SelectedItem = department;
+        private MenuStrip menuStrip1;
+        private ToolStripMenuItem testToolStripMenuItem;
+        private ToolStripMenuItem ordersToolStripMenuItem;
+        private ToolStripMenuItem viewToolStripMenuItem;
+        private ToolStripMenuItem scalesToolStripMenuItem;
+        private ToolStripMenuItem logToolStripMenuItem;
+        private ToolStrip tsMain;
+        private ToolStripButton tsbAddOrder;
+        private ToolStripButton tsbSaveOrder;
+        private ToolStripButton tsbCloseAll;
+        private ToolStripButton tsbCloseOrder;
+        private ToolStripButton tsbSaveAllOrders;
+        private ToolStripSeparator toolStripSeparator4;
+        private ToolStripButton tsbShowCards;
+        private ToolStripButton tsbShowClients;
+        private ToolStripButton tsbShowProducts;
+        private ToolStripButton tsbShowVehicles;
+        private ToolStripButton tsbOrders;
+        private ToolStripSeparator toolStripSeparator5;
+        private ToolStripDropDownButton tsddSettings;
+        private ToolStripSeparator toolStripSeparator6;
+        private ToolStripSeparator toolStripSeparator7;
+        private ToolStripButton tsbHelpContents;
+        private ToolStripSeparator toolStripSeparator8;
+        private ToolStripButton tsbExit;
+        private ToolStripButton tsbOpenOrder;
+        private ToolStripMenuItem saveOrderToolStripMenuItem;
+        private ToolStripMenuItem finishOrderToolStripMenuItem;
+        private ToolStripMenuItem unfinishOrderToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator9;
+        private ToolStripMenuItem printOrderToolStripMenuItem;
+        private ToolStripSeparator tssSyncronize;
+        private ToolStripMenuItem exitToolStripMenuItem;
+        private ToolStripMenuItem showOrdersToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator12;
+        private ToolStripMenuItem settingsToolStripMenuItem1;
+        private ToolStripMenuItem helpToolStripMenuItem;
+        private ToolStripMenuItem aboToolStripMenuItem;
+        private ToolStripMenuItem generalToolStripMenuItem;
+        private ToolStripMenuItem clientsToolStripMenuItem;
+        private ToolStripMenuItem vehiclesToolStripMenuItem;
+        private ToolStripMenuItem productsToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator15;
+        private ToolStripMenuItem cardsToolStripMenuItem;
+        private ToolStripMenuItem advancedToolStripMenuItem;
+        private ToolStripMenuItem unitsToolStripMenuItem;
+        private ToolStripMenuItem companiesToolStripMenuItem;
+        private ToolStripMenuItem priceListsToolStripMenuItem;
+        private ToolStripMenuItem vehicleGroupsToolStripMenuItem;
+        private ToolStripMenuItem productGroupsToolStripMenuItem;
+        private ToolStripMenuItem productTypesToolStripMenuItem;
+        private ToolStripMenuItem clientGroupsToolStripMenuItem;
+        private ToolStripMenuItem creditLimitsToolStripMenuItem;
+        private ToolStripMenuItem postRegionsToolStripMenuItem;
+        private ToolStripMenuItem transportZonesToolStripMenuItem;
+        private ToolStripMenuItem configurationToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator13;
+        private ToolStripMenuItem securityToolStripMenuItem;
+        private ToolStripMenuItem modulesToolStripMenuItem;
+        private ToolStripMenuItem profilesToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator14;
+        private ToolStripMenuItem usersToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator16;
+        private ToolStripMenuItem vehicleGroups1ToolStripMenuItem;
+        private ToolStripMenuItem productGroups1ToolStripMenuItem;
+        private ToolStripMenuItem productTypes1ToolStripMenuItem;
+        private ToolStripMenuItem units1ToolStripMenuItem;
+        private ToolStripMenuItem clientGroups1ToolStripMenuItem;
+        private ToolStripMenuItem creditLimits1ToolStripMenuItem;
+        private ToolStripMenuItem priceLists1ToolStripMenuItem;
+        private ToolStripMenuItem postRegions1ToolStripMenuItem;
+        private ToolStripMenuItem transportZones1ToolStripMenuItem;
+        private ToolStrip toolStrip2;
+        private ToolStripLabel tslCurrentUser;
+        private Common.UIControls.DockManager dockManager;
+        private ToolStripComboBox cmbCompany;
+        private ToolStripComboBox cmbDepartment;
+        private ToolStripSeparator toolStripSeparator2;
+        private ToolStripLabel tslCompany;
+        private ToolStripLabel tslDepartment;
+        private ToolStripMenuItem currentCompanyToolStripMenuItem;
+        private ToolStripMenuItem currentDepartmentToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator3;
+        private ToolStripMenuItem windowsToolStripMenuItem;
+        private ToolStripMenuItem saveAllOrdersToolStripMenuItem;
+        private ToolStripMenuItem closeAllOrdersToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparatorOrdersList;
+        private ToolStripSeparator toolStripSeparator11;
+        private ToolStripMenuItem sqlQueryAnalyserToolStripMenuItem;
+        private ToolStripMenuItem reportsToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator1;
+        private ToolStripMenuItem helpContentsToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator17;
+        private ToolStripMenuItem saveOrderNoPrintToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator18;
+        private ToolStripLabel tslMessage;
+        private ToolStripSeparator toolStripSeparator19;
+        private ToolStripMenuItem projectsToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator20;
+        private ToolStripMenuItem registerToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator21;
+        private ToolStripMenuItem checkForUpdatesToolStripMenuItem;
+        private ToolStripButton tsbShowProjects;
+        private ToolStripMenuItem storagesToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator22;
+        private ToolStripMenuItem externalOrdersToolStripMenuItem;
+        private ToolStripMenuItem storagesToolStripMenuItem1;
+        private ToolStripSeparator toolStripSeparator25;
+        private ToolStripSeparator toolStripSeparator24;
+        private ToolStripSeparator toolStripSeparator26;
+        private ToolStripSeparator toolStripSeparator27;
+        private ToolStripSeparator toolStripSeparator28;
+        private ToolStripSeparator toolStripSeparator29;
+        private ToolStripMenuItem adminToolStripMenuItem;
+        private ToolStripMenuItem tsmOrderWindows;
+        private ToolStripMenuItem reciptDesignerToolStripMenuItem;
+        private ToolStripMenuItem connectionsToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator23;
+        private ToolStripMenuItem dataImportToolStripMenuItem;
+        private ToolStripMenuItem reciptHelpMenuItem;
+        private ToolStripMenuItem viewMediaToolStripMenuItem;
+        public ToolStripLabel tslCamera;
+        private ToolStripMenuItem transportRoutesToolStripMenuItem;
+        private ToolStripMenuItem transportRoutesToolStripMenuItem1;
+        private ToolStripSplitButton tsbReports;
+        private ToolStripMenuItem tsbWebReports;
+        private ToolStripMenuItem printOrderAndSendEmailToolStripMenuItem;
+        private ToolStripSplitButton tsbPrintOrder;
+        private ToolStripMenuItem tsbPrintOrderAndSendEmail;
+        private ToolStripSeparator toolStripSeparator30;
+        private ToolStripMenuItem printShippingNotesToolStripMenuItem;
+        private ToolStripMenuItem printInvoiceToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator31;
+        private ToolStripMenuItem projectTypesToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator32;
+        private ToolStripMenuItem projectTypesToolStripMenuItem1;
+        private ToolStripMenuItem sendReceiptByEmailToolStripMenuItem;
+        private ToolStripMenuItem sendReceiptByEmailToolStripMenuItem1;
+        private ToolStripSeparator toolStripSeparator33;
+        private ToolStripMenuItem replicationToolsToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator34;
+        private ToolStripMenuItem syncronizeWithCetralDatabaseToolStripMenuItem;
+        private ToolStripMenuItem sendReceiptBySMSToolStripMenuItem;
+        private ToolStripMenuItem sendReceiptBySMSToolStripMenuItem1;
+        private ToolStripMenuItem sendMediaByEmailToolStripMenuItem1;
+        private ToolStripMenuItem sendMediaByEmailToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator10;
+        private ToolStripMenuItem tsmSynchronizePrimaryData;
+        private ToolStripSeparator tssSyncronize1;
+        private ToolStripMenuItem printReceiptOnTerminalToolStripMenuItem;
+        private ToolStripMenuItem printReceiptOnTerminalToolStripMenuItem1;
+        private ToolStripMenuItem logOutToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator35;
+        private ToolStripMenuItem dataExportToolStripMenuItem;
+        private ToolStripMenuItem finishOrderNoPrintToolStripMenuItem;
+        private ToolStripMenuItem vehicleTypesToolStripMenuItem;
+        private ToolStripMenuItem vehicleTypesToolStripMenuItem1;
+        private ToolStripMenuItem changePasswordToolStripMenuItem;
+        private ToolStripMenuItem recalculatePricesToolStripMenuItem;
+        private ToolStripMenuItem transportFixToolStripMenuItem;
+        private ToolStripMenuItem CalculateAsphaltPricesToolStripMenuItem;
+        private ToolStripMenuItem customFieldsToolStripMenuItem;
+        private ToolStripSeparator toolStripSeparator36;
+        private ToolStripComboBox tscSelectedPrinter;
+        private ToolStripProgressBar syncProgress;
+        private ToolStripButton tsbFileSync;
+        private ToolStripMenuItem inventoryToolStripMenuItem;
+        private ToolStripMenuItem tsmCustomFields;
+        private ToolStripSeparator toolStripSeparator37;
+        private ToolStripMenuItem supportToolStripMenuItem;
+        private ToolStripMenuItem eWLCodesToolStripMenuItem;
+        private ToolStripMenuItem printHazardousWasteDeclarationToolStripMenuItem1;
+        private ToolStripMenuItem printHazardousWasteDeclarationToolStripMenuItem;
+        private ToolStripMenuItem changesLogToolStripMenuItem;
+        private ToolStripButton tsbInventory;
+        private ToolStripMenuItem bankTerminalLogToolStripMenuItem;
+        private ToolStripButton tsbExternalOrders;
+        private ToolStripButton tsbTransportRoutes;
+        private ToolStripMenuItem cashRegisterToolStripMenuItem;
 
-			if (cmbDepartment.SelectedItem == null)
-			{
-				cmbDepartment.SelectedIndex = 0;
-				AppLibrary.CurrentDepartment = (Department)cmbDepartment.SelectedItem;
-			}
-		}
+        #endregion
 
-		private void LoadCompanies()
-		{
-			m_ColCompanies = new GenericCollection("Companies");
-			m_ColCompanies.Criteria = "RecordDeleted = 0";
-			m_ColCompanies.Criteria += " AND EXISTS (SELECT * FROM Departments WHERE CompanyID = Companies.ID AND EXISTS (SELECT * FROM ProfilePermissions WHERE DepartmentID = Departments.ID AND UserID = " + EDLibrary.CurrentUser.ID + "))";
-			m_ColCompanies.OrderBy = "Name";
-			m_ColCompanies.ReadCollection();
-			cmbCompany.Items.Clear();
-			foreach (Company company in m_ColCompanies)
-			{
-				cmbCompany.Items.Add(company);
-			}
-			cmbCompany.Sorted = true;
-			tslCompany.Visible = cmbCompany.Visible = m_ColCompanies.Count > 1;
-		}
+        #region Constructor
 
-		private void LoadDepartments()
-		{
-			m_ColDepartments = new GenericCollection("Departments");
-			m_ColDepartments.Criteria = "RecordDeleted = 0" + " AND CompanyID = " + BOLibrary.CurrentCompany.ID;
-			m_ColDepartments.Criteria += " AND EXISTS (SELECT * FROM ProfilePermissions WHERE DepartmentID = Departments.ID AND UserID = " + EDLibrary.CurrentUser.ID + ")";
-			m_ColDepartments.OrderBy = "Name DESC";
-			m_ColDepartments.ReadCollection();
-			cmbDepartment.Items.Clear();
-			foreach (Department department in m_ColDepartments)
-			{
-				cmbDepartment.Items.Add(department);
-			}
-			cmbDepartment.Sorted = true;
-		}
+        /// <summary>
+        /// Constructor
+        ///
+        /// </summary>
+        public MainForm()
+        {
+            InitializeComponent();
+            m_SettingsForm = new Settings(this);
+            dockManager.ShowDocumentIcon = true;
+        }
 
-		private void cmbCompany_SelectedValueChanged(object sender, EventArgs e)
-		{
-			if (!m_LoadSuccesfully)
-				return;
-			if (cmbCompany.SelectedItem != null)
-				AppLibrary.CurrentCompany = (Company)cmbCompany.SelectedItem;
-			m_AddNewOrderOnDepartmentChange = EDLibrary.EditedOrdersCollections.Count > 0;
-			EDLibrary.EditedOrdersCollections.CloseAll();
-			AppLibrary.CurrentCompany.Reload();
-			LoadDepartments();
-			m_CompanyIsChanged = true;
-			if (cmbDepartment.Items.Count > 0)
-				cmbDepartment.SelectedIndex = 0;
-			else
-			{
-				AppLibrary.CurrentDepartment = new Department();
-				SetCompanyOnContents();
-			}
-			m_CompanyIsChanged = false;
-		}
+        #endregion        
 
-		private void cmbDepartment_SelectedValueChanged(object sender, EventArgs e)
-		{
-			if (!m_LoadSuccesfully)
-				return;
-			if (cmbDepartment.SelectedItem != null)
-				AppLibrary.CurrentDepartment = (Department)cmbDepartment.SelectedItem;
-			if (!m_AddNewOrderOnDepartmentChange)
-				m_AddNewOrderOnDepartmentChange = EDLibrary.EditedOrdersCollections.Count > 0;
-			EDLibrary.EditedOrdersCollections.CloseAll();
-			SetCompanyOnContents();
-			SetLibrary.InitializeCultureInfo();
-			AppLibrary.SetApplicationSettings();
-			if (m_CompanyIsChanged)
-				cmbCompany.Focus();
-			else
-				cmbDepartment.Focus();
-			if (m_AddNewOrderOnDepartmentChange)
-				EDLibrary.EditedOrdersCollections.AddNewOrder();
-			m_AddNewOrderOnDepartmentChange = false;
-            SetVisibleMenus();
-		}
+        #region MainForm events
+ 
+        /// <summary>
+        /// MainForm closing
+        ///
+        /// </summary>
+        private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (System.Windows.Forms.MessageBox.Show(TelreTia.Properties.Resources.DoYouWantToCloseApplication, 
+                "Weighing System", MessageBoxButtons.YesNo, MessageBoxIcon.Question, 
+                MessageBoxDefaultButton.Button2) == DialogResult.No)
+            {
+                e.Cancel = true;
+                return;
+            }
 
-		private void EnterCombo(object sender, EventArgs e)
-		{
-			((ToolStripComboBox)sender).BackColor = Color.Yellow;
-		}
+            if (m_ShiftPressed)
+                this.Size = new Size(1032, 775);
 
-		private void LeaveCombo(object sender, EventArgs e)
-		{
-			((ToolStripComboBox)sender).BackColor = SystemColors.Window;
-		}
+            AppLibrary.SaveSettings();
 
-		private void SetCurrentDepartment()
-		{
-			SetCompanyOnContents();
-			SetLibrary.InitializeCultureInfo();
-			AppLibrary.SetApplicationSettings();
-			if (m_SettingsForm.Visible)
-				m_SettingsForm.Reset();
-			if (m_CompanyIsChanged)
-				cmbCompany.Focus();
-			else
-				cmbDepartment.Focus();
-		}
+            bool saveLayout = false;
+            try
+            {
+                saveLayout = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting
+                    ("SaveUI", 1, null, null, EDLibrary.CurrentUser).Value == "1";
+            }
+            catch
+            {
+            }
 
-		private void SetDefaultDepartment()
-		{
-			foreach (Company company in cmbCompany.Items)
-				if (company.ID == EDLibrary.DefaultDepartment.Company.ID)
-					cmbCompany.SelectedItem = company;
-			foreach (Department department in cmbDepartment.Items)
-				if (department.ID == EDLibrary.DefaultDepartment.ID)
-					cmbDepartment.SelectedItem = department;
-			AppLibrary.CurrentCompany = EDLibrary.DefaultDepartment.Company;
-			AppLibrary.CurrentDepartment = EDLibrary.DefaultDepartment;
-		}
+            string fileName = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "TelreTiaUI.config");
 
-		internal void SetVisibleMenus()
-		{
-			try
-			{
-				
-				replicationToolsToolStripMenuItem.Visible = toolStripSeparator33.Visible = File.Exists(AppDomain.CurrentDomain.BaseDirectory + "telretia.common.replication.exe");
+            fileName = fileName.Replace(".config", DateTime.Now.ToString("HHmmss") + ".tmp.config");
 
-				syncronizeWithCetralDatabaseToolStripMenuItem.Visible = syncronizeWithCetralDatabaseToolStripMenuItem.Enabled =
-					tssSyncronize.Visible = Engine.IsReplicationSubscriber && File.Exists(AppDomain.CurrentDomain.BaseDirectory + "telretia.common.replication.exe") && File.Exists(AppDomain.CurrentDomain.BaseDirectory + "subscriptions.xsd");
+            try
+            {
+                if (m_LoadSuccesfully && saveLayout)
+                    dockManager.SaveAsXml(fileName);
+            }
+            catch
+            {
+            }
 
-				tsmSynchronizePrimaryData.Visible = EDLibrary.CurrentRemoteOrder != null && EDLibrary.CurrentRemoteOrder.ProcessPrimaryData;
-
-                dataExportToolStripMenuItem.Visible = Convert.ToBoolean(DBAccess.GetAppSetting("UserShowExportButton", false, null, null, EDLibrary.CurrentUser).Value);
-
-                tssSyncronize1.Visible = tsmSynchronizePrimaryData.Visible | dataExportToolStripMenuItem.Visible;
-
-				checkForUpdatesToolStripMenuItem.Visible = toolStripSeparator21.Visible = Convert.ToBoolean(DBAccess.GetAppSetting("ShowUpdateFeature", false, null, null, null).Value);
-
-                vehicleTypesToolStripMenuItem1.Visible = vehicleTypesToolStripMenuItem.Visible = BOLibrary.UseVehicleType;
-
-                changePasswordToolStripMenuItem.Visible = Debugger.IsAttached | EDLibrary.CurrentUser.Name.ToLower() != "admin";
-                recalculatePricesToolStripMenuItem.Visible = Convert.ToBoolean(DBAccess.GetAppSetting("UserRecalculatePrices", false, null, null, EDLibrary.CurrentUser).Value);
-
-				transportFixToolStripMenuItem.Visible = Convert.ToBoolean(DBAccess.GetAppSetting("UserTransportFix", false, null, null, EDLibrary.CurrentUser).Value);
-
-				inventoryToolStripMenuItem.Visible = tsbInventory.Visible = EDLibrary.UseInventory;
-
-				eWLCodesToolStripMenuItem.Visible = new FileInfo(AppDomain.CurrentDomain.BaseDirectory + "EWL.xml").Exists && EDLibrary.LicenseHazardousWasteEnabled;
-
-				tsbExternalOrders.Visible = BOLibrary.ExternalOrdersAdvanced | (EDLibrary.CurrentRemoteOrder != null && EDLibrary.CurrentRemoteOrder.UseInternalOrders);
-                if (Engine.GetCount("ExternalOrders", "RecordDeleted = 0 AND CompanyID = " + BOLibrary.CurrentCompany.ID) > 0)
-					tsbExternalOrders.Visible = true;
-				tsbTransportRoutes.Visible = BOLibrary.ExternalOrdersAdvanced;
-                if (Engine.GetCount("TransportRoutes", "RecordDeleted = 0 AND CompanyID = " + BOLibrary.CurrentCompany.ID) > 0)
-					tsbTransportRoutes.Visible = true;
-
-                CalculateAsphaltPricesToolStripMenuItem.Visible = Convert.ToBoolean(DBAccess.GetAppSetting("UserCalculateAsphaltPrices", false, null, null, EDLibrary.CurrentUser).Value);
-
-				LoadPrinters();
-
-				printHazardousWasteDeclarationToolStripMenuItem.Visible = printHazardousWasteDeclarationToolStripMenuItem1.Visible = false && BOLibrary.CurrentDepartment.BusinessType == BusinessTypes.Recycling;
-
-                cashRegisterToolStripMenuItem.Visible = false;
-
-				if (EDLibrary.UseInventory)
-					storagesToolStripMenuItem.Visible = false;
-
-				if (Thread.CurrentThread.CurrentUICulture.Name == "nb-NO")
-				{
-					projectsToolStripMenuItem.Visible = false;
-					toolStripSeparator20.Visible = false;
-				}
-
-                try
+            try
+            {
+                if (EDLibrary.CurrentUser != null && File.Exists(fileName))
                 {
-                    bankTerminalLogToolStripMenuItem.Visible = DBAccess.Exists("Events", "Description like '%Reconciliation%'");
+                    XmlDocument xmlDocument = new XmlDocument();
+                    xmlDocument.PreserveWhitespace = true;
+                    xmlDocument.Load(fileName);
+                    EDLibrary.CurrentUser.UISettings = xmlDocument.OuterXml;
+                    EDLibrary.CurrentUser.Write();
+                    FileInfo fileInfo = new FileInfo(fileName);
+                    if (fileInfo.Exists)
+                        fileInfo.Delete();
                 }
-                catch { }
-			}
-			finally
-			{
+                ManagerLibrary.LogEventIntoDatabase(System.Diagnostics.EventLogEntryType.SuccessAudit,
+                    AppDomain.CurrentDomain.FriendlyName, "Application stopped", string.Empty, BOLibrary.CurrentDepartment,
+                    null /*default order*/, EDLibrary.CurrentUser == null ? string.Empty : EDLibrary.CurrentUser.Name);
+
+                if (PaymentLibrary.CardPaymentDevice != null)
+                {
+                    PaymentLibrary.CardPaymentDevice.StopCommunication();
+                    PaymentLibrary.CardPaymentDevice = null;
+                }
 
             }
+            catch (Exception ex)
+            {
+                ManagerLibrary.ShowException(ex, true, BOLibrary.CurrentDepartment, EDLibrary.CurrentUser == null ? string.Empty : EDLibrary.CurrentUser.Name);
+            }
+
+            m_FormClosed = true;
         }
-		#endregion Private Methods
-
-		#region Public Methods
-
-		/// <summary>
-		/// Raises events on main form
-		/// </summary>
-		public event MessageEventHandler ShowMessage;
-
-		#endregion
-
-		#region IUICustomize Members
-
-		public void UpdateLanguage()
-		{
-			Version version = Assembly.GetExecutingAssembly().GetName().Version;
-			Text = string.Format("Telretia Weighing System  {0}.{1}", version.Major, version.Minor.ToString("00"));
-			if (BOLibrary.UseCashRegister)
-			{
-				Text += new string(' ', 20) + "Cash register: " + DBAccess.GetAppSetting("CashRegisterID", string.Empty, null, BOLibrary.CurrentDepartment, null, ManagerLibrary.ComputerNameInRealEnvironment).Value + " - " + DBAccess.GetAppSetting("CashRegisterDescription", string.Empty, null, BOLibrary.CurrentDepartment, null, ManagerLibrary.ComputerNameInRealEnvironment).Value;
-			}
-
-			tslCompany.Text = Properties.Resources.Company;
-			tslDepartment.Text = Properties.Resources.Department;
-			DisplayInfoOnStatusBar();
-			testToolStripMenuItem.Text = Properties.Resources.MenuActions;
-			showOrdersToolStripMenuItem.Text = Properties.Resources.MenuShowOrders;
-			ordersToolStripMenuItem.Text = Properties.Resources.MenuAddNewOrder;
-			saveOrderToolStripMenuItem.Text = Properties.Resources.MenuSaveOrder;
-			finishOrderToolStripMenuItem.Text = Properties.Resources.MenuFinishOrder;
-			unfinishOrderToolStripMenuItem.Text = Properties.Resources.MenuUnFinishOrder;
-			printOrderToolStripMenuItem.Text = Properties.Resources.MenuPrintOrder;
-			printOrderAndSendEmailToolStripMenuItem.Text = tsbPrintOrderAndSendEmail.Text = Properties.Resources.MenuPrintOrderAndSendEmail;
-			exitToolStripMenuItem.Text = Properties.Resources.MenuExit;
-
-			viewToolStripMenuItem.Text = Properties.Resources.ViewMenu;
-			currentCompanyToolStripMenuItem.Text = Properties.Resources.MenuCurrentCompany;
-			currentDepartmentToolStripMenuItem.Text = Properties.Resources.MenuCurentDepartment;
-			reportsToolStripMenuItem.Text = Properties.Resources.MenuReports;
-			scalesToolStripMenuItem.Text = Properties.Resources.MenuScales;
-			logToolStripMenuItem.Text = Properties.Resources.MenuLog;
-			sqlQueryAnalyserToolStripMenuItem.Text = Properties.Resources.MenuSQLQueryAnalyzer;
-
-			settingsToolStripMenuItem1.Text = Properties.Resources.MenuSettings;
-			generalToolStripMenuItem.Text = Properties.Resources.MenuGeneral;
-			advancedToolStripMenuItem.Text = Properties.Resources.MenuAdvanced;
-			securityToolStripMenuItem.Text = Properties.Resources.MenuSecurity;
-
-			configurationToolStripMenuItem.Text = Properties.Resources.MenuParameters;
-			clientsToolStripMenuItem.Text = Properties.Resources.MenuClients;
-			vehiclesToolStripMenuItem.Text = Properties.Resources.MenuVehicles;
-			productsToolStripMenuItem.Text = Properties.Resources.MenuProducts;
-			cardsToolStripMenuItem.Text = Properties.Resources.MenuCards;
-			windowsToolStripMenuItem.Text = Properties.Resources.MenuOrders;
-			saveAllOrdersToolStripMenuItem.Text = Properties.Resources.MenuSaveAllOrders;
-			closeAllOrdersToolStripMenuItem.Text = Properties.Resources.MenuCloseAllOrders;
-
-			helpToolStripMenuItem.Text = Properties.Resources.MenuHelp;
-			helpContentsToolStripMenuItem.Text = Properties.Resources.MenuContents;
-			aboToolStripMenuItem.Text = Properties.Resources.MenuAbout;
-
-			companiesToolStripMenuItem.Text = Properties.Resources.MenuCompanies;
-			projectsToolStripMenuItem.Text = Properties.Resources.Projects;
-			storagesToolStripMenuItem.Text = storagesToolStripMenuItem1.Text = Properties.Resources.Storages;
-			connectionsToolStripMenuItem.Text = Properties.Resources.ManageConnections;
-			checkForUpdatesToolStripMenuItem.Text = Properties.Resources.CheckForUpdates;
-
-			printInvoiceToolStripMenuItem.Text = Properties.Resources.PrintInvoiceTxt;
-			printShippingNotesToolStripMenuItem.Text = Properties.Resources.PrintShippingTxt;
-			sendReceiptByEmailToolStripMenuItem.Text = sendReceiptByEmailToolStripMenuItem1.Text = Properties.Resources.SendReceiptByEmail;
-			sendReceiptBySMSToolStripMenuItem.Text = sendReceiptBySMSToolStripMenuItem1.Text = Properties.Resources.SendReceiptBySMS;
-			tsmSynchronizePrimaryData.Text = Properties.Resources.SynchronizePrimaryData;
-			changePasswordToolStripMenuItem.Text = Properties.Resources.ChangePassword;
-			recalculatePricesToolStripMenuItem.Text = Properties.Resources.RecalculatePrices;
-			CalculateAsphaltPricesToolStripMenuItem.Text = Properties.Resources.CalculateAsphaltPrices;
-			externalOrdersToolStripMenuItem.Text = Properties.Resources.ExternalOrders;
-			vehicleGroupsToolStripMenuItem.Text = vehicleGroups1ToolStripMenuItem.Text = Properties.Resources.MenuVehicleGroups;
-			vehicleTypesToolStripMenuItem.Text = vehicleTypesToolStripMenuItem1.Text = Properties.Resources.VehicleTypes;
-			productGroupsToolStripMenuItem.Text = productGroups1ToolStripMenuItem.Text = Properties.Resources.MenuProductGroups;
-			productTypesToolStripMenuItem.Text = productTypes1ToolStripMenuItem.Text = Properties.Resources.MenuPRoductTypes;
-			clientGroupsToolStripMenuItem.Text = clientGroups1ToolStripMenuItem.Text = Properties.Resources.MenuClientGroups;
-			creditLimitsToolStripMenuItem.Text = creditLimits1ToolStripMenuItem.Text = Properties.Resources.MenuCreditLimits;
-			priceListsToolStripMenuItem.Text = priceLists1ToolStripMenuItem.Text = Properties.Resources.MenuPriceLists;
-			postRegionsToolStripMenuItem.Text = postRegions1ToolStripMenuItem.Text = Properties.Resources.MenuPostRegions;
-			transportZonesToolStripMenuItem.Text = transportZones1ToolStripMenuItem.Text = Properties.Resources.MenuTransportZones;
-			unitsToolStripMenuItem.Text = units1ToolStripMenuItem.Text = Properties.Resources.MenuUnits;
-
-			transportRoutesToolStripMenuItem.Text = transportRoutesToolStripMenuItem1.Text = BOLibrary.CurrentDepartment.SpecialType == SpecialTypes.TrainPlete ? Properties.Resources.Trains : Properties.Resources.TransportRoutes;
-			projectTypesToolStripMenuItem.Text = projectTypesToolStripMenuItem1.Text = BOLibrary.CurrentDepartment.BusinessType == BusinessTypes.TreatementPlant ? Properties.Resources.TreatementCodes : Properties.Resources.ProjectTypes2;
-			if (BOLibrary.ExternalOrdersAdvanced)
-				projectTypesToolStripMenuItem.Text = "Kontainere";
-
-			modulesToolStripMenuItem.Text = Properties.Resources.MenuModules;
-			profilesToolStripMenuItem.Text = Properties.Resources.MenuProfiles;
-			usersToolStripMenuItem.Text = Properties.Resources.MenuUsers;
-			dataExportToolStripMenuItem.Text = Properties.Resources.ExportWeighings;
-			logOutToolStripMenuItem.Text = Properties.Resources.LogOff;
-			
-			tsbAddOrder.Text = Properties.Resources.Add;
-			tsbAddOrder.ToolTipText = ordersToolStripMenuItem.Text + " (" + ordersToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbSaveOrder.Text = Properties.Resources.Save;
-			tsbSaveOrder.ToolTipText = saveOrderToolStripMenuItem.Text + " (" + saveOrderToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbCloseOrder.Text = Properties.Resources.Finish;
-			tsbCloseOrder.ToolTipText = finishOrderToolStripMenuItem.Text + " (" + finishOrderToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbOpenOrder.Text = Properties.Resources.Unfinish;
-			tsbOpenOrder.ToolTipText = unfinishOrderToolStripMenuItem.Text + " (Ctrl+Shift+F4)";
-			tsbSaveAllOrders.Text = Properties.Resources.SaveAll;
-			tsbSaveAllOrders.ToolTipText = saveAllOrdersToolStripMenuItem.Text + " (Ctrl+Shift+S)";
-			tsbCloseAll.Text = Properties.Resources.CloseAll;
-			tsbCloseAll.ToolTipText = closeAllOrdersToolStripMenuItem.Text + " (Ctrl+Shift+X)";
-			tsbPrintOrder.Text = Properties.Resources.Print;
-			tsbPrintOrder.ToolTipText = printOrderToolStripMenuItem.Text + " (Ctrl+P)";
-			tsbPrintOrderAndSendEmail.ToolTipText = printOrderAndSendEmailToolStripMenuItem.Text + " (Ctrl+E)";
-			tsbOrders.Text = Properties.Resources.Orders;
-			tsbOrders.ToolTipText = showOrdersToolStripMenuItem.Text + " (" + showOrdersToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbShowClients.Text = Properties.Resources.Parties;
-			tsbShowClients.ToolTipText = clientsToolStripMenuItem.Text + " (" + clientsToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbShowVehicles.Text = Properties.Resources.Vehicles;
-			tsbShowVehicles.ToolTipText = vehiclesToolStripMenuItem.Text + " (" + vehiclesToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbShowProducts.Text = Properties.Resources.Products;
-			tsbShowProducts.ToolTipText = productsToolStripMenuItem.Text + " (" + productsToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbShowProjects.Text = Properties.Resources.Projects;
-			tsbShowProjects.ToolTipText = Properties.Resources.Projects;
-			tsbShowCards.Text = Properties.Resources.Cards;
-			tsbShowCards.ToolTipText = cardsToolStripMenuItem.Text + " (" + cardsToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsddSettings.Text = Properties.Resources.Settings;
-			tsbReports.Text = Properties.Resources.Reports;
-			tsbHelpContents.Text = Properties.Resources.Help;
-			tsbHelpContents.ToolTipText = Properties.Resources.Help + " (" + helpContentsToolStripMenuItem.ShortcutKeys.ToString() + ")";
-			tsbExit.Text = Properties.Resources.Exit;
-			tsbExit.ToolTipText = Properties.Resources.Exit;
-
-			adminToolStripMenuItem.Text = Properties.Resources.AdminMenu;
-			tsmOrderWindows.Text = Properties.Resources.WeighingLayoutMenu;
-			reciptHelpMenuItem.Text = Properties.Resources.ReciptHelpMenu;
-			reciptDesignerToolStripMenuItem.Text = Properties.Resources.ReciptDesignerMenu;
-			dataImportToolStripMenuItem.Text = Properties.Resources.DataImportMenu;
-
-			replicationToolsToolStripMenuItem.Text = Properties.Resources.ReplicationToolsMenu;
-			registerToolStripMenuItem.Text = ManagerLibrary.LicenseManager.CanRegister ? Properties.Resources.RegisterLicense : Properties.Resources.RenewLicense;
-			inventoryToolStripMenuItem.Text = tsbInventory.Text = Properties.Resources.Inventory;
-
-			//hazardous waste
-			printHazardousWasteDeclarationToolStripMenuItem.Text = printHazardousWasteDeclarationToolStripMenuItem1.Text = Properties.Resources.PrintHWDeclaration;
-			eWLCodesToolStripMenuItem.Text = Properties.Resources.EWLCodes;
-
-			tsbExternalOrders.Text = Properties.Resources.OrdersMenu;
-			tsbTransportRoutes.Text = Properties.Resources.RoutesMenu;
-		}
-
-		public void UpdateMU()
-		{
-
-		}
-
-		public void UpdatePrices()
-		{
-
-		}
-
-		#endregion
-
-		#endregion Methods
-
-	}
+	
+	    #endregion
+    }
 }

@@ -87,8 +87,8 @@ namespace TelreTia
 
             try
             {
-                AppSetting sett = DBAccess.GetAppSetting("SS_Inventory", (object)string.Empty,
-                    (Company)null, (Department)null, EDLibrary.CurrentUser);
+                AppSetting sett = DBAccess.GetAppSetting("SS_Inventory", string.Empty,
+                    null, null, EDLibrary.CurrentUser);
 
                 if (!sett.IsNew)
                 {
@@ -250,10 +250,10 @@ namespace TelreTia
             {
                 case OrderStatuses.Closed:
                     bool isScheduled = Convert.ToBoolean(DBAccess.GetAppSetting("SendMailScheduled", false,
-                        (Company)null, BOLibrary.CurrentDepartment, (User)null).Value);
+                        null, BOLibrary.CurrentDepartment, null).Value);
 
                     bool sendMailToCustomer = Convert.ToBoolean(DBAccess.GetAppSetting("SendMail", false,
-                        (Company)null, m_CurrentOrder.Department, (User)null).Value);
+                        null, m_CurrentOrder.Department, null).Value);
 
                     if (isScheduled)
                         EDLibrary.SetupSendEmailScheduled(m_CurrentOrder);
@@ -485,7 +485,7 @@ namespace TelreTia
 
             bool stimulSoft = false;
             AppSetting shippingNotesTemplate = DBAccess.GetAppSetting("ShippingNotesTemplate", string.Empty,
-                    (Company)null, (Department)null, (User)null, TelreTia.Common.AppManagement.ManagerLibrary.ComputerNameInRealEnvironment);
+                    null, null, null, TelreTia.Common.AppManagement.ManagerLibrary.ComputerNameInRealEnvironment);
 
             if (shippingNotesTemplate.Value.EndsWith("mrt"))
                 stimulSoft = true;
@@ -508,10 +508,10 @@ namespace TelreTia
                 return;
 
             bool stimulSoft = false;
-            AppSetting shippingNotesTemplate = DBAccess.GetAppSetting("InvoiceTemplate", string.Empty,
-                    (Company)null, (Department)null, (User)null, TelreTia.Common.AppManagement.ManagerLibrary.ComputerNameInRealEnvironment);
+            AppSetting invoiceTemplate = DBAccess.GetAppSetting("InvoiceTemplate", string.Empty,
+                    null, null, null, TelreTia.Common.AppManagement.ManagerLibrary.ComputerNameInRealEnvironment);
 
-            if (shippingNotesTemplate.Value.EndsWith("mrt"))
+            if (invoiceTemplate.Value.EndsWith("mrt"))
                 stimulSoft = true;
 
             switch (m_CurrentOrder.Status)

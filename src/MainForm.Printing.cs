@@ -8,7 +8,7 @@ using TelreTia.Common.AppManagement;
 using TelreTia.Common.BusinessObjects;
 using TelreTia.Common.Editors;
 using TelreTia.Common.UIControls;
-using SLibrary = TelreTia.Common.Settings.SetLibrary;
+using TelreTia.Common.Settings;
 using Resources = TelreTia.Properties.Resources;
 
 #endregion
@@ -75,8 +75,8 @@ namespace TelreTia
                         copies = DBAccess.GetAppSetting("ShippingNotesCopies", 1, null, null, null, ManagerLibrary.ComputerNameInRealEnvironment);
                         break;
                     case "dmrecipt":
-                        templateFile = SLibrary.GetAppSetting(AppSettingsItems.DMTicketTemplate);
-                        printer = SLibrary.GetAppSetting(AppSettingsItems.DMTicketPrinterName);
+                        templateFile = SetLibrary.GetAppSetting(AppSettingsItems.DMTicketTemplate);
+                        printer = SetLibrary.GetAppSetting(AppSettingsItems.DMTicketPrinterName);
                         copies = DBAccess.GetAppSetting("DMTicketCopies", 1, null, order.Department, null);
                         break;
                     case "media":

@@ -58,16 +58,15 @@ namespace TelreTia
             if (m_CurrentOrder == null)
                 return;
 
-            bool myBool;
-            saveOrderToolStripMenuItem.Enabled = saveOrderNoPrintToolStripMenuItem.Enabled = tsbSaveOrder.Enabled = myBool = m_CurrentOrder.IsDirty;
-            finishOrderToolStripMenuItem.Enabled = tsbCloseOrder.Enabled = myBool = m_CurrentOrder.IsValidToClose;
+            saveOrderToolStripMenuItem.Enabled = saveOrderNoPrintToolStripMenuItem.Enabled = tsbSaveOrder.Enabled = m_CurrentOrder.IsDirty;
+            finishOrderToolStripMenuItem.Enabled = tsbCloseOrder.Enabled = m_CurrentOrder.IsValidToClose;
             
-            unfinishOrderToolStripMenuItem.Enabled = tsbOpenOrder.Enabled = myBool = m_CurrentOrder.IsValidToUnClose 
+            unfinishOrderToolStripMenuItem.Enabled = tsbOpenOrder.Enabled = m_CurrentOrder.IsValidToUnClose 
                 & !EDLibrary.LockAllWeighings;
             
-            saveAllOrdersToolStripMenuItem.Enabled = tsbSaveAllOrders.Enabled = myBool = EDLibrary.EditedOrdersCollections.HasDirtyObjects;
+            saveAllOrdersToolStripMenuItem.Enabled = tsbSaveAllOrders.Enabled = EDLibrary.EditedOrdersCollections.HasDirtyObjects;
 
-            tsbPrintOrder.Enabled = printOrderToolStripMenuItem.Enabled = myBool = m_CurrentOrder.Status == OrderStatuses.Closed | m_CurrentOrder.Status == OrderStatuses.Cancelled
+            tsbPrintOrder.Enabled = printOrderToolStripMenuItem.Enabled = m_CurrentOrder.Status == OrderStatuses.Closed | m_CurrentOrder.Status == OrderStatuses.Cancelled
                 | LabelPrinterActivated(m_CurrentOrder) | m_CurrentOrder.Department.SpecialType == SpecialTypes.External & !m_CurrentOrder.IsNew;
 
             try

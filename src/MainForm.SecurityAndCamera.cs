@@ -431,8 +431,8 @@ namespace TelreTia
                 AppSetting viewSS_EWL = DBAccess.GetAppSetting("SS_EWL", string.Empty, null, null, EDLibrary.CurrentUser);
                 if (!viewSS_EWL.IsNew)
                 {
-                    string[] mfdws = viewSS_EWL.Value.Split(new char[] { ',' });
-                    EDLibrary.MainDockManager.DefaultFloatWindowSize = new System.Drawing.Size(Convert.ToInt32(mfdws[0]) + 16, Convert.ToInt32(mfdws[1]) + 39);
+                    string[] sizes = viewSS_EWL.Value.Split(new char[] { ',' });
+                    EDLibrary.MainDockManager.DefaultFloatWindowSize = new System.Drawing.Size(Convert.ToInt32(sizes[0]) + 16, Convert.ToInt32(sizes[1]) + 39);
                 }
             }
             catch { }
