@@ -31,10 +31,10 @@ namespace TelreTia.Common.AppManagement
         #region - Public members -
 
         /// <summary>The handler the application attached to DataReceived.</summary>
-        public SocketMessageEventHandler EventBandler;
+        public SocketMessageEventHandler ApplicationHandler;
 
         /// <summary>The handler the scales window attached to DataReceived.</summary>
-        public SocketMessageEventHandler EventBandler2;
+        public SocketMessageEventHandler ScalesHandler;
 
         #endregion
 

@@ -77,7 +77,7 @@ namespace TelreTia
             try
             {
                 foreach (SocketClient socketClient in ManagerLibrary.SocketClients.Values)
-                    socketClient.DataReceived -= socketClient.EventBandler2;
+                    socketClient.DataReceived -= socketClient.ScalesHandler;
             }
             catch
             {
@@ -96,7 +96,7 @@ namespace TelreTia
             }
 
             foreach (SocketClient socketClient in ManagerLibrary.SocketClients.Values)
-                socketClient.DataReceived += socketClient.EventBandler2 = new SocketMessageEventHandler(SocketClient_DataReceived);
+                socketClient.DataReceived += socketClient.ScalesHandler = new SocketMessageEventHandler(SocketClient_DataReceived);
 
             foreach (SocketClient socketClient in ManagerLibrary.SocketClients.Values)
             {
@@ -196,13 +196,13 @@ namespace TelreTia
                 if (scaleInfo[scaleInfo.GetUpperBound(0)] == "Disconnected" + ManagerLibrary.EOF)
                 {
                     foreach (SocketClient socketClient in ManagerLibrary.SocketClients.Values)
-                        socketClient.DataReceived -= socketClient.EventBandler2;
+                        socketClient.DataReceived -= socketClient.ScalesHandler;
 
                     ClearList(scaleInfo);
                     (EDLibrary.MainDockManager.FindForm() as MainForm).DisconnectCameraController();
                     
                     foreach (SocketClient socketClient in ManagerLibrary.SocketClients.Values)
-                        socketClient.DataReceived += socketClient.EventBandler2 = new SocketMessageEventHandler(SocketClient_DataReceived);
+                        socketClient.DataReceived += socketClient.ScalesHandler = new SocketMessageEventHandler(SocketClient_DataReceived);
 
                     return;
                 }

@@ -369,11 +369,11 @@ namespace TelreTia
 
         public static void LoadSettings()
         {
-            AppSetting as1 = DBAccess.GetAppSetting("DefaultDepartment", string.Empty, null, null, EDLibrary.CurrentUser);
-            if (!string.IsNullOrEmpty(as1.Value))
+            AppSetting defaultDepartmentSetting = DBAccess.GetAppSetting("DefaultDepartment", string.Empty, null, null, EDLibrary.CurrentUser);
+            if (!string.IsNullOrEmpty(defaultDepartmentSetting.Value))
             {
                 EDLibrary.DefaultDepartment = new Department();
-                EDLibrary.DefaultDepartment.Read(Int32.Parse(as1.Value));
+                EDLibrary.DefaultDepartment.Read(Int32.Parse(defaultDepartmentSetting.Value));
             }
             else EDLibrary.DefaultDepartment = null;
 
@@ -1111,7 +1111,7 @@ namespace TelreTia
         internal static void InitializeSockets(TelreTia.Common.AppManagement.SocketMessageEventHandler handler)
         {
             // Deactivate previous sockets
-            foreach (TelreTia.Common.AppManagement.SocketClient cl in TelreTia.Common.AppManagement.ManagerLibrary.SocketClients.Values) cl.DataReceived -= cl.EventBandler;
+            foreach (TelreTia.Common.AppManagement.SocketClient cl in TelreTia.Common.AppManagement.ManagerLibrary.SocketClients.Values) cl.DataReceived -= cl.ApplicationHandler;
 
             // Init sockets for device manager
             TelreTia.Common.AppManagement.ManagerLibrary.InitializeSocketClients("DeviceManagerIPs");
@@ -1120,7 +1120,7 @@ namespace TelreTia
             if (BOLibrary.UseCashRegister) TelreTia.Common.AppManagement.ManagerLibrary.InitializeSocketClients("CashRegisterIPs", "127.0.0.1:8030");
 
             // Reinit new ones
-            foreach (TelreTia.Common.AppManagement.SocketClient cl in TelreTia.Common.AppManagement.ManagerLibrary.SocketClients.Values) cl.DataReceived += cl.EventBandler = new TelreTia.Common.AppManagement.SocketMessageEventHandler(handler);
+            foreach (TelreTia.Common.AppManagement.SocketClient cl in TelreTia.Common.AppManagement.ManagerLibrary.SocketClients.Values) cl.DataReceived += cl.ApplicationHandler = new TelreTia.Common.AppManagement.SocketMessageEventHandler(handler);
         }
 
         internal static void RegisterOrRenew()
