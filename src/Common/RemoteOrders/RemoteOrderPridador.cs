@@ -10,7 +10,7 @@ namespace TelreTia.Common.RemoteOrders
         /// <summary>
         /// The exchange of a department; processInput says whether incoming orders are read.
         /// </summary>
-        public RemoteOrderPridador(Department d, bool processInput) : base(d, processInput)
+        public RemoteOrderPridador(Department department, bool processInput) : base(department, processInput)
         {
         }
     }
