@@ -16,14 +16,14 @@ namespace TelreTia.Common.Editors
         private RichTextBox rtbHelp = new RichTextBox { Dock = DockStyle.Fill, ReadOnly = true, Name = "rtbHelp" };
 
         /// <summary>A help window with an icon, a title (a Resources name) and a topic.</summary>
-        public Browser(Icon icon, string a, string b)
+        public Browser(Icon icon, string title, string topic)
         {
             Controls.Add(rtbHelp);
             Icon = icon;
             Name = "Browser";
-            Text = TabText = TelreTia.Properties.Resources.ResourceManager.GetString(a) ?? a;
+            Text = TabText = TelreTia.Properties.Resources.ResourceManager.GetString(title) ?? title;
             ClientSize = new Size(600, 450);
-            string file = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help"), (string.IsNullOrEmpty(b) ? "Help" : b) + ".rtf");
+            string file = Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help"), (string.IsNullOrEmpty(topic) ? "Help" : topic) + ".rtf");
             if (File.Exists(file))
                 rtbHelp.LoadFile(file, RichTextBoxStreamType.RichText);
             else
