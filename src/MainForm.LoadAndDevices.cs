@@ -330,18 +330,18 @@ namespace TelreTia
                             //Print receipt on printer
                             Department currentDepartment = BOLibrary.CurrentDepartment;
                             BOLibrary.CurrentDepartment = dataOrder.Department;
-                            AppSetting dataAppSetting1 = AppLibrary.TemplateFileName;
-                            AppSetting dataAppSetting2 = AppLibrary.PrinterName;
-                            AppSetting appSendMailInsufficientWeight = DBAccess.GetAppSetting("SendMail", false, null, dataOrder.Department, null);
+                            AppSetting ticketTemplate = AppLibrary.TemplateFileName;
+                            AppSetting printerName = AppLibrary.PrinterName;
+                            AppSetting sendMailToCustomer = DBAccess.GetAppSetting("SendMail", false, null, dataOrder.Department, null);
                             BOLibrary.CurrentDepartment = currentDepartment;
                             /*
                              * geschikt voor de datamax printer met recipt printer. wordt alleen getriggerd
                              * als orders gelabeld zijn, en kan eigenlijk niet gebruikt worden voor
                              * normale printer of terminal. Aangepast voor stimul... rapporten
                              */
-                            bool isStimulSoftReceipt = dataAppSetting1.Value.EndsWith("mrt");
+                            bool isStimulSoftReceipt = ticketTemplate.Value.EndsWith("mrt");
 
-                            if (isStimulSoftReceipt) PrintOrderInStimulSoftFormat(dataOrder, EDLibrary.DMPrintActivated | (BOLibrary.UseCashRegister && dataOrder.Payment), Convert.ToBoolean(appSendMailInsufficientWeight.Value), "dmrecipt");
+                            if (isStimulSoftReceipt) PrintOrderInStimulSoftFormat(dataOrder, EDLibrary.DMPrintActivated | (BOLibrary.UseCashRegister && dataOrder.Payment), Convert.ToBoolean(sendMailToCustomer.Value), "dmrecipt");
                             else
                             {
                                 if (EDLibrary.DMPrintActivated | (BOLibrary.UseCashRegister && dataOrder.Payment))
@@ -349,8 +349,8 @@ namespace TelreTia
                                     if (dataOrder.Payment && BOLibrary.UseCashRegister && DBAccess.Exists("AppSettings", "Name = 'CashRegisterKeys' AND NOT ValueEx IS NULL AND MachineID = '" + (ManagerLibrary.ComputerNameInRealEnvironment ?? string.Empty).Replace("'", "''") + "'")
                                         && !dataOrder.CashRegisterTransaction(ManagerLibrary.ComputerNameInRealEnvironment).CanPrintReceipt) return;
 
-                                    OrderPrint PrinterOrder = new OrderPrint(dataOrder);
-                                    PrinterOrder.PrintOrder(dataAppSetting1.Value, dataAppSetting2.Value);
+                                    OrderPrint orderPrint = new OrderPrint(dataOrder);
+                                    orderPrint.PrintOrder(ticketTemplate.Value, printerName.Value);
 
                                     // Start the print through the cash register
                                     if (dataOrder.Payment && BOLibrary.UseCashRegister && DBAccess.Exists("AppSettings", "Name = 'CashRegisterKeys' AND NOT ValueEx IS NULL AND MachineID = '" + (ManagerLibrary.ComputerNameInRealEnvironment ?? string.Empty).Replace("'", "''") + "'"))

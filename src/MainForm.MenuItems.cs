@@ -121,17 +121,17 @@ namespace TelreTia
                     if (Convert.ToInt32(myPrintMethod.Value) == 1 | EDLibrary.SendReceiptByEmail)
                         tsbPrintOrderAndSendEmail_Click(null, null);
 
-                    AppSetting mySetting;
+                    AppSetting sendSMS;
                     if (m_CurrentOrder != null && m_CurrentOrder.HasMedia)
                     {
-                        bool mySMS = Convert.ToBoolean(TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("SendMailScheduled", false, null, BOLibrary.CurrentDepartment, null).Value);
+                        bool isScheduled = Convert.ToBoolean(TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("SendMailScheduled", false, null, BOLibrary.CurrentDepartment, null).Value);
 
-                        if (!mySMS)
+                        if (!isScheduled)
                             PrintOrderInStimulSoftFormat(m_CurrentOrder, EDLibrary.PrintMedia | m_CurrentOrder.PrintMedia, EDLibrary.SendMediaByEmail | m_CurrentOrder.PrintMedia, "media");
                     }
 
-                    mySetting = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("SendSMS", false, null, m_CurrentOrder.Department, null);
-                    if (m_CurrentOrder != null && Convert.ToBoolean(mySetting.Value))
+                    sendSMS = TelreTia.Common.BusinessObjects.DBAccess.GetAppSetting("SendSMS", false, null, m_CurrentOrder.Department, null);
+                    if (m_CurrentOrder != null && Convert.ToBoolean(sendSMS.Value))
                         sendReceiptBySMSToolStripMenuItem_Click(null, null);
                 }
             }

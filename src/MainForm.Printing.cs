@@ -345,11 +345,11 @@ namespace TelreTia
                             PrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "invoice");
                         else if (m_ShiftPressed)
                         {
-                            OrderMediaViewer ee = new OrderMediaViewer();
-                            ee.TextToDisplay = orderPrint.PrintPreviewOrder(invoiceTemplate.Value, invoicePrinter.Value);
-                            ee.Icon = TelreTia.Properties.Resources.note_view;
-                            ee.Text = ee.TabText = "[" + order.DepRunningNo + "] " + order.VehicleRegNo;
-                            ee.Show(EDLibrary.MainDockManager);
+                            OrderMediaViewer mediaViewer = new OrderMediaViewer();
+                            mediaViewer.TextToDisplay = orderPrint.PrintPreviewOrder(invoiceTemplate.Value, invoicePrinter.Value);
+                            mediaViewer.Icon = TelreTia.Properties.Resources.note_view;
+                            mediaViewer.Text = mediaViewer.TabText = "[" + order.DepRunningNo + "] " + order.VehicleRegNo;
+                            mediaViewer.Show(EDLibrary.MainDockManager);
                             m_ShiftPressed = false;
                             return;
                         }
@@ -386,11 +386,11 @@ namespace TelreTia
                             PrintOrderInStimulSoftFormat(m_CurrentOrder, true, false, "shippingNote");
                         else if (m_ShiftPressed)
                         {
-                            OrderMediaViewer ee = new OrderMediaViewer();
-                            ee.TextToDisplay = orderPrint.PrintPreviewOrder(shippingNotesTemplate.Value, shippingNotesPrinter.Value);
-                            ee.Icon = TelreTia.Properties.Resources.note_view;
-                            ee.Text = ee.TabText = "[" + order.DepRunningNo + "] " + order.VehicleRegNo;
-                            ee.Show(EDLibrary.MainDockManager);
+                            OrderMediaViewer mediaViewer = new OrderMediaViewer();
+                            mediaViewer.TextToDisplay = orderPrint.PrintPreviewOrder(shippingNotesTemplate.Value, shippingNotesPrinter.Value);
+                            mediaViewer.Icon = TelreTia.Properties.Resources.note_view;
+                            mediaViewer.Text = mediaViewer.TabText = "[" + order.DepRunningNo + "] " + order.VehicleRegNo;
+                            mediaViewer.Show(EDLibrary.MainDockManager);
                             m_ShiftPressed = false;
                             return;
                         }
@@ -420,12 +420,12 @@ namespace TelreTia
                 AppSetting printer = AppLibrary.PrinterName;
                 BOLibrary.CurrentDepartment = currentDep;
 
-                bool uses_crystal_report = false;
+                bool stimulSoft = false;
 
                 if (templateFile.Value.EndsWith("mrt"))
-                    uses_crystal_report = true;
+                    stimulSoft = true;
 
-                if (uses_crystal_report)
+                if (stimulSoft)
                     PrintOrderInStimulSoftFormat(order, true, false, "dmrecipt");
                 else
                 {
