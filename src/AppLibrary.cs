@@ -1080,12 +1080,12 @@ namespace TelreTia
 
 			if (array != null && array.Length > 0)
 			{
-				TelreTia.Common.Cryptography.Encryptor pass = new TelreTia.Common.Cryptography.Encryptor();
+				TelreTia.Common.Cryptography.Encryptor encryptor = new TelreTia.Common.Cryptography.Encryptor();
 				list = new ConnectionStringSettingsCollection();
 
 				for (int listIndex = 0; listIndex < array.Length; ++listIndex)
 					if (array[listIndex] != null)
-						list.Add(new ConnectionStringSettings(array[listIndex].Name, pass.Decrypt(array[listIndex].ConnectionString), array[listIndex].ProviderName));
+						list.Add(new ConnectionStringSettings(array[listIndex].Name, encryptor.Decrypt(array[listIndex].ConnectionString), array[listIndex].ProviderName));
 			}
 
 			return list;
@@ -1097,12 +1097,12 @@ namespace TelreTia
 
 			if (array != null && array.Length > 0)
 			{
-				TelreTia.Common.Cryptography.Encryptor pass = new TelreTia.Common.Cryptography.Encryptor();
+				TelreTia.Common.Cryptography.Encryptor encryptor = new TelreTia.Common.Cryptography.Encryptor();
 				list = new ConnectionStringSettings[array.Length];
 
 				for (int listIndex = 0; listIndex < array.Length; ++listIndex)
 					if (array[listIndex] != null)
-						list[listIndex] = new ConnectionStringSettings(array[listIndex].Name, pass.Decrypt(array[listIndex].ConnectionString), array[listIndex].ProviderName);
+						list[listIndex] = new ConnectionStringSettings(array[listIndex].Name, encryptor.Decrypt(array[listIndex].ConnectionString), array[listIndex].ProviderName);
 			}
 
 			return list;

@@ -228,11 +228,11 @@ namespace TelreTia
                             cmd.CommandType = CommandType.Text;
                             cmd.CommandText = "SELECT Count(*) FROM AppSettings";
 
-                            int ic = Convert.ToInt32(cmd.ExecuteScalar());
+                            int settingsCount = Convert.ToInt32(cmd.ExecuteScalar());
 
                             conn.Close();
 
-                            if (ic == 0) throw new Exception("Invalid database!");
+                            if (settingsCount == 0) throw new Exception("Invalid database!");
                         }
 
                         if (this.chkGenerateDB.Checked) this.chkGenerateDB.Checked = false;

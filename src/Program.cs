@@ -246,7 +246,7 @@ namespace TelreTia
                 {
                     if (EDLibrary.SplashScreen == null | EDLibrary.SplashScreen.IsDisposed) EDLibrary.SplashScreen = new SplashScreen(EDLibrary.CurrentApplication);
                     EDLibrary.SplashScreen.ShowMessage("Database validation started...");
-                    string s = DBAccess.ConnectionString;
+                    string connectionString = DBAccess.ConnectionString;
                     DateTime time = System.DateTime.Now;
                     
                     dataOK = ValidateDB(Engine.EngineInformation.ConnectionName);
@@ -260,7 +260,7 @@ namespace TelreTia
 
                     Thread.Sleep(1500);
 
-                    DBAccess.ConnectionString = s;
+                    DBAccess.ConnectionString = connectionString;
                 }
                 if (dataOK)
                 {
@@ -337,7 +337,7 @@ namespace TelreTia
                                 {
                                     if (EDLibrary.SplashScreen == null | EDLibrary.SplashScreen.IsDisposed) EDLibrary.SplashScreen = new SplashScreen(EDLibrary.CurrentApplication);
                                     EDLibrary.SplashScreen.ShowMessage("Database validation started...");
-                                    string s = DBAccess.ConnectionString;
+                                    string connectionString = DBAccess.ConnectionString;
                                     DateTime time = System.DateTime.Now;
                                     dataOK = ValidateDB(Engine.EngineInformation.ConnectionName);
                                     double seconds = System.DateTime.Now.Subtract(time).TotalSeconds;
@@ -347,7 +347,7 @@ namespace TelreTia
                                         EDLibrary.SplashScreen.ShowMessage("Database validation succeeded");
                                     EDLibrary.SplashScreen.ShowReplication(Engine.IsReplication);
                                     Thread.Sleep(1000);
-                                    DBAccess.ConnectionString = s;
+                                    DBAccess.ConnectionString = connectionString;
                                 }
                                 if (dataOK)
                                 {
