@@ -360,8 +360,7 @@ namespace TelreTia
                     scaleReader.DeliveryWeight = WeightInGram(Convert.ToDecimal(batcherItems[1], System.Globalization.CultureInfo.InvariantCulture.NumberFormat), scaleInfo[4]);
                     try
                     {
-                        int st = Convert.ToInt32(batcherItems[5], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
-                        scaleReader.StorageID = st;
+                        scaleReader.StorageID = Convert.ToInt32(batcherItems[5], System.Globalization.CultureInfo.InvariantCulture.NumberFormat);
                     }
                     catch
                     {
@@ -770,11 +769,11 @@ namespace TelreTia
                     storages.ReadCollection();
                     foreach (Storage store in storages)
                     {
-                        ToolStripMenuItem toolStripMenuItem1 = new ToolStripMenuItem(store.RefNo + " - " + store.Name + " (" + store.Product.Name + ")", (Image)null, StorageClick);
-                        toolStripMenuItem1.Tag = store;
+                        ToolStripMenuItem storageItem = new ToolStripMenuItem(store.RefNo + " - " + store.Name + " (" + store.Product.Name + ")", null, StorageClick);
+                        storageItem.Tag = store;
                         if (store.ID == storage.ID)
-                            toolStripMenuItem1.Checked = true;
-                        (this.batcherMenu.Items[3] as ToolStripMenuItem).DropDownItems.Add(toolStripMenuItem1);
+                            storageItem.Checked = true;
+                        (this.batcherMenu.Items[3] as ToolStripMenuItem).DropDownItems.Add(storageItem);
 
                     }
                 }
